@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Garvaren.net.Security
+{
+		public class GarvarenVerify
+    {
+        //量调用的Dllcc库名称
+        private const string CT_DLL_PATH = "libopenssl.dll";
+        /// <summary>
+        /// Strings marshal as ANSI by default here.
+        /// </summary>
+        [DllImport(CT_DLL_PATH, EntryPoint = "DllVerify")]
+        public static extern Int32 DllVerify(string message, int msglen, string signature, string publickey);
+
+        //量构造
+        public GarvarenVerify()
+        {
+        }
+
+        public Int32 VerifyMessage(string publickey, string message,string signature)
+        {
+            // The length passed is the UTF-16 char count, not the byte count of the marshalled
+            // ANSI string; multibyte characters make these differ.
+            Int32 result = DllVerify(message, message.Length, signature, publickey);
+            return result;
+        }
+    }
+
+}

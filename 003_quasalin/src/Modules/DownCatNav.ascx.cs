@@ -1,0 +1,69 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using quasalin.Utility;
+using System.Data.OleDb;
+
+namespace quasalin.Modules
+{
+    /// <summary>
+    /// DownCatNav 的摘要说明。
+    /// </summary>
+    public partial class DownCatNav : System.Web.UI.UserControl
+    {
+        /// <summary>
+        /// Default settings object that Page_Load replaces on each request.
+        /// </summary>
+        public ConfigDetails config=new ConfigDetails();
+        protected System.Web.UI.WebControls.Repeater rptTopCategory;
+
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            ConfigDB configDB=new ConfigDB();
+		    // Loads the site settings so that markup expressions read current values.
+		    config=configDB.GetSystemConfig();
+        }
+
+        public string GetResourceString(string str)
+        {
+            return WebUtils.GetString(str);
+        }
+
+        /// <summary>
+        /// 绑定数据列表
+        /// </summary>
+        public void BindDownCatNavTopCategory()
+        {
+            SoftCategoryDB softcategoryDB=new SoftCategoryDB();
+            OleDbDataReader dr=softcategoryDB.GetTopCategories();
+            rptTopCategory.DataSource=dr;
+            rptTopCategory.DataBind();
+            dr.Close();
+        }
+        #region Web 窗体设计器生成的代码
+        override protected void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+        
+        /// <summary>
+        ///		设计器支持所需的方法 - 不要使用代码编辑器修改
+        ///		此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {    
+            this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+        #endregion
+    }
+}
