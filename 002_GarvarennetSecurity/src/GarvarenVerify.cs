@@ -20,9 +20,9 @@ namespace Garvaren.net.Security
 
         public Int32 VerifyMessage(string publickey, string message,string signature)
         {
-            // The length passed is the UTF-16 char count, not the byte count of the marshalled
-            // ANSI string; multibyte characters make these differ.
-            Int32 result = DllVerify(message, message.Length, signature, publickey);
+            // The length passed is the byte count of the marshalled ANSI string (the system's
+            // default encoding), not the UTF-16 char count; multibyte characters make these differ.
+            Int32 result = DllVerify(message, System.Text.Encoding.Default.GetByteCount(message), signature, publickey);
             return result;
         }
     }

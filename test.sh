@@ -1,0 +1,7 @@
+#!/usr/bin/env bash
+# Builds everything and runs the tests under Mono.
+set -e
+cd "$(dirname "$0")"
+./build.sh
+export LD_LIBRARY_PATH="$PWD/stubs/libopenssl${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}" MONO_IOMAP=all
+mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/bin/Tests.dll "$@"
