@@ -4,4 +4,7 @@ set -e
 cd "$(dirname "$0")"
 ./build.sh
 export LD_LIBRARY_PATH="$PWD/stubs/libopenssl${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}" MONO_IOMAP=all
-mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/bin/Tests.dll "$@"
+# Under Mono the runner reads no Tests.dll.config, so it runs beside the tests with their settings as its own.
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/{xunit.console.exe,xunit.runner.*.dll} tests/bin/
+cp tests/App.config tests/bin/xunit.console.exe.config
+mono tests/bin/xunit.console.exe tests/bin/Tests.dll "$@"

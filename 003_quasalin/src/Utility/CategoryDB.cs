@@ -390,7 +390,7 @@ namespace quasalin.Utility
 			try
 			{
 				myCommand2.ExecuteScalar();
-				returnValue = int.Parse(result);
+				returnValue = categoryID;
 			}
 			catch
 			{
