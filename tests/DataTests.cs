@@ -1,24 +1,13 @@
 using System;
 using System.Data;
-using System.IO;
-using Mono.Data.Sqlite;
 using quasalin.Utility;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-// The data classes against a fresh database made from Install/MeltaRo.sql for each test.
 public class DataTests
 {
 	public DataTests()
 	{
-		string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test.db");
-		File.Delete(file);
-		using (SqliteConnection connection = new SqliteConnection("Data Source=" + file))
-		{
-			connection.Open();
-			new SqliteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../003_quasalin/src/Install/MeltaRo.sql")), connection).ExecuteNonQuery();
-		}
+		TestDatabase.Create();
 	}
 
 	static int Category(string name, int parentID)
