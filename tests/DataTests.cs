@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using quasalin.Utility;
 using Xunit;
 
@@ -106,5 +107,16 @@ public class DataTests
 		Assert.False(licence.Licensed);
 		Assert.Equal(50, licence.ProductNum);
 		Assert.Equal("", db.GetLicense());
+	}
+
+	[Fact]
+	public void RestoreBringsBackTheBackup()
+	{
+		string backup = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test.db.bak");
+		File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test.db"), backup, true);
+		int books = Category("Books", 0);
+		Assert.True(new DbOperator().DbRestore(backup));
+		Assert.Null(new CategoryDB().GetCategoryDetails(books).Name);
+		Assert.False(new DbOperator().DbRestore(backup + ".missing"));
 	}
 }

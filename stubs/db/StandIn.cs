@@ -2,7 +2,7 @@
 // of the System.Data.OleDb and System.Data.SqlClient stand-ins in this folder. It hands on to SQLite
 // through Mono.Data.Sqlite and does what SQLite lacks: SELECT TOP n, date literals in the server's
 // culture, positional ? parameters, the stored procedures the shop calls (listpagetext,
-// Pr_BackupDataBase), and the value types the code unboxes (Int32, Decimal).
+// Pr_BackupDataBase), RESTORE DATABASE ... FROM DISK, and the value types the code unboxes (Int32, Decimal).
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
@@ -104,6 +104,15 @@ namespace System.Data.StandIn
 				Procedure();
 				return -1;
 			}
+			Match restore = restoreDisk.Match(CommandText);
+			if (restore.Success)
+			{
+				// RESTORE DATABASE ... FROM DISK = @path: the backup file takes the database file's place.
+				Connection.Close();
+				File.Copy((string)Parameters[restore.Groups[1].Value].Value, Connection.FileName, true);
+				Connection.Open();
+				return -1;
+			}
 			using (SqliteCommand command = Prepare(CommandText))
 				return command.ExecuteNonQuery();
 		}
@@ -172,6 +181,7 @@ namespace System.Data.StandIn
 				return Materialize(reader);
 		}
 
+		static readonly Regex restoreDisk = new Regex(@"^\s*RESTORE\s+DATABASE\b.*\bFROM\s+DISK\s*=\s*(@\w+)", RegexOptions.IgnoreCase);
 		static readonly Regex top = new Regex(@"\bselect\s+(distinct\s+)?top\s+(\d+)\s+", RegexOptions.IgnoreCase);
 		static readonly Regex date = new Regex(@"'(\d{1,4}[/-]\d{1,2}[/-]\d{1,4}(?: \d{1,2}:\d{2}(?::\d{2})?(?: ?[AP]M)?)?)'", RegexOptions.IgnoreCase);
 
