@@ -1,0 +1,87 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+
+namespace quasalin.Utility
+{
+	/// <summary>
+	/// Reads orders: the Orders row, its product lines (OrderProduct) and each line's custom items
+	/// (OrderProductItems).
+	/// </summary>
+	public class OrderDB
+	{
+		/// <summary>
+		/// Fields stay unset when no order has this id.
+		/// </summary>
+		public OrderDetails GetOrderDetails(int orderID)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT ProductPrice,CustomItemPrice,ShipPrice,TotalPrice,AdvancePayment,BuyerName,BuyerPhone,BuyerEmail,BuyerAddress,BuyerPostalcode,ReceiverName,ReceiverPhone,ReceiverEmail,ReceiverAddress,ReceiverPostalcode,ShipTime,OrderTime,Remark FROM Orders WHERE OrderID = ?", myConnection);
+			myCommand.Parameters.AddWithValue("?", orderID);
+			myConnection.Open();
+			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OrderDetails orderDetails = new OrderDetails();
+			if (myReader.Read())
+			{
+				orderDetails.ProductPrice = Convert.ToDecimal(myReader.GetValue(0));
+				orderDetails.CustomItemPrice = Convert.ToDecimal(myReader.GetValue(1));
+				orderDetails.ShipPrice = Convert.ToDecimal(myReader.GetValue(2));
+				orderDetails.TotalPrice = Convert.ToDecimal(myReader.GetValue(3));
+				orderDetails.AdvancePayment = Convert.ToDecimal(myReader.GetValue(4));
+				orderDetails.BuyerName = myReader.GetString(5);
+				orderDetails.BuyerPhone = myReader.GetString(6);
+				orderDetails.BuyerEmail = myReader.GetString(7);
+				orderDetails.BuyerAddress = myReader.GetString(8);
+				orderDetails.BuyerPostalcode = myReader.GetString(9);
+				orderDetails.ReceiverName = myReader.GetString(10);
+				orderDetails.ReceiverPhone = myReader.GetString(11);
+				orderDetails.ReceiverEmail = myReader.GetString(12);
+				orderDetails.ReceiverAddress = myReader.GetString(13);
+				orderDetails.ReceiverPostalcode = myReader.GetString(14);
+				orderDetails.ShipTime = myReader.GetString(15);
+				orderDetails.OrderTime = myReader.GetDateTime(16);
+				orderDetails.Remark = myReader.GetString(17);
+			}
+			myReader.Close();
+			myConnection.Close();
+			return orderDetails;
+		}
+
+		public string GetOrderNo(int orderID)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT OrderNo FROM Orders WHERE OrderID = ?", myConnection);
+			myCommand.Parameters.AddWithValue("?", orderID);
+			myConnection.Open();
+			string orderNo = Convert.ToString(myCommand.ExecuteScalar());
+			myConnection.Close();
+			return orderNo;
+		}
+
+		/// <summary>
+		/// The order's product lines: OrderProductID, ProductID, ProductName, Quantity, UnitPrice,
+		/// SubPrice. The caller closes the reader.
+		/// </summary>
+		public OleDbDataReader GetOrderItems(int orderID)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT OrderProductID,ProductID,ProductName,Quantity,UnitPrice,SubPrice FROM OrderProduct WHERE OrderID = ? ORDER BY OrderProductID", myConnection);
+			myCommand.Parameters.AddWithValue("?", orderID);
+			myConnection.Open();
+			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+		}
+
+		/// <summary>
+		/// A line's custom items: ItemID, OrderProductID, Quantity, FieldItemID, ItemName (ordinal 4),
+		/// Price (ordinal 5). The caller closes the reader.
+		/// </summary>
+		public OleDbDataReader GetOrderProductItems(int orderProductID)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT ItemID,OrderProductID,Quantity,FieldItemID,ItemName,Price FROM OrderProductItems WHERE OrderProductID = ? ORDER BY ItemID", myConnection);
+			myCommand.Parameters.AddWithValue("?", orderProductID);
+			myConnection.Open();
+			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+		}
+	}
+}

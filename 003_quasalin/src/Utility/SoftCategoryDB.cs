@@ -1,0 +1,24 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+
+namespace quasalin.Utility
+{
+	/// <summary>
+	/// Data access for the SoftCategory table (download categories).
+	/// </summary>
+	public class SoftCategoryDB
+	{
+		/// <summary>
+		/// The active top-level categories (ParentID 0), all columns, in Sort order. The caller
+		/// closes the reader.
+		/// </summary>
+		public OleDbDataReader GetTopCategories()
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT * FROM SoftCategory WHERE ParentID = 0 AND IsActive = 1 ORDER BY Sort,CategoryID", myConnection);
+			myConnection.Open();
+			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+		}
+	}
+}
