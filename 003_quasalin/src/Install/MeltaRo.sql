@@ -222,33 +222,13 @@ CREATE TABLE Currency (
   IsDefault BIT NOT NULL DEFAULT 0
 );
 
+-- Help texts, bulletins and news, told apart by their category's Type. The news module reads
+-- SELECT * by position (0, 1, 7, 20); the columns between stand for a news article's other fields.
 CREATE TABLE Article (
-  ArticleID INTEGER PRIMARY KEY,
-  Title NVARCHAR(200) NOT NULL DEFAULT '' COLLATE NOCASE,
-  Content NTEXT NOT NULL DEFAULT '' COLLATE NOCASE,
-  ArticleCategoryID INT NOT NULL DEFAULT 0,
-  AddTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
-);
-
--- Type: 3 news, 4 help
-CREATE TABLE ArticleCategory (
-  ArticleCategoryID INTEGER PRIMARY KEY,
-  CategoryName NVARCHAR(100) NOT NULL DEFAULT '' COLLATE NOCASE,
-  Type INT NOT NULL DEFAULT 4,
-  Url NVARCHAR(500) NOT NULL DEFAULT '' COLLATE NOCASE,
-  NewWindow BIT NOT NULL DEFAULT 0,
-  Readme NVARCHAR(1000) NOT NULL DEFAULT '' COLLATE NOCASE,
-  Pic NVARCHAR(200) NOT NULL DEFAULT '' COLLATE NOCASE,
-  Number INT NOT NULL DEFAULT 0,
-  Sort INT NOT NULL DEFAULT 0,
-  Status INT NOT NULL DEFAULT 1
-);
-
-CREATE TABLE News (
   ArticleID INTEGER PRIMARY KEY, -- 0
   Title NVARCHAR(200) NOT NULL DEFAULT '' COLLATE NOCASE, -- 1
   Content NTEXT NOT NULL DEFAULT '' COLLATE NOCASE,
-  CategoryID INT NOT NULL DEFAULT 0,
+  ArticleCategoryID INT NOT NULL DEFAULT 0,
   Author NVARCHAR(50) NOT NULL DEFAULT '' COLLATE NOCASE,
   CopyFrom NVARCHAR(100) NOT NULL DEFAULT '' COLLATE NOCASE,
   Keywords NVARCHAR(200) NOT NULL DEFAULT '' COLLATE NOCASE,
@@ -261,25 +241,25 @@ CREATE TABLE News (
   IsPic INT NOT NULL DEFAULT 0,
   IsHot INT NOT NULL DEFAULT 0,
   IsCommend INT NOT NULL DEFAULT 0,
-  IsBulletin INT NOT NULL DEFAULT 0,
+  Subtitle NVARCHAR(200) NOT NULL DEFAULT '' COLLATE NOCASE,
   Status INT NOT NULL DEFAULT 1,
   Sort INT NOT NULL DEFAULT 0,
   Editor NVARCHAR(50) NOT NULL DEFAULT '' COLLATE NOCASE,
   IsTop INT NOT NULL DEFAULT 0 -- 20
 );
 
-CREATE TABLE NewsCategory (
-  CategoryID INTEGER PRIMARY KEY,
+-- Type: 1 bulletins, 3 news (also the news module's categories), 4 help; Status 1 = shown
+CREATE TABLE ArticleCategory (
+  ArticleCategoryID INTEGER PRIMARY KEY,
   CategoryName NVARCHAR(100) NOT NULL DEFAULT '' COLLATE NOCASE,
-  ParentID INT NOT NULL DEFAULT 0,
-  ParentPath NVARCHAR(500) NOT NULL DEFAULT '0' COLLATE NOCASE,
-  ChildIDs NVARCHAR(4000) NOT NULL DEFAULT '' COLLATE NOCASE,
-  Depth INT NOT NULL DEFAULT 0,
-  RootID INT NOT NULL DEFAULT 0,
-  Sort INT NOT NULL DEFAULT 0,
-  Child INT NOT NULL DEFAULT 0,
+  Type INT NOT NULL DEFAULT 4,
+  Url NVARCHAR(500) NOT NULL DEFAULT '' COLLATE NOCASE,
+  NewWindow BIT NOT NULL DEFAULT 0,
   Readme NVARCHAR(1000) NOT NULL DEFAULT '' COLLATE NOCASE,
-  IsActive INT NOT NULL DEFAULT 1
+  Pic NVARCHAR(200) NOT NULL DEFAULT '' COLLATE NOCASE,
+  Number INT NOT NULL DEFAULT 0,
+  Sort INT NOT NULL DEFAULT 0,
+  Status INT NOT NULL DEFAULT 1
 );
 
 CREATE TABLE Link (
@@ -462,3 +442,6 @@ INSERT INTO Email (EmailID, Content) VALUES
 (3, '<p>您好！您的订单已提交，订单号：[OrderNumber]，需付款：[Pay]</p>[Order]'),
 (4, '<p>商品 [ProductName]（编号 [ProductID]）库存只剩 [Storage]，请及时补货。</p>'),
 (5, '<p>您的留言：[Review]</p><p>回复：[Reply]</p>');
+
+-- No admin page adds bulletin or news categories.
+INSERT INTO ArticleCategory (ArticleCategoryID, CategoryName, Type, Sort) VALUES (1, '网站公告', 1, 1), (2, '新闻动态', 3, 2);

@@ -1,0 +1,72 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+
+namespace quasalin.Utility
+{
+	/// <summary>
+	/// Data access for the Email table: the mail templates, whose EmailID is the template's type
+	/// (1 registration, 2 forgotten password, 3 order, 4 stock alert, 5 guest-book reply).
+	/// </summary>
+	public class EmailDB
+	{
+		private static void NonQuery(string sql, params object[] values)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
+			foreach (object value in values)
+				myCommand.Parameters.AddWithValue("?", value);
+			myConnection.Open();
+			try
+			{
+				myCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				myConnection.Close();
+			}
+		}
+
+		/// <summary>
+		/// Centent stays null when there is no such template.
+		/// </summary>
+		public EmailDetails GetEmailDetails(int emailID)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT Content FROM Email WHERE EmailID = ?", myConnection);
+			myCommand.Parameters.AddWithValue("?", emailID);
+			myConnection.Open();
+			OleDbDataReader myReader = myCommand.ExecuteReader();
+			EmailDetails details = new EmailDetails();
+			if (myReader.Read())
+				details.Centent = myReader.GetString(0);
+			myReader.Close();
+			myConnection.Close();
+			return details;
+		}
+
+		/// <summary>
+		/// 1 when the template is stored, otherwise 0.
+		/// </summary>
+		public int GetEmailIDCount(int emailID)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT COUNT(*) FROM Email WHERE EmailID = ?", myConnection);
+			myCommand.Parameters.AddWithValue("?", emailID);
+			myConnection.Open();
+			int count = Convert.ToInt32(myCommand.ExecuteScalar());
+			myConnection.Close();
+			return count;
+		}
+
+		public void AddEmail(int emailID, string content)
+		{
+			NonQuery("INSERT INTO Email (EmailID,Content) VALUES (?,?)", emailID, content);
+		}
+
+		public void UpdateEmail(int emailID, string content)
+		{
+			NonQuery("UPDATE Email SET Content = ? WHERE EmailID = ?", content, emailID);
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+
+namespace quasalin.Utility
+{
+	/// <summary>
+	/// Data access for the FiltrateIP table: the IP addresses the shop blocks.
+	/// </summary>
+	public class FiltrateIPDB
+	{
+		private static void NonQuery(string sql, object value)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
+			myCommand.Parameters.AddWithValue("?", value);
+			myConnection.Open();
+			try
+			{
+				myCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				myConnection.Close();
+			}
+		}
+
+		/// <summary>
+		/// Every blocked IP, newest first. The caller closes the reader.
+		/// </summary>
+		public OleDbDataReader GetFiltrateGarvaRen()
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT * FROM FiltrateIP ORDER BY FiltrateIPID DESC", myConnection);
+			myConnection.Open();
+			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+		}
+
+		public void AddFiltrateIP(string ip)
+		{
+			NonQuery("INSERT INTO FiltrateIP (IP) VALUES (?)", ip);
+		}
+
+		public void DeleteFiltrateIP(int id)
+		{
+			NonQuery("DELETE FROM FiltrateIP WHERE FiltrateIPID = ?", id);
+		}
+	}
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+
+namespace quasalin.Utility
+{
+	/// <summary>
+	/// Data access for the FlashAD table: the images of the home page's slideshow, each with its
+	/// link, shown in Sort order.
+	/// </summary>
+	public class FlashADDB
+	{
+		private static void NonQuery(string sql, params object[] values)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
+			foreach (object value in values)
+				myCommand.Parameters.AddWithValue("?", value);
+			myConnection.Open();
+			try
+			{
+				myCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				myConnection.Close();
+			}
+		}
+
+		/// <summary>
+		/// Every image in Sort order, in Tables[0]: 0 FlashID, 1 FlashImg, 2 FlashLink, 3 Sort.
+		/// </summary>
+		public DataSet SearchFlashADs()
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbDataAdapter myAdapter = new OleDbDataAdapter("SELECT FlashID,FlashImg,FlashLink,Sort FROM FlashAD ORDER BY Sort,FlashID", myConnection);
+			DataSet myDataSet = new DataSet();
+			myConnection.Open();
+			myAdapter.Fill(myDataSet);
+			myConnection.Close();
+			return myDataSet;
+		}
+
+		/// <summary>
+		/// The admin grid's list, the one the slideshow shows.
+		/// </summary>
+		public DataSet GetFlashADss()
+		{
+			return SearchFlashADs();
+		}
+
+		/// <summary>
+		/// Fields stay unset when no image has this id.
+		/// </summary>
+		public FlashADDetails GetFlashADDetails(int flashID)
+		{
+			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
+			OleDbCommand myCommand = new OleDbCommand("SELECT FlashImg,FlashLink FROM FlashAD WHERE FlashID = ?", myConnection);
+			myCommand.Parameters.AddWithValue("?", flashID);
+			myConnection.Open();
+			OleDbDataReader myReader = myCommand.ExecuteReader();
+			FlashADDetails details = new FlashADDetails();
+			if (myReader.Read())
+			{
+				details.FlashImg = myReader.GetString(0);
+				details.FlashLink = myReader.GetString(1);
+			}
+			myReader.Close();
+			myConnection.Close();
+			return details;
+		}
+
+		/// <summary>
+		/// A new image takes Sort 0, the table's default, until the admin sorts it.
+		/// </summary>
+		public void AddFlashAD(string flashImg, string flashLink)
+		{
+			NonQuery("INSERT INTO FlashAD (FlashImg,FlashLink) VALUES (?,?)", flashImg, flashLink);
+		}
+
+		public void UpdateFlashAD(int flashID, string flashImg, string flashLink)
+		{
+			NonQuery("UPDATE FlashAD SET FlashImg = ?,FlashLink = ? WHERE FlashID = ?", flashImg, flashLink, flashID);
+		}
+
+		public void UpdateSort(int flashID, int sort)
+		{
+			NonQuery("UPDATE FlashAD SET Sort = ? WHERE FlashID = ?", sort, flashID);
+		}
+
+		public void DeleteFlashAD(int flashID)
+		{
+			NonQuery("DELETE FROM FlashAD WHERE FlashID = ?", flashID);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace quasalin.Utility
+{
+    public class NewsCategoryDetails
+    {
+        public string CategoryName;
+    }
+}
