@@ -1,19 +1,17 @@
 using System;
 using System.Data.OleDb;
-using System.Web.Security;
 
 namespace quasalin.Utility
 {
 	/// <summary>
-	/// Data access for the Member table. Passwords are stored as the lower-case hex MD5 of the
-	/// password (what WebUtils.EncryptionString(password, 32) gives): the methods here take the
-	/// password in clear and hash it themselves.
+	/// Data access for the Member table. Passwords are stored as WebUtils.EncryptionString(password, 32)
+	/// gives them: the methods here take the password in clear and hash it themselves.
 	/// </summary>
 	public class MemberDB
 	{
 		private static string Encrypt(string password)
 		{
-			return FormsAuthentication.HashPasswordForStoringInConfigFile(password, "MD5").ToLower();
+			return WebUtils.EncryptionString(password, 32);
 		}
 
 		private static object Scalar(string sql, params object[] values)
