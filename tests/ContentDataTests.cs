@@ -13,15 +13,6 @@ public class ContentDataTests
 		TestDatabase.Create();
 	}
 
-	// Rows for tables, and columns, the data classes only read.
-	static void Seed(string sql)
-	{
-		using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test.db")))
-		{
-			connection.Open();
-			new SqliteCommand(sql, connection).ExecuteNonQuery();
-		}
-	}
 
 	static List<string> Column(IDataReader reader, string name)
 	{
@@ -39,7 +30,7 @@ public class ContentDataTests
 		ArticleDB articles = new ArticleDB();
 		int older = articles.AddArticle("Older", "", 2, new DateTime(2024, 1, 2)), newer = articles.AddArticle("Newer", "", 2, DateTime.Now);
 		int notice = articles.AddArticle("Notice", "", 1, DateTime.Now);
-		Seed("UPDATE Article SET IsTop = 1, images = 'upload/uploadfiles/a.jpg' WHERE ArticleID = " + older);
+		TestDatabase.Seed("UPDATE Article SET IsTop = 1, images = 'upload/uploadfiles/a.jpg' WHERE ArticleID = " + older);
 
 		DataTable news = new NewsDB().SearchNews("", 2, 0, "Order By IsTop DESC,ArticleID DESC").Tables[0];
 		Assert.Equal(new object[] { older, "Older", new DateTime(2024, 1, 2), "1", newer }, new object[] { news.Rows[0][0], news.Rows[0][1], DateTime.Parse(news.Rows[0][7].ToString()), news.Rows[0][20].ToString(), news.Rows[1][0] });
@@ -83,7 +74,7 @@ public class ContentDataTests
 	[Fact]
 	public void ClosedAdvertIsLeftOut()
 	{
-		Seed("INSERT INTO AD (ADID, Type, Content, IsOpen) VALUES (1, 2, 'open', 1), (2, 2, 'closed', 0), (3, 8, 'chat', 1)");
+		TestDatabase.Seed("INSERT INTO AD (ADID, Type, Content, IsOpen) VALUES (1, 2, 'open', 1), (2, 2, 'closed', 0), (3, 8, 'chat', 1)");
 		ADDB db = new ADDB();
 		Assert.Equal(new List<string> { "open" }, Column(db.GetADs(2, true), "Content"));
 		Assert.Equal(new object[] { false, "closed" }, new object[] { db.GetADDetails(2).IsOpen, db.GetADDetails(2).Content });
@@ -127,7 +118,7 @@ public class ContentDataTests
 	[Fact]
 	public void ActivePollWithItemsAndChoiceKind()
 	{
-		Seed("INSERT INTO Poll (PollID, Title, Items, Multiple, IsActive) VALUES (1, 'One', 'a' || char(13) || 'b', 0, 1), (2, 'Many', 'x' || char(13) || 'y' || char(13) || 'z', 1, 1), (3, 'Old', 'q', 0, 0)");
+		TestDatabase.Seed("INSERT INTO Poll (PollID, Title, Items, Multiple, IsActive) VALUES (1, 'One', 'a' || char(13) || 'b', 0, 1), (2, 'Many', 'x' || char(13) || 'y' || char(13) || 'z', 1, 1), (3, 'Old', 'q', 0, 0)");
 		IDataReader polls = new PollDB().GetPolls(1);
 		List<string> read = new List<string>();
 		while (polls.Read())

@@ -12,15 +12,6 @@ public class MemberDataTests
 		TestDatabase.Create();
 	}
 
-	// Rows for tables the data classes only read.
-	static void Seed(string sql)
-	{
-		using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test.db")))
-		{
-			connection.Open();
-			new SqliteCommand(sql, connection).ExecuteNonQuery();
-		}
-	}
 
 	static int Member(string name, string password, string groupId)
 	{
@@ -72,7 +63,7 @@ public class MemberDataTests
 	[Fact]
 	public void MemberGroupGivesItsDiscount()
 	{
-		Seed("INSERT INTO MemberGroup (MemberGroupID, [Name], Discount) VALUES (2, 'VIP', 90)");
+		TestDatabase.Seed("INSERT INTO MemberGroup (MemberGroupID, [Name], Discount) VALUES (2, 'VIP', 90)");
 		MemberDetails vip = new MemberDB().GetMemberDetails(Member("vip", "pw", "2"));
 		Assert.Equal("90", new MemberGroupDB().GetMemberGroupDetails(int.Parse(vip.GroupId)).Discount);
 	}
@@ -80,7 +71,7 @@ public class MemberDataTests
 	[Fact]
 	public void FavouritesAddAndOutOfStockCleanUp()
 	{
-		Seed("INSERT INTO Product (ProductID, [Name], Storage) VALUES (1, 'sold out', 0), (2, 'in stock', 5)");
+		TestDatabase.Seed("INSERT INTO Product (ProductID, [Name], Storage) VALUES (1, 'sold out', 0), (2, 'in stock', 5)");
 		FavoriteDB db = new FavoriteDB();
 		db.AddFavorite(1, 1, DateTime.Now);
 		db.AddFavorite(1, 2, DateTime.Now);
@@ -92,7 +83,7 @@ public class MemberDataTests
 	[Fact]
 	public void ReviewUpdateShowsOnGuestBookAndBulkDelete()
 	{
-		Seed("INSERT INTO Review (ReviewID, ProductID, Email, Body) VALUES (1, 0, 'g@x', 'hi'), (2, 0, 'h@x', 'yo'), (3, 7, 'p@x', 'good')");
+		TestDatabase.Seed("INSERT INTO Review (ReviewID, ProductID, Email, Body) VALUES (1, 0, 'g@x', 'hi'), (2, 0, 'h@x', 'yo'), (3, 7, 'p@x', 'good')");
 		ReviewDB db = new ReviewDB();
 		db.UpdateReview(1, "hello", "thanks", 1);
 		ReviewDetails review = db.GetReviewDetails(1);
@@ -111,7 +102,7 @@ public class MemberDataTests
 	[Fact]
 	public void SubAreasInSortOrder()
 	{
-		Seed("INSERT INTO ShippingArea (AreaID, [Name], ParentID, Sort) VALUES (1, '广东', 0, 1), (2, '深圳', 1, 2), (3, '广州', 1, 1), (4, '北京', 0, 2)");
+		TestDatabase.Seed("INSERT INTO ShippingArea (AreaID, [Name], ParentID, Sort) VALUES (1, '广东', 0, 1), (2, '深圳', 1, 2), (3, '广州', 1, 1), (4, '北京', 0, 2)");
 		DataTable areas = new DataTable();
 		areas.Load(new ShippingAreaDB().GetSubAreas(1));
 		Assert.Equal(new object[] { 3, "广州", 2, "深圳" }, new[] { areas.Rows[0][0], areas.Rows[0][1], areas.Rows[1][0], areas.Rows[1][1] });

@@ -18,4 +18,14 @@ public static class TestDatabase
 			new SqliteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../003_quasalin/src/Install/MeltaRo.sql")), connection).ExecuteNonQuery();
 		}
 	}
+
+	// Rows for tables, and columns, the data classes only read.
+	public static void Seed(string sql)
+	{
+		using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test.db")))
+		{
+			connection.Open();
+			new SqliteCommand(sql, connection).ExecuteNonQuery();
+		}
+	}
 }
