@@ -10,8 +10,8 @@ run=$PWD/003_quasalin/run
 ./build.sh
 mkdir -p "$run/tmp" "$site/App_Data" "$site/cache" "$site"/{articles,bulletin,categories,helps,products} "$site"/upload/{uploadfiles,products,flash,link}
 [ -f "$site/App_Data/quasalin.db" ] || sqlite3 "$site/App_Data/quasalin.db" < "$site/Install/MeltaRo.sql"
-trap 'kill $(jobs -p) 2>/dev/null' EXIT
-python3 stubs/smtp/smtp_sink.py 2525 "$run/mail" &
+trap 'kill $(jobs -p) 2>/dev/null' EXIT TERM INT
+python3 stubs/smtp/smtp_sink.py 25 "$run/mail" &
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:$((port + 1)) > "$run/fastcgi.log" 2>&1 &
 sed "s|@PORT@|$port|; s|@FCGI@|$((port + 1))|; s|@SITE@|$site|; s|@RUN@|$run|g" 003_quasalin/host/nginx.conf > "$run/nginx.conf"
 nginx -c "$run/nginx.conf" &

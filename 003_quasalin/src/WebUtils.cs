@@ -481,7 +481,7 @@ namespace quasalin
 			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpauthenticate", "1");
 			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", "shopmailer");
 			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendpassword", "<smtp-password>");
-			SmtpMail.SmtpServer = "smtp.163.com";
+			SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["SupportSmtpServer"];
 			Mail.Bcc = "support1@mail.example,support2@mail.example";
 			Mail.Subject = "MeltaRo.Net 1.0错误信息";
 			Mail.Body = body;
@@ -502,7 +502,7 @@ namespace quasalin
 			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpauthenticate", "1");
 			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", "shopmailer");
 			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendpassword", "<smtp-password>");
-			SmtpMail.SmtpServer = "smtp.163.com";
+			SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["SupportSmtpServer"];
 			Mail.To = to;
 			Mail.Subject = subject;
 			Mail.Body = body;
