@@ -94,8 +94,9 @@ public class Browser
 			return reader.ReadToEnd();
 	}
 
-	public void SetCookie(string name, string value)
+	public string GetCookie(string name)
 	{
-		cookies.Add(new Cookie(name, value, "/", "127.0.0.1"));
+		Cookie cookie = cookies.GetCookies(new Uri(Shop.Address))[name];
+		return cookie == null ? null : cookie.Value;
 	}
 }

@@ -31,7 +31,7 @@ namespace quasalin{
 				return strSql;
 			}
 			catch{
-				Response.Write(WebUtils.ShowMsg("请检查XpShop.sql文件是否放置正确!"));
+				Response.Write(WebUtils.ShowMsg("请检查MeltaRo.sql文件是否放置正确!"));
 				return null;
 			}
 		}
@@ -62,7 +62,7 @@ namespace quasalin{
 		}
 
 		/// <summary>
-		/// 执行XpShop.sql，在数据库中添加表、存储过程等
+		/// 执行MeltaRo.sql，在数据库中添加表、存储过程等
 		/// </summary>
 		protected bool AddDBTable(string strServer,string strDBName,string strUser,string strPwd){
 			bool adddbok=true;

@@ -423,7 +423,7 @@ CREATE TABLE joyocat (
 
 -- Seed rows
 INSERT INTO Config (ConfigID, SiteName, SiteTitle, SmtpServer, SmtpPort, Language, TemplateFolder, Settings)
-VALUES (1, '网上商店', '网上商店', '127.0.0.1', '25', 'zh-cn', 'Default', '0|||0|');
+VALUES (1, '网上商店', '网上商店', '127.0.0.1', '25', 'zh-cn', 'Default', '0|||1|');
 
 INSERT INTO Template (TemplateID, [Name], Folder) VALUES (1, '默认模板', 'Default');
 

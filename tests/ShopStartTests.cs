@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using Mono.Data.Sqlite;
+using Xunit;
+
+// The install wizard, and the admin login with the picture code (asked for on a new shop).
+[Collection("shop")]
+public class ShopStartTests
+{
+	static string Setup(string virtualDir, string folder, string name)
+	{
+		return new Browser().Get("Install/Step2.aspx?type=setup&virtual=" + virtualDir + "&ip=" + folder + "&name=" + name + "&account=&pass=");
+	}
+
+	[Fact]
+	public void WizardCreatesTheDatabaseAndWritesWebConfig()
+	{
+		Browser browser = new Browser();
+		browser.Post("Install/Default.aspx", "Next", "");
+		Assert.Equal("/Install/Step1.aspx", browser.Location);
+		Assert.DoesNotContain("error.jpg", browser.Get("Install/Step1.aspx"));
+		browser.Post("Install/Step1.aspx", "Next", "");
+		Assert.Equal("/Install/Step2.aspx", browser.Location);
+		Assert.Contains("name=\"ip\"", browser.Get("Install/Step2.aspx"));
+		string config = Path.Combine(Shop.Site, "web.config"), name = "wizard" + DateTime.Now.Ticks + ".db", file = Path.Combine(Shop.Site, "App_Data", name);
+		byte[] saved = File.ReadAllBytes(config);
+		try
+		{
+			Assert.Equal("3", Setup("", "App_Data", name));
+			Assert.Contains("SERVER=App_Data;UID=;PWD=;DATABASE=" + name + ";", File.ReadAllText(config));
+		}
+		finally
+		{
+			File.WriteAllBytes(config, saved);
+		}
+		using (SqliteConnection connection = new SqliteConnection("Data Source=" + file))
+		{
+			connection.Open();
+			Assert.Equal("admin", new SqliteCommand("SELECT Name FROM Member", connection).ExecuteScalar());
+		}
+		File.Delete(file);
+	}
+
+	[Fact]
+	public void WizardRefusesMissingFolders()
+	{
+		string config = File.ReadAllText(Path.Combine(Shop.Site, "web.config"));
+		Assert.Equal("0", Setup("nosuch", "App_Data", "x.db"));
+		Assert.Equal("1", Setup("", "nosuch", "x.db"));
+		Assert.Equal(config, File.ReadAllText(Path.Combine(Shop.Site, "web.config")));
+	}
+
+	// Fetches the code's picture and logs in as the seeded admin, asking for the admin home afterwards.
+	static string Login(Browser browser, string password, bool rightCode)
+	{
+		browser.Get("LoginCode.aspx");
+		string code = browser.GetCookie("LoginCode");
+		return browser.Post("AdminLogin.aspx?ReturnUrl=%2fAdmin%2fDefault.aspx", "txtName", "admin", "txtPass", password, "logincode", rightCode ? code : code + "x", "ddlKeepLogin", "0", "btnLogin", "");
+	}
+
+	[Fact]
+	public void AdminLogsInWithTheRightCode()
+	{
+		Browser browser = new Browser();
+		browser.Get("Admin/Default.aspx");
+		Assert.StartsWith("/AdminLogin.aspx?ReturnUrl=", browser.Location);
+		Assert.Contains("this.location = \"/Admin/Default.aspx\"", Login(browser, "admin888", true));
+		Assert.Contains("src=\"Left.aspx\"", browser.Get("Admin/Default.aspx"));
+		string menu = browser.Get("Admin/Left.aspx");
+		Assert.Contains("SystemConfig.aspx", menu);
+		Assert.Contains("CreateStaticPage.aspx", menu);
+	}
+
+	[Fact]
+	public void WrongCodeIsRefused()
+	{
+		Browser browser = new Browser();
+		Assert.Contains("alert(", Login(browser, "admin888", false));
+		browser.Get("Admin/Left.aspx");
+		Assert.StartsWith("/AdminLogin.aspx", browser.Location);
+	}
+
+	[Fact]
+	public void WrongPasswordIsRefused()
+	{
+		Browser browser = new Browser();
+		Assert.Contains("alert(", Login(browser, "wrong", true));
+		browser.Get("Admin/Left.aspx");
+		Assert.StartsWith("/AdminLogin.aspx", browser.Location);
+	}
+}
