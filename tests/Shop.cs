@@ -12,7 +12,9 @@ using Xunit;
 // once for every test class in the "shop" collection.
 public class Shop : IDisposable
 {
-	public const string Address = "http://127.0.0.1:18600/";
+	// SHOP_PORT moves it, for more than one checkout on a machine.
+	public static readonly string Port = Environment.GetEnvironmentVariable("SHOP_PORT") ?? "18600";
+	public static readonly string Address = "http://127.0.0.1:" + Port + "/";
 	public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../.."));
 	public static readonly string Site = Path.Combine(Root, "003_quasalin/src");
 	readonly Process process;
@@ -21,7 +23,7 @@ public class Shop : IDisposable
 	{
 		File.Delete(Path.Combine(Site, "App_Data/quasalin.db"));
 		ProcessStartInfo start = new ProcessStartInfo("bash", "start.sh") { WorkingDirectory = Root, UseShellExecute = false, RedirectStandardOutput = true };
-		start.EnvironmentVariables["PORT"] = "18600";
+		start.EnvironmentVariables["PORT"] = Port;
 		process = Process.Start(start);
 		for (DateTime end = DateTime.Now.AddMinutes(3); ; System.Threading.Thread.Sleep(1000))
 			try

@@ -19,10 +19,10 @@ public static class TestDatabase
 		}
 	}
 
-	// Rows for tables, and columns, the data classes only read.
-	public static void Seed(string sql)
+	// Rows for tables, and columns, the data classes only read; file names another database, such as the shop's.
+	public static void Seed(string sql, string file = "test.db")
 	{
-		using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "test.db")))
+		using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file)))
 		{
 			connection.Open();
 			new SqliteCommand(sql, connection).ExecuteNonQuery();

@@ -45,7 +45,7 @@ namespace System.Data.OleDb
 
 		protected override DataTable Fill()
 		{
-			return SelectCommand.Query();
+			return SelectCommand.Fill();
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace System.Data.SqlClient
 	{
 		protected override DataTable Fill()
 		{
-			return SelectCommand.Query();
+			return SelectCommand.Fill();
 		}
 	}
 }

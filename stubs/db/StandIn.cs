@@ -141,6 +141,22 @@ namespace System.Data.StandIn
 		{
 		}
 
+		// A data adapter's fill: as in ADO.NET, a closed connection is opened for it and closed again.
+		internal DataTable Fill()
+		{
+			if (Connection.Sqlite != null)
+				return Query();
+			Connection.Open();
+			try
+			{
+				return Query();
+			}
+			finally
+			{
+				Connection.Close();
+			}
+		}
+
 		internal DataTable Query()
 		{
 			if (CommandType == CommandType.StoredProcedure)

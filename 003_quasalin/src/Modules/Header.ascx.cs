@@ -122,7 +122,7 @@ namespace quasalin.Modules
             int pos3=int.Parse(s.Split('.')[2].ToString());
             int pos4=int.Parse(s.Split('.')[3].ToString());
             bool flag=true;
-            StreamReader sr=new StreamReader(MapPath("../../../country-ipv4.lst"),Encoding.Default);
+            StreamReader sr=new StreamReader(MapPath("../country-ipv4.lst"),Encoding.Default);
             string file=sr.ReadToEnd();
             sr.Close();
             // Normalizes CRLF and LF line endings to '!' so the file can be split into lines.
