@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 [Collection("shop")]
@@ -8,10 +7,10 @@ public class HomePageTests
 	[Fact]
 	public void HomePageShowsSeededProductsBulletinsNewsLinksAndPoll()
 	{
-		TestDatabase.Seed("INSERT INTO Product ([Name], IsCommend) VALUES ('首页推荐商品', 1);"
+		Shop.Seed("INSERT INTO Product ([Name], IsCommend) VALUES ('首页推荐商品', 1);"
 			+ "INSERT INTO Article (Title, ArticleCategoryID) VALUES ('首页公告', 1), ('首页新闻', 2);"
 			+ "INSERT INTO Link ([Name], Url, Home, Passed) VALUES ('首页链接', 'http://example.com/', 1, 1);"
-			+ "INSERT INTO Poll (Title, Items, IsActive) VALUES ('首页调查', '是' || char(13) || '否', 1);", Path.Combine(Shop.Site, "App_Data/quasalin.db"));
+			+ "INSERT INTO Poll (Title, Items, IsActive) VALUES ('首页调查', '是' || char(13) || '否', 1);");
 
 		string page = new Browser().Get("Default.aspx");
 

@@ -36,6 +36,15 @@ public class Shop : IDisposable
 			}
 	}
 
+	// Rows in the running shop's database.
+	public static void Seed(string sql)
+	{
+		TestDatabase.Seed(sql, Path.Combine(Site, "App_Data/quasalin.db"));
+	}
+
+	// The folder where the mail sink stores what the shop sends.
+	public static readonly string Mail = Path.Combine(Root, "003_quasalin/run/mail");
+
 	public void Dispose()
 	{
 		Process.Start("kill", process.Id.ToString()).WaitForExit();
@@ -62,14 +71,44 @@ public class Browser
 	public string Post(string path, params string[] fields)
 	{
 		StringBuilder body = new StringBuilder();
-		foreach (Match hidden in Regex.Matches(Get(path), "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
-			body.Append(hidden.Groups[1].Value + "=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(hidden.Groups[2].Value)) + "&");
-		for (int i = 0; i < fields.Length; i += 2)
-			body.Append(fields[i] + "=" + HttpUtility.UrlEncode(fields[i + 1]) + "&");
-		return Send(path, body.ToString());
+		foreach (string[] field in Form(path, fields))
+			body.Append(field[0] + "=" + HttpUtility.UrlEncode(field[1]) + "&");
+		return Send(path, Encoding.UTF8.GetBytes(body.ToString()), "application/x-www-form-urlencoded");
 	}
 
-	string Send(string path, string form)
+	// Posts the form as multipart/form-data, with one file.
+	public string Upload(string path, string fileField, string fileName, byte[] content, params string[] fields)
+	{
+		MemoryStream body = new MemoryStream();
+		Action<string> write = text => { byte[] bytes = Encoding.UTF8.GetBytes(text); body.Write(bytes, 0, bytes.Length); };
+		foreach (string[] field in Form(path, fields))
+			write("--boundary\r\nContent-Disposition: form-data; name=\"" + field[0] + "\"\r\n\r\n" + field[1] + "\r\n");
+		write("--boundary\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+		body.Write(content, 0, content.Length);
+		write("\r\n--boundary--\r\n");
+		return Send(path, body.ToArray(), "multipart/form-data; boundary=boundary");
+	}
+
+	// The page's hidden fields, then the given name/value pairs.
+	List<string[]> Form(string path, string[] fields)
+	{
+		List<string[]> form = new List<string[]>();
+		foreach (Match hidden in Regex.Matches(Get(path), "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
+			form.Add(new[] { hidden.Groups[1].Value, HttpUtility.HtmlDecode(hidden.Groups[2].Value) });
+		for (int i = 0; i < fields.Length; i += 2)
+			form.Add(new[] { fields[i], fields[i + 1] });
+		return form;
+	}
+
+	// Signs in as the seeded administrator through AdminLogin.aspx, with the picture code read from its cookie.
+	public string Login(string password = "admin888", bool rightCode = true)
+	{
+		Get("LoginCode.aspx");
+		string code = GetCookie("LoginCode");
+		return Post("AdminLogin.aspx?ReturnUrl=%2fAdmin%2fDefault.aspx", "txtName", "admin", "txtPass", password, "logincode", rightCode ? code : code + "x", "ddlKeepLogin", "0", "btnLogin", "");
+	}
+
+	string Send(string path, byte[] form, string contentType = null)
 	{
 		HttpWebRequest request = (HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : Shop.Address + path);
 		request.CookieContainer = cookies;
@@ -78,9 +117,8 @@ public class Browser
 		if (form != null)
 		{
 			request.Method = "POST";
-			request.ContentType = "application/x-www-form-urlencoded";
-			byte[] bytes = Encoding.UTF8.GetBytes(form);
-			request.GetRequestStream().Write(bytes, 0, bytes.Length);
+			request.ContentType = contentType;
+			request.GetRequestStream().Write(form, 0, form.Length);
 		}
 		HttpWebResponse response;
 		try

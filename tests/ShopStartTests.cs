@@ -53,21 +53,13 @@ public class ShopStartTests
 		Assert.Equal(config, File.ReadAllText(Path.Combine(Shop.Site, "web.config")));
 	}
 
-	// Fetches the code's picture and logs in as the seeded admin, asking for the admin home afterwards.
-	static string Login(Browser browser, string password, bool rightCode)
-	{
-		browser.Get("LoginCode.aspx");
-		string code = browser.GetCookie("LoginCode");
-		return browser.Post("AdminLogin.aspx?ReturnUrl=%2fAdmin%2fDefault.aspx", "txtName", "admin", "txtPass", password, "logincode", rightCode ? code : code + "x", "ddlKeepLogin", "0", "btnLogin", "");
-	}
-
 	[Fact]
 	public void AdminLogsInWithTheRightCode()
 	{
 		Browser browser = new Browser();
 		browser.Get("Admin/Default.aspx");
 		Assert.StartsWith("/AdminLogin.aspx?ReturnUrl=", browser.Location);
-		Assert.Contains("this.location = \"/Admin/Default.aspx\"", Login(browser, "admin888", true));
+		Assert.Contains("this.location = \"/Admin/Default.aspx\"", browser.Login());
 		Assert.Contains("src=\"Left.aspx\"", browser.Get("Admin/Default.aspx"));
 		string menu = browser.Get("Admin/Left.aspx");
 		Assert.Contains("SystemConfig.aspx", menu);
@@ -78,7 +70,7 @@ public class ShopStartTests
 	public void WrongCodeIsRefused()
 	{
 		Browser browser = new Browser();
-		Assert.Contains("alert(", Login(browser, "admin888", false));
+		Assert.Contains("alert(", browser.Login(rightCode: false));
 		browser.Get("Admin/Left.aspx");
 		Assert.StartsWith("/AdminLogin.aspx", browser.Location);
 	}
@@ -87,7 +79,7 @@ public class ShopStartTests
 	public void WrongPasswordIsRefused()
 	{
 		Browser browser = new Browser();
-		Assert.Contains("alert(", Login(browser, "wrong", true));
+		Assert.Contains("alert(", browser.Login("wrong"));
 		browser.Get("Admin/Left.aspx");
 		Assert.StartsWith("/AdminLogin.aspx", browser.Location);
 	}
