@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -10,16 +11,6 @@ namespace quasalin.Utility
 	/// </summary>
 	public class ADDB
 	{
-		private static OleDbDataReader Reader(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-		}
-
 		/// <summary>
 		/// Fields stay unset (IsOpen false) when no advert has this id.
 		/// </summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -39,35 +40,6 @@ namespace quasalin.Utility
 			OleDbCommand myCommand = List(keyword, categoryID, type, orderBy, top).SelectCommand;
 			myCommand.Connection.Open();
 			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-		}
-
-		private static object Scalar(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			object result = myCommand.ExecuteScalar();
-			myConnection.Close();
-			return result;
-		}
-
-		private static void NonQuery(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -9,22 +10,6 @@ namespace quasalin.Utility
 	/// </summary>
 	public class FiltrateIPDB
 	{
-		private static void NonQuery(string sql, object value)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
-		}
-
 		/// <summary>
 		/// Every blocked IP, newest first. The caller closes the reader.
 		/// </summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -10,23 +11,6 @@ namespace quasalin.Utility
 	/// </summary>
 	public class FlashADDB
 	{
-		private static void NonQuery(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
-		}
-
 		/// <summary>
 		/// Every image in Sort order, in Tables[0]: 0 FlashID, 1 FlashImg, 2 FlashLink, 3 Sort.
 		/// </summary>

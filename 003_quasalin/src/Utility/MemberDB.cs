@@ -1,5 +1,6 @@
 using System;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -12,35 +13,6 @@ namespace quasalin.Utility
 		private static string Encrypt(string password)
 		{
 			return WebUtils.EncryptionString(password, 32);
-		}
-
-		private static object Scalar(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			object result = myCommand.ExecuteScalar();
-			myConnection.Close();
-			return result;
-		}
-
-		private static void NonQuery(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -10,34 +11,6 @@ namespace quasalin.Utility
 	/// </summary>
 	public class ReviewDB
 	{
-		private static DataTable Table(string sql)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbDataAdapter myAdapter = new OleDbDataAdapter(sql, myConnection);
-			DataTable myTable = new DataTable();
-			myConnection.Open();
-			myAdapter.Fill(myTable);
-			myConnection.Close();
-			return myTable;
-		}
-
-		private static void NonQuery(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
-		}
-
 		/// <summary>
 		/// The newest top approved guest-book entries. The caller closes the reader.
 		/// </summary>
