@@ -23,7 +23,7 @@ namespace quasalin.Modules {
 		/// </summary>
 		public string GetBulletin(int topNum){
 			string GetBulletinStr="";
-			if (config.ShopStop==false)
+			if (config.ShopStop)
 				GetBulletinStr="<font color=red>" + config.ShopStopWords + "</font>&nbsp;&nbsp;";
 			ArticleDB ab=new ArticleDB();
 			OleDbDataReader opr=ab.GetArticles(topNum);

@@ -57,9 +57,7 @@ namespace quasalin.Modules
                     str=str+"<a href='"+dataTable.Rows[i]["Url"]+"' target="+strNewWindow+"><font color="+bgcolor4+">"+dataTable.Rows[i]["CategoryName"].ToString()+"</font></a></td></tr>";
 
                 string wtd1="_self";
-                // Article links test NewWindow against "1", whereas the category link above tests
-                // against "True".
-                if(dataTable.Rows[i]["NewWindow"].ToString()=="1")
+                if(dataTable.Rows[i]["NewWindow"].ToString()=="True")
                     wtd1="_blank";
                     
                 // Lists up to 4 articles per category in ascending order.

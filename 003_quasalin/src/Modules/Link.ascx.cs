@@ -39,7 +39,7 @@ namespace quasalin.Modules
 			{
 			  if(myData["Logo"].ToString()!="")
 			  {
-				strProdect+="<br><a href='"+AttrEncode(myData["Url"].ToString())+"' target=_blank title='"+AttrEncode(myData["Remark"].ToString())+"'><img src='"+AttrEncode(myData["Logo"].ToString())+"' border='0' hight="+config.LinkLogoHeight+" width="+config.LinkLogoWidth+"></a>";
+				strProdect+="<br><a href='"+AttrEncode(myData["Url"].ToString())+"' target=_blank title='"+AttrEncode(myData["Remark"].ToString())+"'><img src='"+AttrEncode(myData["Logo"].ToString())+"' border='0' height="+config.LinkLogoHeight+" width="+config.LinkLogoWidth+"></a>";
 			  }
 			  else
 			  {
@@ -71,7 +71,7 @@ namespace quasalin.Modules
 			{
 			    if(myData["Logo"].ToString()!="")
 				{
-					strLink+="<a href='"+AttrEncode(myData["Url"].ToString())+"' target=_blank title='"+AttrEncode(myData["Remark"].ToString())+"'><img src='"+AttrEncode(myData["Logo"].ToString())+"' border='0' hight="+config.LinkLogoHeight+" width="+config.LinkLogoWidth+"></a>";
+					strLink+="<a href='"+AttrEncode(myData["Url"].ToString())+"' target=_blank title='"+AttrEncode(myData["Remark"].ToString())+"'><img src='"+AttrEncode(myData["Logo"].ToString())+"' border='0' height="+config.LinkLogoHeight+" width="+config.LinkLogoWidth+"></a>";
 				}
 				else
 				{

@@ -16,7 +16,7 @@ namespace quasalin.Utility
 		private static NewsDetails News(string condition, int value)
 		{
 			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT TOP 1 ArticleID,ArticleCategoryID,Title,images FROM Article WHERE " + condition, myConnection);
+			OleDbCommand myCommand = new OleDbCommand("SELECT TOP 1 ArticleID,ArticleCategoryID,Title,images,Content,AddTime FROM Article WHERE " + condition, myConnection);
 			myCommand.Parameters.AddWithValue("?", value);
 			myConnection.Open();
 			OleDbDataReader myReader = myCommand.ExecuteReader();
@@ -27,6 +27,8 @@ namespace quasalin.Utility
 				details.CategoryID = myReader.GetInt32(1);
 				details.Title = myReader.GetString(2);
 				details.images = myReader.GetString(3);
+				details.Content = myReader.GetString(4);
+				details.AddTime = myReader.GetDateTime(5);
 			}
 			myReader.Close();
 			myConnection.Close();

@@ -20,5 +20,9 @@ namespace quasalin.Utility
         /// The picture's path from the shop folder, e.g. "upload/uploadfiles/a.jpg"; empty when none.
         /// </summary>
         public string images;
+
+        public string Content;
+
+        public DateTime AddTime;
     }
 }
