@@ -25,13 +25,22 @@ public class Shop : IDisposable
 		ProcessStartInfo start = new ProcessStartInfo("bash", "start.sh") { WorkingDirectory = Root, UseShellExecute = false, RedirectStandardOutput = true };
 		start.EnvironmentVariables["PORT"] = Port;
 		process = Process.Start(start);
-		for (DateTime end = DateTime.Now.AddMinutes(3); ; System.Threading.Thread.Sleep(1000))
+		process.BeginOutputReadLine();
+		WaitUntilUp();
+	}
+
+	// Until the shop answers (it compiles the site on the first request, and restarts on a change of web.config).
+	public static void WaitUntilUp()
+	{
+		Browser browser = new Browser();
+		for (DateTime end = DateTime.Now.AddMinutes(3); DateTime.Now < end; System.Threading.Thread.Sleep(1000))
 			try
 			{
-				new Browser().Get("Install/Default.aspx");
-				break;
+				browser.Get("Install/Default.aspx");
+				if (browser.Status == HttpStatusCode.OK)
+					return;
 			}
-			catch (WebException) when (DateTime.Now < end)
+			catch (WebException)
 			{
 			}
 	}
@@ -62,6 +71,7 @@ public class Browser
 {
 	readonly CookieContainer cookies = new CookieContainer();
 	public string Location;
+	public HttpStatusCode Status;
 
 	public string Get(string path)
 	{
@@ -130,6 +140,7 @@ public class Browser
 			response = (HttpWebResponse)e.Response;
 		}
 		Location = response.Headers["Location"];
+		Status = response.StatusCode;
 		using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
 			return reader.ReadToEnd();
 	}

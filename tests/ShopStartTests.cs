@@ -34,7 +34,7 @@ public class ShopStartTests
 			// The shop restarts on each change of web.config: wait for it, so the next test meets it running.
 			File.WriteAllBytes(config, saved);
 			System.Threading.Thread.Sleep(3000);
-			new Browser().Get("Install/Default.aspx");
+			Shop.WaitUntilUp();
 		}
 		using (SqliteConnection connection = new SqliteConnection("Data Source=" + file))
 		{
