@@ -62,6 +62,8 @@ public class Browser
 {
 	readonly CookieContainer cookies = new CookieContainer();
 	public string Location;
+	// Sent as the Referer header when set, as a browser sends the page a link was followed from.
+	public string Referer;
 
 	public string Get(string path)
 	{
@@ -113,6 +115,8 @@ public class Browser
 		HttpWebRequest request = (HttpWebRequest)WebRequest.Create(path.StartsWith("http") ? path : Shop.Address + path);
 		request.CookieContainer = cookies;
 		request.AllowAutoRedirect = false;
+		if (Referer != null)
+			request.Referer = Shop.Address + Referer;
 		request.Timeout = 120000;
 		if (form != null)
 		{

@@ -161,14 +161,14 @@ namespace quasalin
 					try
 					{
 						WebUtils.SendEMail( Request.QueryString["BEmail"], GetResourceString("OrderInfo"),
-							email.Centent.Replace( "[OrderNumber]", Request.QueryString["OrderID"] ).Replace( "[Pay]", string.Format("{0:f}",o.TotalPrice - o.AdvancePayment ) ).
+							email.Centent.Replace( "[OrderNumber]", db1.GetOrderNo( orderId ) ).Replace( "[Pay]", string.Format("{0:f}",o.TotalPrice - o.AdvancePayment ) ).
 							Replace( "[Order]", sb.ToString() ) );
 					}
 					catch{}
 					try
 					{
 						WebUtils.SendEMail( c.Email, GetResourceString("OrderInfo"),
-							email.Centent.Replace( "[OrderNumber]", Request.QueryString["OrderID"] ).Replace( "[Pay]", string.Format("{0:f}",o.TotalPrice - o.AdvancePayment ) ).
+							email.Centent.Replace( "[OrderNumber]", db1.GetOrderNo( orderId ) ).Replace( "[Pay]", string.Format("{0:f}",o.TotalPrice - o.AdvancePayment ) ).
 							Replace( "[Order]", sb.ToString() ) );
 					}
 					catch{}

@@ -126,7 +126,7 @@ namespace quasalin
 			string curPosition = "<a href=\"/" + ConfigurationSettings.AppSettings["ShopFolder"] + "Default.aspx\">" + GetResourceString("Home") + "</a>";
 			int catID = 0;
 			// Unlike Page_Load, a non-numeric CatID here throws rather than falling back to 0.
-			if(Request.QueryString["CatID"] != null)
+			if(Request.QueryString["CatID"] != null && Request.QueryString["CatID"] != "0" && Request.QueryString["CatID"] != "")
 			{
 				catID = int.Parse(Request.QueryString["CatID"].Trim());
 				CategoryDB catDB = new CategoryDB();
@@ -167,12 +167,12 @@ namespace quasalin
 			string strDisplay = "0 - 0";
 			int pageindex = 1;
 
-			if(Request.QueryString["CatID"] != null)
+			if(Request.QueryString["CatID"] != null && Request.QueryString["CatID"] != "0" && Request.QueryString["CatID"] != "")
 			{
 				catID = int.Parse(Request.QueryString["CatID"].Trim());
 				CategoryDB catDB = new CategoryDB();
-				// The category's own page size replaces the site-wide one whenever CatID is
-				// present.
+				// The category's own page size replaces the site-wide one whenever a category is
+				// chosen.
 				PageSize = catDB.GetCategoryDetails(catID).ProductPageSize;
 			}
 			ProductDB objProduct = new ProductDB();

@@ -137,7 +137,7 @@ namespace quasalin.Modules
                 DataTable categoryTable=categoryDB.GetCategories(getCatID);
                 if(categoryTable.Rows.Count!=0)
                     if(sort==1)
-                        returnValue = categoryTable.Rows[0][0].ToString();
+                        returnValue = categoryTable.Rows[0][1].ToString();
                     else
                         returnValue = categoryTable.Rows[0][1].ToString();
             }

@@ -19,7 +19,7 @@ namespace quasalin.Modules {
 
 			config = dbconfig.GetSystemConfig();
 
-			if(Request.QueryString["CatID"] != null) {
+			if(Request.QueryString["CatID"] != null && Request.QueryString["CatID"] != "") {
 				int catID = int.Parse(Request.QueryString["CatID"]);
 				CategoryDetails mycat = myCategory.GetCategoryDetails(catID);
 				if(mycat.Depth == 0) {
