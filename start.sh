@@ -9,6 +9,8 @@ site=$PWD/003_quasalin/src
 run=$PWD/003_quasalin/run
 ./build.sh
 mkdir -p "$run/tmp" "$site/App_Data" "$site/cache" "$site"/{articles,bulletin,categories,helps,products} "$site"/upload/{uploadfiles,flashAD,relatedImgs}
+# the code writes the same folder as Upload/ and upload/
+[ -e "$site/Upload" ] || ln -s upload "$site/Upload"
 [ -f "$site/App_Data/quasalin.db" ] || sqlite3 "$site/App_Data/quasalin.db" < "$site/Install/MeltaRo.sql"
 trap 'kill $(jobs -p) 2>/dev/null' EXIT TERM INT
 python3 stubs/smtp/smtp_sink.py 25 "$run/mail" &

@@ -28,6 +28,6 @@ public class WebUtilsTests
 		new ArticleCategoryDB().AddArticleCategory("购物指南", 4, "", true, "", "", 0, 1);
 		Assert.Equal("<a href='HelpList.aspx?id=3' target=_blank>购物指南</a>", WebUtils.GetHelp(" | "));
 		TestDatabase.Seed("UPDATE Config SET html = 'htm'");
-		Assert.Equal("<a href='help-3.htm' target=_blank>购物指南</a>", WebUtils.GetHelp(" | "));
+		Assert.Equal("<a href='helps/help_3.htm' target=_blank>购物指南</a>", WebUtils.GetHelp(" | "));
 	}
 }

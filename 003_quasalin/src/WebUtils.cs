@@ -224,7 +224,7 @@ namespace quasalin
 					if(CompanyInfomation.html=="")
 						htmtemp =htmtemp +"<a href='HelpList.aspx?id=" +dr["ArticleCategoryID"].ToString() + "' target=" + NewWindow + ">"+dr["CategoryName"].ToString()+"</a>" + compart;
 					else
-						htmtemp =htmtemp +"<a href='help-" +dr["ArticleCategoryID"].ToString() + "." + CompanyInfomation.html + "' target=" + NewWindow + ">"+dr["CategoryName"].ToString()+"</a>" + compart;
+						htmtemp =htmtemp +"<a href='helps/help_" +dr["ArticleCategoryID"].ToString() + "." + CompanyInfomation.html + "' target=" + NewWindow + ">"+dr["CategoryName"].ToString()+"</a>" + compart;
 				else
 					htmtemp =htmtemp +"<a href='"+dr["Url"]+"' target=" + NewWindow + ">"+dr["CategoryName"].ToString()+"</a>" + compart;
 

@@ -39,6 +39,7 @@ namespace quasalin.Admin
 			{
 				Response.Write( WebUtils.ShowMsg("您没有此权限，请向超级管理员申请"));
 				Response.Write( WebUtils.Redirect("Main.aspx"));
+				Response.End();
 			}
 
 			if (!IsPostBack)

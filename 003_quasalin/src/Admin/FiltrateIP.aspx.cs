@@ -35,6 +35,7 @@ namespace quasalin.Admin
 			{
 				Response.Write( WebUtils.ShowMsg("您没有此权限，请向超级管理员申请")); 
 				Response.Write( WebUtils.Redirect("Main.aspx"));
+				Response.End();
 			}
 			if(!Page.IsPostBack)
 				BinddgList();
@@ -57,7 +58,9 @@ namespace quasalin.Admin
 		{
 			FiltrateIPDB filtrateIPDB = new FiltrateIPDB();
 			OleDbDataReader odr = filtrateIPDB.GetFiltrateGarvaRen();
-			dgList.DataSource = odr;
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Load(odr);
+			dgList.DataSource = table;
 			dgList.DataBind();
 			odr.Close();
 			for(int i=0;i<dgList.Items.Count;i++)

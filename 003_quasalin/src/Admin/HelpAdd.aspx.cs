@@ -127,7 +127,7 @@ namespace quasalin.Admin
 						WebUtils.CreateHtml(url,strName,"helps/");
 
 						url = "http://"+ Request.ServerVariables["server_name"]+"/"+ System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"]+ "HelpList.aspx?id=" + ddlCategory.SelectedValue.ToString();
-						strName = "Help_"+ddlCategory.SelectedValue.ToString();
+						strName = "help_"+ddlCategory.SelectedValue.ToString();
 						WebUtils.CreateHtml(url,strName,"helps/");
 					}
 			}

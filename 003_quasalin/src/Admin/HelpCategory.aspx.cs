@@ -96,7 +96,7 @@ namespace quasalin.Admin
 					
 			//接下来删除该细类
 			articleCategoryDB.DeleteArticleCategory(int.Parse(dgCategoryList.DataKeys[e.Item.ItemIndex].ToString()));
-			WebUtils.DeleteFile("Help_"+dgCategoryList.DataKeys[e.Item.ItemIndex].ToString(),"helps/");
+			WebUtils.DeleteFile("help_"+dgCategoryList.DataKeys[e.Item.ItemIndex].ToString(),"helps/");
 			Bind();
 		}
 	

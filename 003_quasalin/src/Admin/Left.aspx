@@ -5,7 +5,7 @@
 <ul>
 <% if (IsPowerIncluded("SystemConfig")) { %><li><a href="SystemConfig.aspx" target="main">系统设置</a></li><% } %>
 <% if (IsPowerIncluded("Currency")) { %><li><a href="Currency.aspx?Action=Manage" target="main">货币管理</a></li><% } %>
-<% if (IsPowerIncluded("Email")) { %><li><a href="Email.aspx" target="main">邮件模板</a></li><% } %>
+<% if (IsPowerIncluded("Email")) { %><li><a href="Email.aspx?type=1" target="main">邮件模板</a></li><% } %>
 <% if (IsPowerIncluded("IP")) { %><li><a href="FiltrateIP.aspx" target="main">IP 过滤</a></li><% } %>
 <% if (IsPowerIncluded("Link")) { %><li><a href="Link.aspx?type=pass" target="main">友情链接</a></li><% } %>
 <% if (IsPowerIncluded("HelpCategory")) { %><li><a href="HelpCategory.aspx" target="main">帮助分类</a></li><% } %>

@@ -69,7 +69,7 @@ namespace quasalin.Modules
                     if(config.html=="")
                         str=str+"<tr><td align=center height=20  bgcolor=#FFFFFF>·<a href='HelpList.aspx?id="+dataTable.Rows[i]["ArticleCategoryID"].ToString()+"&aid="+dataTable1.Rows[j]["ArticleID"].ToString()+"' target='"+wtd1+"'><font color="+bgcolor5+">"+dataTable1.Rows[j]["Title"].ToString()+"</font></a></td></tr>";
                     else
-                        str=str+"<tr><td align=center height=20  bgcolor=#FFFFFF>·<a href='"+ShopFolder+"helps/help_"+dataTable.Rows[i]["ArticleCategoryID"].ToString()+"_"+dataTable1.Rows[j]["ArticleID"].ToString()+"."+config.html+"' target='"+wtd1+"'><font color="+bgcolor5+">"+dataTable1.Rows[j]["Title"].ToString()+"</font></a></td></tr>";
+                        str=str+"<tr><td align=center height=20  bgcolor=#FFFFFF>·<a href='"+ShopFolder+"helps/Help_"+dataTable.Rows[i]["ArticleCategoryID"].ToString()+"_"+dataTable1.Rows[j]["ArticleID"].ToString()+"."+config.html+"' target='"+wtd1+"'><font color="+bgcolor5+">"+dataTable1.Rows[j]["Title"].ToString()+"</font></a></td></tr>";
                 }
                 // Closes the inner table and the column opened at the start of this loop
                 // iteration.
