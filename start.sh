@@ -8,7 +8,9 @@ port=${PORT:-8080}
 site=$PWD/003_quasalin/src
 run=$PWD/003_quasalin/run
 ./build.sh
-mkdir -p "$run/tmp" "$site/App_Data" "$site/cache" "$site"/{articles,bulletin,categories,helps,products} "$site"/upload/{uploadfiles,flashAD,relatedImgs}
+mkdir -p "$run/tmp" "$site/App_Data" "$site/cache" "$site"/{articles,bulletin,categories,helps,products} "$site"/upload/{uploadfiles,flashAD,relatedImgs} "$site/db"
+# the code names the upload folder both upload/ and Upload/
+ln -sfn upload "$site/Upload"
 [ -f "$site/App_Data/quasalin.db" ] || sqlite3 "$site/App_Data/quasalin.db" < "$site/Install/MeltaRo.sql"
 trap 'kill $(jobs -p) 2>/dev/null' EXIT TERM INT
 python3 stubs/smtp/smtp_sink.py 25 "$run/mail" &

@@ -62,6 +62,10 @@ public class Browser
 {
 	readonly CookieContainer cookies = new CookieContainer();
 	public string Location;
+	// Set, Post and Upload send back the hidden fields of the last page received (a grid in edit mode,
+	// a search's results) instead of loading the page anew.
+	public bool OnLastPage;
+	string last;
 
 	public string Get(string path)
 	{
@@ -79,22 +83,33 @@ public class Browser
 	// Posts the form as multipart/form-data, with one file.
 	public string Upload(string path, string fileField, string fileName, byte[] content, params string[] fields)
 	{
+		return Upload(path, new[] { (fileField, fileName, content) }, fields);
+	}
+
+	// Posts the form as multipart/form-data, with its files in order (a file input left empty: name "", no bytes).
+	public string Upload(string path, (string Field, string Name, byte[] Content)[] files, params string[] fields)
+	{
 		MemoryStream body = new MemoryStream();
 		Action<string> write = text => { byte[] bytes = Encoding.UTF8.GetBytes(text); body.Write(bytes, 0, bytes.Length); };
 		foreach (string[] field in Form(path, fields))
 			write("--boundary\r\nContent-Disposition: form-data; name=\"" + field[0] + "\"\r\n\r\n" + field[1] + "\r\n");
-		write("--boundary\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
-		body.Write(content, 0, content.Length);
-		write("\r\n--boundary--\r\n");
+		foreach (var file in files)
+		{
+			write("--boundary\r\nContent-Disposition: form-data; name=\"" + file.Field + "\"; filename=\"" + file.Name + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+			body.Write(file.Content, 0, file.Content.Length);
+			write("\r\n");
+		}
+		write("--boundary--\r\n");
 		return Send(path, body.ToArray(), "multipart/form-data; boundary=boundary");
 	}
 
-	// The page's hidden fields, then the given name/value pairs.
+	// The page's hidden fields but those given (such as __EVENTTARGET), then the given name/value pairs.
 	List<string[]> Form(string path, string[] fields)
 	{
 		List<string[]> form = new List<string[]>();
-		foreach (Match hidden in Regex.Matches(Get(path), "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
-			form.Add(new[] { hidden.Groups[1].Value, HttpUtility.HtmlDecode(hidden.Groups[2].Value) });
+		foreach (Match hidden in Regex.Matches(OnLastPage ? last : Get(path), "<input[^>]*type=\"hidden\"[^>]*name=\"([^\"]+)\"[^>]*value=\"([^\"]*)\""))
+			if (Array.IndexOf(fields, hidden.Groups[1].Value) % 2 != 0)
+				form.Add(new[] { hidden.Groups[1].Value, HttpUtility.HtmlDecode(hidden.Groups[2].Value) });
 		for (int i = 0; i < fields.Length; i += 2)
 			form.Add(new[] { fields[i], fields[i + 1] });
 		return form;
@@ -131,7 +146,7 @@ public class Browser
 		}
 		Location = response.Headers["Location"];
 		using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
-			return reader.ReadToEnd();
+			return last = reader.ReadToEnd();
 	}
 
 	public string GetCookie(string name)

@@ -300,9 +300,8 @@ namespace quasalin.Admin
 				this.lblMessage.Visible=true;
 				return;
 			}
-			// The difference is checked, not the count. Because of that, 1 to 1001 passes and
-			// produces up to 1001 pages in one request.
-			if(((int.Parse(this.txt_2.Text.ToString())-int.Parse(this.txt_1.Text.ToString()))>1000))
+			// The range holds end - start + 1 pages, and at most 1000 are written in one request.
+			if(((int.Parse(this.txt_2.Text.ToString())-int.Parse(this.txt_1.Text.ToString())+1)>1000))
 			{
 				this.lblMessage.Text="每次生成的页面不能超过1000个";
 				this.lblMessage.Visible=true;
@@ -418,9 +417,7 @@ namespace quasalin.Admin
 				}
 				catch
 				{
-					url = root + "NewsShow.aspx?NewsID=" + dt.Rows[i]["ArticleID"].ToString();
 					filename = "News_" + dt.Rows[i]["ArticleID"].ToString();
-					WebUtils.CreateHtml(url,filename, @"articles/");
 					Response.Write("<script>AddText('News_" + dt.Rows[i]["ArticleID"] + ".html')</script>");
 					Response.Flush();
 					p = GetPercentage(i+1,dt.Rows.Count+1);
@@ -507,9 +504,7 @@ namespace quasalin.Admin
 						}
 						catch
 						{
-							url = root + "HelpList.aspx?id=" + helpCategories.Rows[i]["ArticleCategoryID"].ToString() + "&aid=" + helps.Rows[j]["ArticleID"].ToString();
 							filename = "Help_" + helpCategories.Rows[i]["ArticleCategoryID"].ToString() + "_" + helps.Rows[j]["ArticleID"].ToString();
-							WebUtils.CreateHtml(url,filename, @"helps/");
 							s = "<script>addLog('logMain', '<br/>" + filename + ".html 生成失败');</script>";
 							Response.Write(s);
 							Response.Flush();
@@ -518,9 +513,7 @@ namespace quasalin.Admin
 				}
 				catch
 				{
-					url = root + "HelpList.aspx?id=" + helpCategories.Rows[i]["ArticleCategoryID"].ToString();
 					filename = "help_" + helpCategories.Rows[i]["ArticleCategoryID"].ToString();
-					WebUtils.CreateHtml(url,filename, @"helps/");
 					p = GetPercentage(i+1,helpCategories.Rows.Count+1);
 					s = "<script>setPgb('pgbMain', '" + p +  "'); ";
 					s += "addLog('logMain', '<br/>" + filename + ".html 生成失败');</script>";
@@ -586,9 +579,7 @@ namespace quasalin.Admin
 				}
 				catch
 				{
-					url = root + "List.aspx?CatID=" + categories.Rows[i]["CategoryID"].ToString();
 					filename = "Category_" + categories.Rows[i]["CategoryID"].ToString();
-					WebUtils.CreateHtml(url,filename, @"categories/");
 					p = GetPercentage(i+1,categories.Rows.Count+1);
 					s = "<script>setPgb('pgbMain', '" + p +  "'); ";
 					s += "addLog('logMain', '<br/>" + filename + ".html 生成失败');</script>";
@@ -655,9 +646,7 @@ namespace quasalin.Admin
 				}
 				catch
 				{
-					url = root + "NewsCat.aspx?CatID=" + dtNews.Rows[i]["CategoryID"].ToString();
 					filename = "NewsCat_" + dtNews.Rows[i]["CategoryID"].ToString();
-					WebUtils.CreateHtml(url,filename, @"articles/");
 					Response.Write("<script>AddText('NewsCat_" + dtNews.Rows[i]["CategoryID"] + ".html')</script>");
 					Response.Flush();
 					p = GetPercentage(i+1,dtNews.Rows.Count+1);

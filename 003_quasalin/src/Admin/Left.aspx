@@ -11,7 +11,7 @@
 <% if (IsPowerIncluded("HelpCategory")) { %><li><a href="HelpCategory.aspx" target="main">帮助分类</a></li><% } %>
 <% if (IsPowerIncluded("Help")) { %><li><a href="Help.aspx" target="main">帮助管理</a></li><% } %>
 <% if (IsPowerIncluded("Product")) { %><li><a href="ProductAdd.aspx" target="main">添加商品</a></li><% } %>
-<% if (IsPowerIncluded("Review")) { %><li><a href="Review.aspx" target="main">留言管理</a></li><% } %>
+<% if (IsPowerIncluded("Review")) { %><li><a href="Review.aspx?type=product" target="main">商品评论</a></li><li><a href="Review.aspx?type=guest" target="main">留言管理</a></li><% } %>
 <% if (IsPowerIncluded("FlashAD")) { %><li><a href="FlashADManager.aspx" target="main">Flash 广告</a></li><% } %>
 <% if (IsPowerIncluded("SystemBackup")) { %><li><a href="SystemBackup.aspx" target="main">数据备份</a></li><% } %>
 <% if (IsPowerIncluded("CreateStaticPage")) { %><li><a href="CreateStaticPage.aspx" target="main">生成静态页</a></li><% } %>

@@ -111,7 +111,7 @@ namespace quasalin.Admin
 					txtScore.Text = product.Score.ToString();
 					cbxNeedAlert.Checked = product.MiniNum==-1?false:true;
 					txtMininum.Text = product.MiniNum==-1?"0":product.MiniNum.ToString();
-					cbxIsCard.Checked = !product.IsVirtual;
+					cbxIsCard.Checked = product.IsVirtual;
 					cbxForSale.Checked = product.IsForSale;
 					cbxCommend.Checked = product.IsCommend;
 					cbxSpecialOffer.Checked = product.IsSpecialOffer;
@@ -488,6 +488,8 @@ namespace quasalin.Admin
 			this.dgRelatedImgs.DeleteCommand += new DataGridCommandEventHandler(this.dgRelatedImgs_DeleteCommand);
 			this.btnAbout.Click += new System.EventHandler(this.btnAbout_Click);
 			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
+			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
+			this.dgProductList.PreRender += new System.EventHandler(this.dgProductList_PreRender);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -689,7 +691,7 @@ namespace quasalin.Admin
                                 {
                                     File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
                                     if (rbPicWatermark.Checked)
-                                        AddPicWatermark(Server.MapPath("../" + config.Path + "Upload/") + tempSImg, Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg, 1);
+                                        AddPicWatermark(Server.MapPath("../" + config.Path + "Upload/") + tempSImg, Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg, 2);
                                     else
                                         AddFontWatermark(Server.MapPath("../" + config.Path + "Upload/") + tempSImg, Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                                 }
@@ -882,7 +884,7 @@ namespace quasalin.Admin
 
 							string tempImgs = relatedImgs;
 							if (product.RelatedImgs.Length > 0)
-								tempImgs = product.RelatedImgs + "," + relatedImgs;
+								tempImgs = relatedImgs.Length > 0 ? product.RelatedImgs + "," + relatedImgs : product.RelatedImgs;
 
 							p.UpdateProduct(productID,categories,txtName.Text.Trim(),txtProductNo.Text.Trim(),txtBrand.Text.Trim(),productFields,txtShortDesc.Text.Trim(),txtUnit.Text.Trim(),decimal.Parse(txtWeight.Text.Trim()),decimal.Parse(txtMarketPrice.Text.Trim()),decimal.Parse(txtMemberPrice.Text.Trim()),int.Parse(txtScore.Text.Trim()),thumbnailImg,productImg,ftbContent.Text.Trim(),int.Parse(txtStorage.Text.Trim()),cbxNeedAlert.Checked?int.Parse(txtMininum.Text.Trim()):-1,cbxForSale.Checked,cbxCommend.Checked,cbxHot.Checked,cbxSpecialOffer.Checked,DateTime.Now,1,cbxIsCard.Checked,cbxCanReview.Checked,cbxDiscount.Checked,aboutProducts,tempImgs,int.Parse(txtMin.Text.Trim()),CustomReply);
 							txtStorage.Text = "0";
@@ -1230,7 +1232,11 @@ namespace quasalin.Admin
         public void AddFontWatermark(string sourcePicPath, string targetPath)
         {
             string postFix = sourcePicPath.Substring(sourcePicPath.LastIndexOf('.'));
-            if (postFix.Equals(".gif")) return;
+            if (postFix.Equals(".gif"))
+            {
+                File.Copy(sourcePicPath, targetPath, true);
+                return;
+            }
             
             System.Drawing.Bitmap bp;
             bp = new System.Drawing.Bitmap(sourcePicPath);
