@@ -1,10 +1,11 @@
 #!/usr/bin/env bash
 # Starts the shop on 127.0.0.1: builds it, makes the database from Install/MeltaRo.sql when there is
 # none, starts the mail sink (stubs/smtp), the FastCGI server and nginx, and prints the address.
-# PORT (default 8080) is the shop's; FastCGI takes PORT+1. Logs and mail go to 003_quasalin/run/.
+# PORT (default 80, where the shop fetches its own pages when it writes static ones) is the
+# shop's; FastCGI takes PORT+1. Logs and mail go to 003_quasalin/run/.
 set -e
 cd "$(dirname "$0")"
-port=${PORT:-8080}
+port=${PORT:-80}
 site=$PWD/003_quasalin/src
 run=$PWD/003_quasalin/run
 ./build.sh

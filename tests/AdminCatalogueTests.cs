@@ -269,6 +269,9 @@ public class AdminCatalogueTests
 					if (button == "btnCreateNewsDetails")
 						Assert.Contains("News_" + news + ".html 生成失败", log);
 				}
+				// The pages are fetched from the shop itself, at http://127.0.0.1/.
+				Assert.Contains("静态新闻乙", File.ReadAllText(Path.Combine(Shop.Site, "articles/News_" + news2 + ".html")));
+				Assert.Contains("静态分类", File.ReadAllText(Path.Combine(Shop.Site, "categories/Category_" + category + ".html")));
 			}
 			finally
 			{

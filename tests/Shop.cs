@@ -13,8 +13,8 @@ using Xunit;
 public class Shop : IDisposable
 {
 	// SHOP_PORT moves it, for more than one checkout on a machine.
-	public static readonly string Port = Environment.GetEnvironmentVariable("SHOP_PORT") ?? "18600";
-	public static readonly string Address = "http://127.0.0.1:" + Port + "/";
+	public static readonly string Port = Environment.GetEnvironmentVariable("SHOP_PORT") ?? "80";
+	public static readonly string Address = "http://127.0.0.1" + (Port == "80" ? "" : ":" + Port) + "/";
 	public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../.."));
 	public static readonly string Site = Path.Combine(Root, "003_quasalin/src");
 	readonly Process process;
