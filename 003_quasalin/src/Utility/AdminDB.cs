@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -13,13 +13,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public int GetAdminCount(int memberID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT COUNT(*) FROM Admin WHERE MemberID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", memberID);
-			myConnection.Open();
-			int count = Convert.ToInt32(myCommand.ExecuteScalar());
-			myConnection.Close();
-			return count;
+			return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM Admin WHERE MemberID = ?", memberID));
 		}
 
 		/// <summary>
@@ -27,14 +21,8 @@ namespace quasalin.Utility
 		/// </summary>
 		public AdminDetails GetAdminDetailsFromMemberID(int memberID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT Power FROM Admin WHERE MemberID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", memberID);
-			myConnection.Open();
-			object result = myCommand.ExecuteScalar();
-			myConnection.Close();
 			AdminDetails adminDetails = new AdminDetails();
-			adminDetails.Power = Convert.ToString(result);
+			adminDetails.Power = Convert.ToString(Scalar("SELECT Power FROM Admin WHERE MemberID = ?", memberID));
 			return adminDetails;
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -15,46 +16,6 @@ namespace quasalin.Utility
 		/// news module, which names it so.
 		/// </summary>
 		internal const string CategoriesSql = "SELECT ArticleCategoryID AS CategoryID,* FROM ArticleCategory WHERE Type = ?";
-
-		private static OleDbDataReader Reader(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-		}
-
-		internal static DataSet DataSet(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbDataAdapter myAdapter = new OleDbDataAdapter(sql, myConnection);
-			foreach (object value in values)
-				myAdapter.SelectCommand.Parameters.AddWithValue("?", value);
-			DataSet myDataSet = new DataSet();
-			myConnection.Open();
-			myAdapter.Fill(myDataSet);
-			myConnection.Close();
-			return myDataSet;
-		}
-
-		private static void NonQuery(string sql, params object[] values)
-		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand(sql, myConnection);
-			foreach (object value in values)
-				myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
-		}
 
 		/// <summary>
 		/// The categories of the type with this status, in Sort order. The caller closes the reader.

@@ -16,30 +16,19 @@ namespace quasalin.Utility
 		/// every category of the type, whose title holds keyword, sorted by orderBy; top 0 takes them
 		/// all. SELECT * keeps the table's column order, which WebUtils.GetNews reads by position.
 		/// </summary>
-		private static OleDbDataAdapter List(string keyword, int categoryID, int type, string orderBy, int top)
+		private static string ListSql(string orderBy, int top)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbDataAdapter myAdapter = new OleDbDataAdapter("SELECT " + (top > 0 ? "TOP " + top + " " : "") + "* FROM Article WHERE (ArticleCategoryID = ? OR ? = 0 AND ArticleCategoryID IN (SELECT ArticleCategoryID FROM ArticleCategory WHERE Type = ?)) AND Title LIKE ? " + orderBy, myConnection);
-			foreach (object value in new object[] { categoryID, categoryID, type, "%" + keyword + "%" })
-				myAdapter.SelectCommand.Parameters.AddWithValue("?", value);
-			return myAdapter;
+			return "SELECT " + (top > 0 ? "TOP " + top + " " : "") + "* FROM Article WHERE (ArticleCategoryID = ? OR ? = 0 AND ArticleCategoryID IN (SELECT ArticleCategoryID FROM ArticleCategory WHERE Type = ?)) AND Title LIKE ? " + orderBy;
 		}
 
 		internal static DataSet ListDS(string keyword, int categoryID, int type, string orderBy, int top)
 		{
-			OleDbDataAdapter myAdapter = List(keyword, categoryID, type, orderBy, top);
-			DataSet myDataSet = new DataSet();
-			myAdapter.SelectCommand.Connection.Open();
-			myAdapter.Fill(myDataSet);
-			myAdapter.SelectCommand.Connection.Close();
-			return myDataSet;
+			return DataSet(ListSql(orderBy, top), categoryID, categoryID, type, "%" + keyword + "%");
 		}
 
 		private static OleDbDataReader ListReader(string keyword, int categoryID, int type, string orderBy, int top)
 		{
-			OleDbCommand myCommand = List(keyword, categoryID, type, orderBy, top).SelectCommand;
-			myCommand.Connection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader(ListSql(orderBy, top), categoryID, categoryID, type, "%" + keyword + "%");
 		}
 
 		/// <summary>
@@ -47,11 +36,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public ArticleDetails GetArticleDetails(int articleID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT ArticleCategoryID,Title,Content,AddTime FROM Article WHERE ArticleID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", articleID);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT ArticleCategoryID,Title,Content,AddTime FROM Article WHERE ArticleID = ?", articleID);
 			ArticleDetails details = new ArticleDetails();
 			if (myReader.Read())
 			{
@@ -61,7 +46,6 @@ namespace quasalin.Utility
 				details.AddTime = myReader.GetDateTime(3);
 			}
 			myReader.Close();
-			myConnection.Close();
 			return details;
 		}
 

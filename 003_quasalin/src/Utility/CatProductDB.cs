@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -10,21 +10,7 @@ namespace quasalin.Utility
 	{
 		public void AddCatProduct(int categoryID, int productID, int status, DateTime addTime)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("INSERT INTO CatProduct (CategoryID,ProductID,Status,AddTime) VALUES (?,?,?,?)", myConnection);
-			myCommand.Parameters.AddWithValue("?", categoryID);
-			myCommand.Parameters.AddWithValue("?", productID);
-			myCommand.Parameters.AddWithValue("?", status);
-			myCommand.Parameters.AddWithValue("?", addTime);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
+			NonQuery("INSERT INTO CatProduct (CategoryID,ProductID,Status,AddTime) VALUES (?,?,?,?)", categoryID, productID, status, addTime);
 		}
 
 		/// <summary>
@@ -32,30 +18,12 @@ namespace quasalin.Utility
 		/// </summary>
 		public void DeleteCatProduct(int productID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("DELETE FROM CatProduct WHERE ProductID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", productID);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
+			NonQuery("DELETE FROM CatProduct WHERE ProductID = ?", productID);
 		}
 
 		public bool IsCatProductExist(int categoryID, int productID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT COUNT(*) FROM CatProduct WHERE CategoryID = ? AND ProductID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", categoryID);
-			myCommand.Parameters.AddWithValue("?", productID);
-			myConnection.Open();
-			int count = Convert.ToInt32(myCommand.ExecuteScalar());
-			myConnection.Close();
-			return count > 0;
+			return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM CatProduct WHERE CategoryID = ? AND ProductID = ?", categoryID, productID)) > 0;
 		}
 
 		/// <summary>
@@ -63,12 +31,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public int GetFirstProductCategoryID(int productID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT TOP 1 CategoryID FROM CatProduct WHERE ProductID = ? ORDER BY CatProductID", myConnection);
-			myCommand.Parameters.AddWithValue("?", productID);
-			myConnection.Open();
-			object result = myCommand.ExecuteScalar();
-			myConnection.Close();
+			object result = Scalar("SELECT TOP 1 CategoryID FROM CatProduct WHERE ProductID = ? ORDER BY CatProductID", productID);
 			return (result == null || result == DBNull.Value) ? 0 : Convert.ToInt32(result);
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Data.OleDb;
 using System.IO;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -264,12 +265,7 @@ namespace quasalin.Utility
 		/// </summary>
 		private void UpdateColumn(string column, string value)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("UPDATE Config SET " + column + " = ? WHERE ConfigID = 1", myConnection);
-			AddParameter(myCommand, value);
-			myConnection.Open();
-			myCommand.ExecuteNonQuery();
-			myConnection.Close();
+			NonQuery("UPDATE Config SET " + column + " = ? WHERE ConfigID = 1", value == null ? "" : value);
 		}
 	}
 }

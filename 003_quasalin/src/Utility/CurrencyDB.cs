@@ -29,11 +29,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public CurrencyDetails GetCurrencyDetails(int currencyID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT Code,Sign,Rate,IsDefault FROM Currency WHERE CurrencyID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", currencyID);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT Code,Sign,Rate,IsDefault FROM Currency WHERE CurrencyID = ?", currencyID);
 			CurrencyDetails currencyDetails = new CurrencyDetails();
 			if (myReader.Read())
 			{
@@ -43,7 +39,6 @@ namespace quasalin.Utility
 				currencyDetails.IsDefault = Convert.ToBoolean(myReader.GetValue(3));
 			}
 			myReader.Close();
-			myConnection.Close();
 			return currencyDetails;
 		}
 
@@ -53,10 +48,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetCurrencies()
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT CurrencyID,[Name],Code,Sign,Rate,IsDefault FROM Currency ORDER BY CurrencyID", myConnection);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT CurrencyID,[Name],Code,Sign,Rate,IsDefault FROM Currency ORDER BY CurrencyID");
 		}
 
 		/// <summary>

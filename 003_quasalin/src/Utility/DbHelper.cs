@@ -63,5 +63,24 @@ namespace quasalin.Utility
 				myTable.Load(myReader);
 			return myTable;
 		}
+
+		/// <summary>
+		/// Filled by a data adapter, so its one table is named "Table".
+		/// </summary>
+		internal static DataSet DataSet(string sql, params object[] values)
+		{
+			OleDbCommand myCommand = Command(sql, values);
+			DataSet myDataSet = new DataSet();
+			myCommand.Connection.Open();
+			try
+			{
+				new OleDbDataAdapter(sql, myCommand.Connection) { SelectCommand = myCommand }.Fill(myDataSet);
+			}
+			finally
+			{
+				myCommand.Connection.Close();
+			}
+			return myDataSet;
+		}
 	}
 }

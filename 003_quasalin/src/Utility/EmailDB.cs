@@ -16,16 +16,11 @@ namespace quasalin.Utility
 		/// </summary>
 		public EmailDetails GetEmailDetails(int emailID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT Content FROM Email WHERE EmailID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", emailID);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT Content FROM Email WHERE EmailID = ?", emailID);
 			EmailDetails details = new EmailDetails();
 			if (myReader.Read())
 				details.Centent = myReader.GetString(0);
 			myReader.Close();
-			myConnection.Close();
 			return details;
 		}
 
@@ -34,13 +29,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public int GetEmailIDCount(int emailID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT COUNT(*) FROM Email WHERE EmailID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", emailID);
-			myConnection.Open();
-			int count = Convert.ToInt32(myCommand.ExecuteScalar());
-			myConnection.Close();
-			return count;
+			return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM Email WHERE EmailID = ?", emailID));
 		}
 
 		public void AddEmail(int emailID, string content)

@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -10,32 +10,12 @@ namespace quasalin.Utility
 	{
 		public int GetCount(int memberID, int productID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT COUNT(*) FROM Favorite WHERE MemberID = ? AND ProductID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", memberID);
-			myCommand.Parameters.AddWithValue("?", productID);
-			myConnection.Open();
-			int count = Convert.ToInt32(myCommand.ExecuteScalar());
-			myConnection.Close();
-			return count;
+			return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM Favorite WHERE MemberID = ? AND ProductID = ?", memberID, productID));
 		}
 
 		public void AddFavorite(int memberID, int productID, DateTime addTime)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("INSERT INTO Favorite (MemberID,ProductID,AddTime) VALUES (?,?,?)", myConnection);
-			myCommand.Parameters.AddWithValue("?", memberID);
-			myCommand.Parameters.AddWithValue("?", productID);
-			myCommand.Parameters.AddWithValue("?", addTime);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
+			NonQuery("INSERT INTO Favorite (MemberID,ProductID,AddTime) VALUES (?,?,?)", memberID, productID, addTime);
 		}
 
 		/// <summary>
@@ -44,17 +24,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public void DeleteFavorite()
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("DELETE FROM Favorite WHERE ProductID IN (SELECT ProductID FROM Product WHERE Storage <= 0)", myConnection);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
+			NonQuery("DELETE FROM Favorite WHERE ProductID IN (SELECT ProductID FROM Product WHERE Storage <= 0)");
 		}
 	}
 }

@@ -15,10 +15,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetFiltrateGarvaRen()
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT * FROM FiltrateIP ORDER BY FiltrateIPID DESC", myConnection);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT * FROM FiltrateIP ORDER BY FiltrateIPID DESC");
 		}
 
 		public void AddFiltrateIP(string ip)

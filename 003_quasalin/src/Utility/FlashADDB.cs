@@ -16,13 +16,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public DataSet SearchFlashADs()
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbDataAdapter myAdapter = new OleDbDataAdapter("SELECT FlashID,FlashImg,FlashLink,Sort FROM FlashAD ORDER BY Sort,FlashID", myConnection);
-			DataSet myDataSet = new DataSet();
-			myConnection.Open();
-			myAdapter.Fill(myDataSet);
-			myConnection.Close();
-			return myDataSet;
+			return DataSet("SELECT FlashID,FlashImg,FlashLink,Sort FROM FlashAD ORDER BY Sort,FlashID");
 		}
 
 		/// <summary>
@@ -38,11 +32,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public FlashADDetails GetFlashADDetails(int flashID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT FlashImg,FlashLink FROM FlashAD WHERE FlashID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", flashID);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT FlashImg,FlashLink FROM FlashAD WHERE FlashID = ?", flashID);
 			FlashADDetails details = new FlashADDetails();
 			if (myReader.Read())
 			{
@@ -50,7 +40,6 @@ namespace quasalin.Utility
 				details.FlashLink = myReader.GetString(1);
 			}
 			myReader.Close();
-			myConnection.Close();
 			return details;
 		}
 

@@ -29,11 +29,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public MemberDetails GetMemberDetails(int memberID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT MemberID,[Name],GroupId,ICQ,MSN,QQ FROM Member WHERE MemberID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", memberID);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT MemberID,[Name],GroupId,ICQ,MSN,QQ FROM Member WHERE MemberID = ?", memberID);
 			MemberDetails memberDetails = new MemberDetails();
 			if (myReader.Read())
 			{
@@ -45,7 +41,6 @@ namespace quasalin.Utility
 				memberDetails.QQ = myReader.GetString(5);
 			}
 			myReader.Close();
-			myConnection.Close();
 			return memberDetails;
 		}
 

@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -14,12 +14,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public MemberGroupDetails GetMemberGroupDetails(int groupID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT Discount FROM MemberGroup WHERE MemberGroupID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", groupID);
-			myConnection.Open();
-			object result = myCommand.ExecuteScalar();
-			myConnection.Close();
+			object result = Scalar("SELECT Discount FROM MemberGroup WHERE MemberGroupID = ?", groupID);
 			MemberGroupDetails memberGroupDetails = new MemberGroupDetails();
 			if (result != null)
 				memberGroupDetails.Discount = result.ToString();

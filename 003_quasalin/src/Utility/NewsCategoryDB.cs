@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -39,7 +40,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public DataTable GetSortCategories(bool showAll, int rootID)
 		{
-			return ArticleCategoryDB.DataSet(ArticleCategoryDB.CategoriesSql + (showAll ? "" : " AND Status = 1") + " ORDER BY Sort", 3).Tables[0];
+			return DataSet(ArticleCategoryDB.CategoriesSql + (showAll ? "" : " AND Status = 1") + " ORDER BY Sort", 3).Tables[0];
 		}
 	}
 }

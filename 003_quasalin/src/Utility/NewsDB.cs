@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -15,11 +16,7 @@ namespace quasalin.Utility
 		/// </summary>
 		private static NewsDetails News(string condition, int value)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT TOP 1 ArticleID,ArticleCategoryID,Title,images,Content,AddTime FROM Article WHERE " + condition, myConnection);
-			myCommand.Parameters.AddWithValue("?", value);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT TOP 1 ArticleID,ArticleCategoryID,Title,images,Content,AddTime FROM Article WHERE " + condition, value);
 			NewsDetails details = new NewsDetails();
 			if (myReader.Read())
 			{
@@ -31,7 +28,6 @@ namespace quasalin.Utility
 				details.AddTime = myReader.GetDateTime(5);
 			}
 			myReader.Close();
-			myConnection.Close();
 			return details;
 		}
 
@@ -79,19 +75,7 @@ namespace quasalin.Utility
 
 		public void UpdateNewsHits(int newsID, int hits)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("UPDATE Article SET Hits = Hits + ? WHERE ArticleID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", hits);
-			myCommand.Parameters.AddWithValue("?", newsID);
-			myConnection.Open();
-			try
-			{
-				myCommand.ExecuteNonQuery();
-			}
-			finally
-			{
-				myConnection.Close();
-			}
+			NonQuery("UPDATE Article SET Hits = Hits + ? WHERE ArticleID = ?", hits, newsID);
 		}
 
 		public DataTable GetNewsIDs()

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -15,11 +16,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OrderDetails GetOrderDetails(int orderID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT ProductPrice,CustomItemPrice,ShipPrice,TotalPrice,AdvancePayment,BuyerName,BuyerPhone,BuyerEmail,BuyerAddress,BuyerPostalcode,ReceiverName,ReceiverPhone,ReceiverEmail,ReceiverAddress,ReceiverPostalcode,ShipTime,OrderTime,Remark FROM Orders WHERE OrderID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", orderID);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT ProductPrice,CustomItemPrice,ShipPrice,TotalPrice,AdvancePayment,BuyerName,BuyerPhone,BuyerEmail,BuyerAddress,BuyerPostalcode,ReceiverName,ReceiverPhone,ReceiverEmail,ReceiverAddress,ReceiverPostalcode,ShipTime,OrderTime,Remark FROM Orders WHERE OrderID = ?", orderID);
 			OrderDetails orderDetails = new OrderDetails();
 			if (myReader.Read())
 			{
@@ -43,19 +40,12 @@ namespace quasalin.Utility
 				orderDetails.Remark = myReader.GetString(17);
 			}
 			myReader.Close();
-			myConnection.Close();
 			return orderDetails;
 		}
 
 		public string GetOrderNo(int orderID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT OrderNo FROM Orders WHERE OrderID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", orderID);
-			myConnection.Open();
-			string orderNo = Convert.ToString(myCommand.ExecuteScalar());
-			myConnection.Close();
-			return orderNo;
+			return Convert.ToString(Scalar("SELECT OrderNo FROM Orders WHERE OrderID = ?", orderID));
 		}
 
 		/// <summary>
@@ -64,11 +54,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetOrderItems(int orderID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT OrderProductID,ProductID,ProductName,Quantity,UnitPrice,SubPrice FROM OrderProduct WHERE OrderID = ? ORDER BY OrderProductID", myConnection);
-			myCommand.Parameters.AddWithValue("?", orderID);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT OrderProductID,ProductID,ProductName,Quantity,UnitPrice,SubPrice FROM OrderProduct WHERE OrderID = ? ORDER BY OrderProductID", orderID);
 		}
 
 		/// <summary>
@@ -77,11 +63,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetOrderProductItems(int orderProductID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT ItemID,OrderProductID,Quantity,FieldItemID,ItemName,Price FROM OrderProductItems WHERE OrderProductID = ? ORDER BY ItemID", myConnection);
-			myCommand.Parameters.AddWithValue("?", orderProductID);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT ItemID,OrderProductID,Quantity,FieldItemID,ItemName,Price FROM OrderProductItems WHERE OrderProductID = ? ORDER BY ItemID", orderProductID);
 		}
 	}
 }

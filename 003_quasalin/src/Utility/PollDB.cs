@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -16,11 +17,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetPolls(int isActive)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT * FROM Poll WHERE IsActive = ? ORDER BY PollID DESC", myConnection);
-			myCommand.Parameters.AddWithValue("?", isActive);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT * FROM Poll WHERE IsActive = ? ORDER BY PollID DESC", isActive);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -14,25 +15,13 @@ namespace quasalin.Utility
 		/// </summary>
 		public string GetProductFieldName(int fieldID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT FieldName FROM ProductField WHERE ProductFieldID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", fieldID);
-			myConnection.Open();
-			object result = myCommand.ExecuteScalar();
-			myConnection.Close();
+			object result = Scalar("SELECT FieldName FROM ProductField WHERE ProductFieldID = ?", fieldID);
 			return result == null ? "" : result.ToString();
 		}
 
 		public bool IsProductFieldExist(int fieldID, int fieldType)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT COUNT(*) FROM ProductField WHERE ProductFieldID = ? AND FieldType = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", fieldID);
-			myCommand.Parameters.AddWithValue("?", fieldType);
-			myConnection.Open();
-			int count = Convert.ToInt32(myCommand.ExecuteScalar());
-			myConnection.Close();
-			return count > 0;
+			return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM ProductField WHERE ProductFieldID = ? AND FieldType = ?", fieldID, fieldType)) > 0;
 		}
 
 		/// <summary>
@@ -41,12 +30,7 @@ namespace quasalin.Utility
 		public ProductFieldDetails GetProductFieldDetails(int fieldID, int fieldType)
 		{
 			ProductFieldDetails details = new ProductFieldDetails();
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT ProductFieldID,FieldName,FieldValues FROM ProductField WHERE ProductFieldID = ? AND FieldType = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", fieldID);
-			myCommand.Parameters.AddWithValue("?", fieldType);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT ProductFieldID,FieldName,FieldValues FROM ProductField WHERE ProductFieldID = ? AND FieldType = ?", fieldID, fieldType);
 			if(myReader.Read())
 			{
 				details.ProductFieldID = myReader.GetInt32(0);
@@ -54,7 +38,6 @@ namespace quasalin.Utility
 				details.FieldValues = myReader.GetValue(2).ToString();
 			}
 			myReader.Close();
-			myConnection.Close();
 			return details;
 		}
 
@@ -63,12 +46,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public string GetProductFieldValues(int fieldID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT FieldValues FROM ProductField WHERE ProductFieldID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", fieldID);
-			myConnection.Open();
-			object result = myCommand.ExecuteScalar();
-			myConnection.Close();
+			object result = Scalar("SELECT FieldValues FROM ProductField WHERE ProductFieldID = ?", fieldID);
 			return result == null ? "" : result.ToString();
 		}
 	}

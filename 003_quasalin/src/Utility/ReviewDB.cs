@@ -16,10 +16,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetDefaultReviews(int top)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT TOP " + top + " * FROM Review WHERE ProductID = 0 AND Status = 1 ORDER BY ReviewID DESC", myConnection);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT TOP " + top + " * FROM Review WHERE ProductID = 0 AND Status = 1 ORDER BY ReviewID DESC");
 		}
 
 		/// <summary>
@@ -43,11 +40,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public ReviewDetails GetReviewDetails(int reviewID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT Status,Email FROM Review WHERE ReviewID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", reviewID);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT Status,Email FROM Review WHERE ReviewID = ?", reviewID);
 			ReviewDetails reviewDetails = new ReviewDetails();
 			if (myReader.Read())
 			{
@@ -55,7 +48,6 @@ namespace quasalin.Utility
 				reviewDetails.Email = myReader.GetString(1);
 			}
 			myReader.Close();
-			myConnection.Close();
 			return reviewDetails;
 		}
 
@@ -69,13 +61,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public int GetProductIDByReviewID(int reviewID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT ProductID FROM Review WHERE ReviewID = ?", myConnection);
-			myCommand.Parameters.AddWithValue("?", reviewID);
-			myConnection.Open();
-			int productID = Convert.ToInt32(myCommand.ExecuteScalar());
-			myConnection.Close();
-			return productID;
+			return Convert.ToInt32(Scalar("SELECT ProductID FROM Review WHERE ReviewID = ?", reviewID));
 		}
 
 		public void DeleteReview(int reviewID)

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -15,11 +16,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetSubAreas(int parentID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT AreaID,[Name] FROM ShippingArea WHERE ParentID = ? ORDER BY Sort,AreaID", myConnection);
-			myCommand.Parameters.AddWithValue("?", parentID);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT AreaID,[Name] FROM ShippingArea WHERE ParentID = ? ORDER BY Sort,AreaID", parentID);
 		}
 	}
 }

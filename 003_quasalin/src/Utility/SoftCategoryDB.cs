@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -15,10 +16,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetTopCategories()
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT * FROM SoftCategory WHERE ParentID = 0 AND IsActive = 1 ORDER BY Sort,CategoryID", myConnection);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT * FROM SoftCategory WHERE ParentID = 0 AND IsActive = 1 ORDER BY Sort,CategoryID");
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -16,17 +17,8 @@ namespace quasalin.Utility
 		/// </summary>
 		public DataSet SearchSoftwares(string keyword, int categoryID, int top, string orderBy)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
 			string sql = "SELECT " + (top > 0 ? "TOP " + top + " " : "") + "* FROM SoftInfo WHERE SoftName LIKE ?" + (categoryID != 0 ? " AND CategoryID = ?" : "") + " " + orderBy;
-			OleDbDataAdapter myAdapter = new OleDbDataAdapter(sql, myConnection);
-			myAdapter.SelectCommand.Parameters.AddWithValue("?", "%" + keyword + "%");
-			if (categoryID != 0)
-				myAdapter.SelectCommand.Parameters.AddWithValue("?", categoryID);
-			DataSet myDataSet = new DataSet();
-			myConnection.Open();
-			myAdapter.Fill(myDataSet);
-			myConnection.Close();
-			return myDataSet;
+			return categoryID != 0 ? DataSet(sql, "%" + keyword + "%", categoryID) : DataSet(sql, "%" + keyword + "%");
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
+using static quasalin.Utility.DbHelper;
 
 namespace quasalin.Utility
 {
@@ -14,10 +15,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OleDbDataReader GetTemplates()
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT TemplateID,[Name],Folder FROM Template ORDER BY TemplateID", myConnection);
-			myConnection.Open();
-			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			return Reader("SELECT TemplateID,[Name],Folder FROM Template ORDER BY TemplateID");
 		}
 	}
 }
