@@ -226,10 +226,12 @@ public class AdminCatalogueTests
 	public void StaticPagesOfEachKindAreWrittenAndTheProductRangeIsChecked()
 	{
 		Shop.Seed("INSERT INTO Product ([Name], IsForSale) VALUES ('静态商品', 1);"
-			+ "INSERT INTO Article (Title, ArticleCategoryID) VALUES ('静态新闻甲', 2), ('静态新闻乙', 2), ('静态公告', 1);"
+			+ "INSERT INTO Article (Title, Content, ArticleCategoryID) VALUES ('静态新闻甲', '', 2), ('静态新闻乙', '', 2), ('静态公告', '静态公告正文', 1);"
+			+ "INSERT INTO Review ([Name], Body, ProductID, Status) VALUES ('静态访客', '静态留言', 0, 1);"
 			+ "INSERT INTO ArticleCategory (CategoryName, Type) VALUES ('静态帮助', 4)");
 		string category = NewCategory("静态分类"), help = Scalar("SELECT MAX(ArticleCategoryID) FROM ArticleCategory");
-		Shop.Seed("INSERT INTO Article (Title, ArticleCategoryID) VALUES ('静态帮助文章', " + help + ")");
+		Shop.Seed("INSERT INTO Article (Title, Content, ArticleCategoryID) VALUES ('静态帮助文章', '静态帮助正文', " + help + ");"
+			+ "INSERT INTO CatProduct (CategoryID, ProductID) SELECT " + category + ", ProductID FROM Product WHERE [Name] = '静态商品'");
 		Func<string, string> article = title => Scalar("SELECT ArticleID FROM Article WHERE Title = '" + title + "'");
 		string product = Scalar("SELECT ProductID FROM Product WHERE [Name] = '静态商品'"), news = article("静态新闻甲"), news2 = article("静态新闻乙");
 		Browser admin = Admin();
@@ -270,8 +272,10 @@ public class AdminCatalogueTests
 						Assert.Contains("News_" + news + ".html 生成失败", log);
 				}
 				// The pages are fetched from the shop itself, at http://127.0.0.1/.
-				Assert.Contains("静态新闻乙", File.ReadAllText(Path.Combine(Shop.Site, "articles/News_" + news2 + ".html")));
-				Assert.Contains("静态分类", File.ReadAllText(Path.Combine(Shop.Site, "categories/Category_" + category + ".html")));
+				foreach (var (file, shown) in new[] { ("articles/News_" + news2, "静态新闻乙"), ("categories/Category_" + category, "静态分类"), ("products/Product_" + product, "静态商品"),
+					("NewProducts", "静态商品"), ("Price", "静态商品"), ("Guest", "静态留言"), ("helps/HelpList", "静态帮助文章"), ("helps/help_" + help, "静态帮助文章"),
+					("helps/Help_" + help + "_" + article("静态帮助文章"), "静态帮助正文"), ("bulletin/Bulletin_" + article("静态公告"), "静态公告正文") })
+					Assert.Contains(shown, File.ReadAllText(Path.Combine(Shop.Site, file + ".html")));
 			}
 			finally
 			{

@@ -125,6 +125,31 @@ public class CatalogueTests
 	}
 
 	[Fact]
+	public void ShowGivesTheProductWithItsPicturesAndThePricesListShows()
+	{
+		Shop.Seed("UPDATE Product SET ProductNo = 'NO7001', Brand = 'BrandA', ProductImg = 'a_b.jpg', RelatedImgs = 'r1.jpg,r2.jpg', ShortDesc = '短介绍', Description = '详细介绍' WHERE ProductID = 7001");
+		Browser browser = new Browser();
+		SignIn(browser);
+		browser.Referer = "List.aspx";
+		browser.Get("Actions.aspx?action=Currency&curr=USX");
+
+		string page = browser.Get("Show.aspx?PID=7001");
+		foreach (string shown in new[] { "<h2>PhoneA</h2>", "NO7001 BrandA", "'upload/a_b.jpg'", "'upload/relatedImgs/r2.jpg'", "短介绍", "详细介绍", "市场价：US$ 180.00", "会员价：US$ 135.00" })
+			Assert.Contains(shown, page);
+	}
+
+	[Fact]
+	public void PriceListsTheProductsOnSaleWithTheirPages()
+	{
+		Shop.Seed("INSERT OR IGNORE INTO Product (ProductID, [Name], IsForSale) VALUES (7006, 'PhoneOff', 0); INSERT OR IGNORE INTO CatProduct (CatProductID, CategoryID, ProductID) VALUES (7006, 7003, 7006);");
+
+		string page = new Browser().Get("Price.aspx");
+		Assert.Contains("<a href='Show.aspx?PID=7004'>PhoneD</a>", page);
+		Assert.Contains("会员价：￥ 400.00", page);
+		Assert.DoesNotContain("PhoneOff", page);
+	}
+
+	[Fact]
 	public void CartQuantityLineDeleteAndEmptyCartShowInListTotals()
 	{
 		Browser browser = new Browser();

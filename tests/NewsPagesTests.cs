@@ -104,6 +104,41 @@ public class NewsPagesTests
 		Assert.Equal((hits + 1).ToString(), Scalar("SELECT Hits FROM Article WHERE ArticleID = 7002"));
 	}
 
+	[Fact]
+	public void HelpListShowsEveryCategoryOneCategoryOrOneArticle()
+	{
+		Shop.Seed("INSERT INTO ArticleCategory (ArticleCategoryID, CategoryName, Type, Sort) VALUES (704, '购物帮助', 4, 704), (705, '配送帮助', 4, 705);"
+			+ "INSERT INTO Article (ArticleID, Title, Content, ArticleCategoryID) VALUES (7008, '如何购物', '购物正文', 704), (7009, '如何配送', '配送正文', 705);");
+
+		string all = new Browser().Get("HelpList.aspx");
+		Assert.Contains("<a href='HelpList.aspx?id=704&aid=7008'>如何购物</a>", all);
+		Assert.Contains("如何配送", all);
+		string one = new Browser().Get("HelpList.aspx?id=704");
+		Assert.Contains("如何购物", one);
+		Assert.DoesNotContain("如何配送", one);
+		Assert.Contains("<h2>如何购物</h2>\n<div>购物正文</div>", new Browser().Get("HelpList.aspx?id=704&aid=7008"));
+	}
+
+	[Fact]
+	public void BulletinShowsTitleDateAndText()
+	{
+		Shop.Seed("INSERT INTO Article (ArticleID, Title, Content, ArticleCategoryID, AddTime) VALUES (7010, '公告标题', '公告正文', 1, '2026-01-02 08:00:00');");
+
+		string page = new Browser().Get("Bulletin.aspx?id=7010");
+		foreach (string shown in new[] { "<h2>公告标题</h2>", "2026-01-02", "公告正文" })
+			Assert.Contains(shown, page);
+	}
+
+	[Fact]
+	public void GuestShowsTheApprovedEntries()
+	{
+		Shop.Seed("INSERT INTO Review (ReviewID, [Name], Body, ProductID, Status) VALUES (7001, '留言人', '已审留言', 0, 1), (7002, '留言人', '未审留言', 0, 0);");
+
+		string page = new Browser().Get("Guest.aspx");
+		Assert.Contains("已审留言", page);
+		Assert.DoesNotContain("未审留言", page);
+	}
+
 	static string Passport(Browser browser, string action, string name, string query, string md5 = null)
 	{
 		if (md5 == null)

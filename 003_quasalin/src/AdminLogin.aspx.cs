@@ -222,7 +222,7 @@ namespace quasalin
                 try
                 {
 
-                    url = website + "NewProducts.aspx";
+                    url = website + "ListOther.aspx?Type=new";
                     WebUtils.CreateHtml1(url, "NewProducts", shopFolder);
                 }
                 catch
@@ -231,7 +231,7 @@ namespace quasalin
                 try
                 {
 
-                    url = website + "CommendProducts.aspx";
+                    url = website + "ListOther.aspx?Type=commend";
                     WebUtils.CreateHtml1(url, "CommendProducts", shopFolder);
                 }
                 catch
@@ -240,7 +240,7 @@ namespace quasalin
                 try
                 {
 
-                    url = website + "SpecialProducts.aspx";
+                    url = website + "ListOther.aspx?Type=special";
                     WebUtils.CreateHtml1(url, "SpecialProducts", shopFolder);
                 }
                 catch
@@ -249,7 +249,7 @@ namespace quasalin
                 try
                 {
 
-                    url = website + "HotProducts.aspx";
+                    url = website + "ListOther.aspx?Type=hot";
                     WebUtils.CreateHtml1(url, "HotProducts", shopFolder);
                 }
                 catch

@@ -123,7 +123,7 @@ namespace quasalin.Admin
 			}
 			// 生成最新商品文件
 			try{
-				url = root + "NewProducts.aspx";
+				url = root + "ListOther.aspx?Type=new";
 				WebUtils.CreateHtml(url,"NewProducts", "");
 				p = GetPercentage(2,11);
 				s = "<script>setPgb('pgbMain', '" + p +  "'); ";
@@ -139,7 +139,7 @@ namespace quasalin.Admin
 			}
 			// 生成推荐商品文件
 			try{
-				url =  root + "CommendProducts.aspx";
+				url =  root + "ListOther.aspx?Type=commend";
 				WebUtils.CreateHtml(url,"CommendProducts", "");
 				p = GetPercentage(3,11);
 				s = "<script>setPgb('pgbMain', '" + p +  "'); ";
@@ -155,7 +155,7 @@ namespace quasalin.Admin
 			}
 			// 生成特价商品文件
 			try{
-				url = root + "SpecialProducts.aspx";
+				url = root + "ListOther.aspx?Type=special";
 				WebUtils.CreateHtml(url,"SpecialProducts", "");
 				p = GetPercentage(4,11);
 				s = "<script>setPgb('pgbMain', '" + p +  "'); ";
@@ -171,7 +171,7 @@ namespace quasalin.Admin
 			}
 			//生成推荐文件
 			try{
-				url = root + "HotProducts.aspx";
+				url = root + "ListOther.aspx?Type=hot";
 				WebUtils.CreateHtml(url,"HotProducts", "");
 				p = GetPercentage(5,11);
 				s = "<script>setPgb('pgbMain', '" + p +  "'); ";
@@ -786,7 +786,7 @@ namespace quasalin.Admin
 			}
 			// 生成最新商品文件
 			try{
-				url = root + "NewProducts.aspx";
+				url = root + "ListOther.aspx?Type=new";
 				WebUtils.CreateHtml(url,"NewProducts", "");
 				p = GetPercentage(2,11);
 				s = "<script>setPgb('pgbMain', '" + p +  "'); ";
@@ -802,7 +802,7 @@ namespace quasalin.Admin
 			}
 			// 生成推荐商品文件
 			try{
-				url =  root + "CommendProducts.aspx";
+				url =  root + "ListOther.aspx?Type=commend";
 				WebUtils.CreateHtml(url,"CommendProducts", "");
 				p = GetPercentage(3,11);
 				s = "<script>setPgb('pgbMain', '" + p +  "'); ";
@@ -818,7 +818,7 @@ namespace quasalin.Admin
 			}
 			// 生成特价商品文件
 			try{
-				url = root + "SpecialProducts.aspx";
+				url = root + "ListOther.aspx?Type=special";
 				WebUtils.CreateHtml(url,"SpecialProducts", "");
 				p = GetPercentage(4,11);
 				s = "<script>setPgb('pgbMain', '" + p +  "'); ";
@@ -834,7 +834,7 @@ namespace quasalin.Admin
 			}
 			//生成推荐文件
 			try{
-				url = root + "HotProducts.aspx";
+				url = root + "ListOther.aspx?Type=hot";
 				WebUtils.CreateHtml(url,"HotProducts", "");
 				p = GetPercentage(5,11);
 				s = "<script>setPgb('pgbMain', '" + p +  "'); ";

@@ -909,26 +909,26 @@ namespace quasalin.Admin
 								WebUtils.CreateHtml(url , "Index" , "");}catch{}
 
 							try{
-								url = shopPath + "NewProducts.aspx";
+								url = shopPath + "ListOther.aspx?Type=new";
 								WebUtils.CreateHtml(url , "NewProducts" , "");}catch{}
 
 							if (cbxCommend.Checked)
 							{						
 								try{
-									url = shopPath + "CommendProducts.aspx";
+									url = shopPath + "ListOther.aspx?Type=commend";
 									WebUtils.CreateHtml(url , "CommendProducts" , "");}catch{}
 							}
 											
 							if (cbxSpecialOffer.Checked)
 							{
 								try{
-									url = shopPath + "SpecialProducts.aspx";
+									url = shopPath + "ListOther.aspx?Type=special";
 									WebUtils.CreateHtml(url , "SpecialProducts" , "");}catch{}
 							}
 							if (cbxHot.Checked)
 							{
 								try{
-									url = shopPath + "HotProducts.aspx";
+									url = shopPath + "ListOther.aspx?Type=hot";
 									WebUtils.CreateHtml(url , "HotProducts" , "");}catch{}
 							}
 							try{
