@@ -193,6 +193,9 @@ public class AdminCatalogueTests
 		admin.Post("Admin/FlashADManager.aspx", "sort1", "2", "sort2", "1", "btnSaveSort", "保存排序");
 		string list = admin.Get("Admin/FlashADManager.aspx");
 		Assert.True(list.IndexOf("second.example") < list.IndexOf("first.example"));
+		// The home page links each picture to its address, in the saved order.
+		string home = new Browser().Get("Default.aspx");
+		Assert.InRange(home.IndexOf("<a href='http://second.example/'><img src='Upload/flashAD/" + secondImage + "'"), 0, home.IndexOf("<a href='http://first.example/'><img src='Upload/flashAD/"));
 
 		admin.Upload("Admin/FlashAD.aspx?FlashID=" + first, "File2", "", new byte[0], "txtLink", "http://edited.example/", "btnSave", "修改");
 		Assert.Equal("http://edited.example/", Scalar("SELECT FlashLink FROM FlashAD WHERE FlashID = " + first));

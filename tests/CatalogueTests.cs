@@ -243,7 +243,7 @@ public class CatalogueTests
 	public void AjaxDeletesTheInstallFolder()
 	{
 		string install = Path.Combine(Shop.Site, "Install");
-		string[] files = Directory.GetFiles(install);
+		string[] files = Directory.GetFiles(install, "*", SearchOption.AllDirectories);
 		byte[][] contents = files.Select(File.ReadAllBytes).ToArray();
 		try
 		{
@@ -252,9 +252,11 @@ public class CatalogueTests
 		}
 		finally
 		{
-			Directory.CreateDirectory(install);
 			for (int i = 0; i < files.Length; i++)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(files[i]));
 				File.WriteAllBytes(files[i], contents[i]);
+			}
 		}
 	}
 }

@@ -40,8 +40,9 @@ public class DataTests
 		Assert.Equal(music + "," + novels, db.GetCategoryDetails(music).ChildIDs);
 		Assert.Equal("0," + music, db.GetCategoryDetails(novels).ParentPath);
 		int topCount = 0;
-		DataTable firstPage = db.GetSortCategories(0, 1, 1, ref topCount);
-		Assert.Equal(2, topCount);
+		// After the seed's two top categories, which sort first.
+		DataTable firstPage = db.GetSortCategories(0, 3, 1, ref topCount);
+		Assert.Equal(4, topCount);
 		Assert.Equal(new object[] { music, novels }, new[] { firstPage.Rows[0][0], firstPage.Rows[1][0] });
 
 		db.DeleteCategory(music);

@@ -67,6 +67,14 @@ public class ShopStartTests
 	}
 
 	[Fact]
+	public void AdminSignedInWithoutAReturnAddressLandsOnTheHomePage()
+	{
+		Browser browser = new Browser();
+		browser.Get("LoginCode.aspx");
+		Assert.Contains("this.location = \"/Default.aspx\"", browser.Post("AdminLogin.aspx", "txtName", "admin", "txtPass", "admin888", "logincode", browser.GetCookie("LoginCode"), "ddlKeepLogin", "0", "btnLogin", ""));
+	}
+
+	[Fact]
 	public void WrongCodeIsRefused()
 	{
 		Browser browser = new Browser();

@@ -26,8 +26,9 @@ public class WebUtilsTests
 	public void GetHelpLinksByTheHtmlSetting()
 	{
 		new ArticleCategoryDB().AddArticleCategory("购物指南", 4, "", true, "", "", 0, 1);
-		Assert.Equal("<a href='HelpList.aspx?id=3' target=_blank>购物指南</a>", WebUtils.GetHelp(" | "));
+		object id = new ArticleCategoryDB().GetHelpCategoryIDs().Rows[0]["ArticleCategoryID"];
+		Assert.Equal("<a href='HelpList.aspx?id=" + id + "' target=_blank>购物指南</a>", WebUtils.GetHelp(" | "));
 		TestDatabase.Seed("UPDATE Config SET html = 'htm'");
-		Assert.Equal("<a href='helps/help_3.htm' target=_blank>购物指南</a>", WebUtils.GetHelp(" | "));
+		Assert.Equal("<a href='helps/help_" + id + ".htm' target=_blank>购物指南</a>", WebUtils.GetHelp(" | "));
 	}
 }

@@ -132,7 +132,7 @@ namespace quasalin
                                 if (config.html != "")
                                     Response.Write(WebUtils.Redirect("/" + System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"] + "Index.html"));
                                 else
-                                    Response.Write(WebUtils.Redirect("/" + System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"] + "default.aspx"));
+                                    Response.Write(WebUtils.Redirect("/" + System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"] + "Default.aspx"));
                             }
                         }
                         else
@@ -185,7 +185,7 @@ namespace quasalin
                             if (config.html != "")
                                 Response.Write(WebUtils.Redirect("/" + System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"] + "Index.html"));
                             else
-                                Response.Write(WebUtils.Redirect("/" + System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"] + "default.aspx"));
+                                Response.Write(WebUtils.Redirect("/" + System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"] + "Default.aspx"));
                         }
                     }
                     else

@@ -32,6 +32,8 @@ function pophtml(id) { window.open('pollView.aspx?pollID=' + id, 'poll', 'resiza
 <uc:NavBar ID="ucNavBar" runat="server" />
 <uc:Currency ID="ucCurrency" runat="server" />
 <uc:Bulletin ID="ucBulletin" runat="server" />
+<div><% string[] flashImgs = quasalin.WebUtils.GetflashADsImg().Split('|'), flashLinks = quasalin.WebUtils.GetflashADsLink().Split('|');
+for (int i = 0; i < flashImgs.Length && flashImgs[i] != ""; i++) { %><a href='<%= flashLinks[i] %>'><img src='<%= flashImgs[i] %>' alt='' /></a><% } %></div>
 <table width="100%">
 	<tr valign="top">
 		<td width="20%">

@@ -122,7 +122,7 @@ namespace quasalin.Admin
   /// </summary>
   private void btnCancel_Click(object sender, System.EventArgs e)
   {
-   Response.Redirect("main.aspx");
+   Response.Redirect("Main.aspx");
   }
 
   private void Page_Load(object sender, System.EventArgs e)

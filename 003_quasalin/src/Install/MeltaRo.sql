@@ -445,3 +445,6 @@ INSERT INTO Email (EmailID, Content) VALUES
 
 -- No admin page adds bulletin or news categories.
 INSERT INTO ArticleCategory (ArticleCategoryID, CategoryName, Type, Sort) VALUES (1, '网站公告', 1, 1), (2, '新闻动态', 3, 2);
+-- The categories the navigation bar (Modules/NavBar.ascx.cs) names by id.
+INSERT INTO ArticleCategory (ArticleCategoryID, CategoryName, Type, Sort) VALUES (12, '行内新闻', 3, 12), (13, '手机导购', 3, 13), (14, '手机评测', 3, 14), (16, '下载中心', 3, 16);
+INSERT INTO Category (CategoryID, [Name], ParentPath, ChildIDs, Depth, Sort) VALUES (18, '手机大全', '0', '18', 0, 18), (19, '精品配件', '0', '19', 0, 19);
