@@ -16,14 +16,6 @@ namespace quasalin.Utility
 		/// </summary>
 		private const int FreeProductNum = 50;
 
-		/// <summary>
-		/// Null becomes an empty string, because the text columns are NOT NULL.
-		/// </summary>
-		private static void AddParameter(OleDbCommand command, object value)
-		{
-			command.Parameters.AddWithValue("?", value == null ? "" : value);
-		}
-
 		public ConfigDetails GetSystemConfig()
 		{
 			return GetConfigDetails(1);
@@ -35,11 +27,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public ConfigDetails GetConfigDetails(int configID)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("SELECT SiteName,SiteUrl,CompanyName,Linkman,Phone,Mobile,Email,Postalcode,Address,SiteLogo,SiteTitle,MetaDescription,MetaKeywords,Copyright,SmtpServer,SmtpAccount,SmtpPassword,SmtpMailbox,SmtpPort,SmtpValidate,MarkUnit,ShopStop,ShopStopWords,UseCache,CacheTime,LinkAllowApply,LinkLogoWidth,LinkLogoHeight,ProductPageSize,BulletinSizeInIndex,NewProductSizeInIndex,HotProductSizeInIndex,CommendProductSizeInIndex,DiscountProductSizeInIndex,Language,TemplateFolder,DefaultHeadAD,StorageAlert,Settings,html,SCode,PhoneMessage,uKeyEnabled,WatermarkText,MemberShowPrice,ShowSort,UKeyCode,Path,AliPayOpen,AliPayButtonImage FROM Config WHERE ConfigID = ?", myConnection);
-			AddParameter(myCommand, configID);
-			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader();
+			OleDbDataReader myReader = Reader("SELECT SiteName,SiteUrl,CompanyName,Linkman,Phone,Mobile,Email,Postalcode,Address,SiteLogo,SiteTitle,MetaDescription,MetaKeywords,Copyright,SmtpServer,SmtpAccount,SmtpPassword,SmtpMailbox,SmtpPort,SmtpValidate,MarkUnit,ShopStop,ShopStopWords,UseCache,CacheTime,LinkAllowApply,LinkLogoWidth,LinkLogoHeight,ProductPageSize,BulletinSizeInIndex,NewProductSizeInIndex,HotProductSizeInIndex,CommendProductSizeInIndex,DiscountProductSizeInIndex,Language,TemplateFolder,DefaultHeadAD,StorageAlert,Settings,html,SCode,PhoneMessage,uKeyEnabled,WatermarkText,MemberShowPrice,ShowSort,UKeyCode,Path,AliPayOpen,AliPayButtonImage FROM Config WHERE ConfigID = ?", configID);
 			ConfigDetails myConfigDetails = new ConfigDetails();
 			if(myReader.Read())
 			{
@@ -95,7 +83,6 @@ namespace quasalin.Utility
 				myConfigDetails.AliPayButtonImage = myReader.GetString(49);
 			}
 			myReader.Close();
-			myConnection.Close();
 			return myConfigDetails;
 		}
 
@@ -115,71 +102,17 @@ namespace quasalin.Utility
 		/// </summary>
 		public int UpdateConfig(int configID, string siteName, string siteUrl, string companyName, string linkman, string phone, string mobile, string email, string postalcode, string address, string siteLogo, string siteTitle, string metaDescription, string metaKeywords, string copyright, string smtpServer, string smtpAccount, string smtpPassword, string smtpMailbox, string smtpPort, bool smtpValidate, string arg22, string arg23, int markUnit, bool shopStop, string shopStopWords, bool useCache, int cacheTime, bool linkAllowApply, int linkLogoWidth, int linkLogoHeight, string arg32, int arg33, int productPageSize, int bulletinSizeInIndex, int newProductSizeInIndex, int hotProductSizeInIndex, int commendProductSizeInIndex, int discountProductSizeInIndex, string language, string templateFolder, string defaultHeadAD, int storageAlert, string settings, string html, string sCode, string phoneMessage, bool uKeyEnabled, string watermarkText, bool memberShowPrice, string showSort)
 		{
-			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
-			OleDbCommand myCommand = new OleDbCommand("UPDATE Config SET SiteName = ?,SiteUrl = ?,CompanyName = ?,Linkman = ?,Phone = ?,Mobile = ?,Email = ?,Postalcode = ?,Address = ?,SiteLogo = ?,SiteTitle = ?,MetaDescription = ?,MetaKeywords = ?,Copyright = ?,SmtpServer = ?,SmtpAccount = ?,SmtpPassword = ?,SmtpMailbox = ?,SmtpPort = ?,SmtpValidate = ?,MarkUnit = ?,ShopStop = ?,ShopStopWords = ?,UseCache = ?,CacheTime = ?,LinkAllowApply = ?,LinkLogoWidth = ?,LinkLogoHeight = ?,ProductPageSize = ?,BulletinSizeInIndex = ?,NewProductSizeInIndex = ?,HotProductSizeInIndex = ?,CommendProductSizeInIndex = ?,DiscountProductSizeInIndex = ?,Language = ?,TemplateFolder = ?,DefaultHeadAD = ?,StorageAlert = ?,Settings = ?,html = ?,SCode = ?,PhoneMessage = ?,uKeyEnabled = ?,WatermarkText = ?,MemberShowPrice = ?,ShowSort = ? WHERE ConfigID = ?", myConnection);
-			// The ? placeholders are positional: the values must follow the SET list.
-			AddParameter(myCommand, siteName);
-			AddParameter(myCommand, siteUrl);
-			AddParameter(myCommand, companyName);
-			AddParameter(myCommand, linkman);
-			AddParameter(myCommand, phone);
-			AddParameter(myCommand, mobile);
-			AddParameter(myCommand, email);
-			AddParameter(myCommand, postalcode);
-			AddParameter(myCommand, address);
-			AddParameter(myCommand, siteLogo);
-			AddParameter(myCommand, siteTitle);
-			AddParameter(myCommand, metaDescription);
-			AddParameter(myCommand, metaKeywords);
-			AddParameter(myCommand, copyright);
-			AddParameter(myCommand, smtpServer);
-			AddParameter(myCommand, smtpAccount);
-			AddParameter(myCommand, smtpPassword);
-			AddParameter(myCommand, smtpMailbox);
-			AddParameter(myCommand, smtpPort);
-			AddParameter(myCommand, smtpValidate ? 1 : 0);
-			AddParameter(myCommand, markUnit);
-			AddParameter(myCommand, shopStop ? 1 : 0);
-			AddParameter(myCommand, shopStopWords);
-			AddParameter(myCommand, useCache ? 1 : 0);
-			AddParameter(myCommand, cacheTime);
-			AddParameter(myCommand, linkAllowApply ? 1 : 0);
-			AddParameter(myCommand, linkLogoWidth);
-			AddParameter(myCommand, linkLogoHeight);
-			AddParameter(myCommand, productPageSize);
-			AddParameter(myCommand, bulletinSizeInIndex);
-			AddParameter(myCommand, newProductSizeInIndex);
-			AddParameter(myCommand, hotProductSizeInIndex);
-			AddParameter(myCommand, commendProductSizeInIndex);
-			AddParameter(myCommand, discountProductSizeInIndex);
-			AddParameter(myCommand, language);
-			AddParameter(myCommand, templateFolder);
-			AddParameter(myCommand, defaultHeadAD);
-			AddParameter(myCommand, storageAlert);
-			AddParameter(myCommand, settings);
-			AddParameter(myCommand, html);
-			AddParameter(myCommand, sCode);
-			AddParameter(myCommand, phoneMessage);
-			AddParameter(myCommand, uKeyEnabled ? 1 : 0);
-			AddParameter(myCommand, watermarkText);
-			AddParameter(myCommand, memberShowPrice ? 1 : 0);
-			AddParameter(myCommand, showSort);
-			AddParameter(myCommand, configID);
-			int result;
+			// The ? placeholders are positional: the values must follow the SET list. Null becomes an
+			// empty string, because the text columns are NOT NULL.
+			object[] values = { siteName, siteUrl, companyName, linkman, phone, mobile, email, postalcode, address, siteLogo, siteTitle, metaDescription, metaKeywords, copyright, smtpServer, smtpAccount, smtpPassword, smtpMailbox, smtpPort, smtpValidate ? 1 : 0, markUnit, shopStop ? 1 : 0, shopStopWords, useCache ? 1 : 0, cacheTime, linkAllowApply ? 1 : 0, linkLogoWidth, linkLogoHeight, productPageSize, bulletinSizeInIndex, newProductSizeInIndex, hotProductSizeInIndex, commendProductSizeInIndex, discountProductSizeInIndex, language, templateFolder, defaultHeadAD, storageAlert, settings, html, sCode, phoneMessage, uKeyEnabled ? 1 : 0, watermarkText, memberShowPrice ? 1 : 0, showSort, configID };
 			try
 			{
-				myConnection.Open();
-				result = myCommand.ExecuteNonQuery();
+				return NonQuery("UPDATE Config SET SiteName = ?,SiteUrl = ?,CompanyName = ?,Linkman = ?,Phone = ?,Mobile = ?,Email = ?,Postalcode = ?,Address = ?,SiteLogo = ?,SiteTitle = ?,MetaDescription = ?,MetaKeywords = ?,Copyright = ?,SmtpServer = ?,SmtpAccount = ?,SmtpPassword = ?,SmtpMailbox = ?,SmtpPort = ?,SmtpValidate = ?,MarkUnit = ?,ShopStop = ?,ShopStopWords = ?,UseCache = ?,CacheTime = ?,LinkAllowApply = ?,LinkLogoWidth = ?,LinkLogoHeight = ?,ProductPageSize = ?,BulletinSizeInIndex = ?,NewProductSizeInIndex = ?,HotProductSizeInIndex = ?,CommendProductSizeInIndex = ?,DiscountProductSizeInIndex = ?,Language = ?,TemplateFolder = ?,DefaultHeadAD = ?,StorageAlert = ?,Settings = ?,html = ?,SCode = ?,PhoneMessage = ?,uKeyEnabled = ?,WatermarkText = ?,MemberShowPrice = ?,ShowSort = ? WHERE ConfigID = ?", Array.ConvertAll(values, value => value ?? ""));
 			}
 			catch
 			{
-				result = -1;
+				return -1;
 			}
-			finally
-			{
-				myConnection.Close();
-			}
-			return result;
 		}
 
 		/// <summary>
