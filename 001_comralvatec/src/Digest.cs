@@ -13,6 +13,12 @@ namespace com.ralvatec{
 			
 			keyb     = System.Text.Encoding.UTF8.GetBytes(aKey );
 			value     = System.Text.Encoding.UTF8.GetBytes(aValue );
+			if (keyb.Length > 64)
+			{
+				HmacMD5 mdk = new HmacMD5();
+				mdk.update( keyb,(uint) keyb.Length );
+				keyb = mdk.finalize();
+			}
 
 			int i;
 			for (i=keyb.Length; i<64;i++)

@@ -6,7 +6,7 @@ namespace com.ralvatec
 	/// </summary>
 	public abstract class Epos
 	{
-		private static string nodeAuthorizationURL = "http://www.ralvatec.com/app-merchant-proxy/command";
+		private static string nodeAuthorizationURL = "https://www.ralvatec.com/app-merchant-proxy/command";
 
 		public Epos()
 		{
