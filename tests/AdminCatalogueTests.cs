@@ -184,6 +184,8 @@ public class AdminCatalogueTests
 	public void FlashAdvertsAreAddedReorderedEditedAndDeleted()
 	{
 		Browser admin = Admin();
+		Assert.Contains("alert(\"图片只支持.gif或者.jpg格式\")", admin.Upload("Admin/FlashAD.aspx", "File2", "ad.txt", Gif, "txtLink", "http://text.example/", "btnSave", "添加"));
+		Assert.Equal("0", Scalar("SELECT COUNT(*) FROM FlashAD WHERE FlashLink = 'http://text.example/'"));
 		foreach (string link in new[] { "http://first.example/", "http://second.example/" })
 			Assert.Contains("操作成功", admin.Upload("Admin/FlashAD.aspx", "File2", "ad.gif", Gif, "txtLink", link, "btnSave", "添加"));
 		string first = Scalar("SELECT FlashID FROM FlashAD WHERE FlashLink = 'http://first.example/'"), second = Scalar("SELECT FlashID FROM FlashAD WHERE FlashLink = 'http://second.example/'");

@@ -164,10 +164,10 @@ public class AdminSettingsTests
 			Assert.Contains("alert(\"操作成功!\")", admin.Post("Admin/LinkAdd.aspx", "txtName", name, "txtUrl", "http://a.example/", "txtLogo", "logo.gif", "btnSave", "保存"));
 		string id = Scalar("SELECT LinkID FROM Link WHERE [Name] = '链接乙'").ToString();
 		Assert.Contains("value=\"链接乙\"", admin.Get("Admin/LinkAdd.aspx?LinkID=" + id + "&type=pass"));
-		admin.Post("Admin/LinkAdd.aspx?LinkID=" + id + "&type=pass", "txtName", "链接丙", "txtUrl", "http://c.example/", "btnSave", "保存");
+		admin.Post("Admin/LinkAdd.aspx?LinkID=" + id + "&type=pass", "txtName", "链接丙", "txtUrl", "http://c.example/o'brien/", "btnSave", "保存");
 		string list = admin.Get("Admin/Link.aspx?type=pass");
 		Assert.Contains("链接甲", list);
-		Assert.Contains("<a href='http://c.example/' target=_blank><img src='logo.gif' border='0'></a>", list);
+		Assert.Contains("<a href='http://c.example/o&#39;brien/' target=_blank><img src='logo.gif' border='0'></a>", list);
 		list = admin.Post("Admin/Link.aspx?type=pass", DeleteButton(list, "链接甲"), "删除");
 		Assert.DoesNotContain("链接甲", list);
 		Assert.Contains("链接丙", list);
@@ -236,8 +236,7 @@ public class AdminSettingsTests
 		Shop.Seed("INSERT INTO Member (MemberID, [Name], Password) VALUES (801, 'linkclerk', '" + WebUtils.EncryptionString("clerk888", 32) + "');"
 			+ "INSERT INTO Admin (MemberID, Power) VALUES (801, 'Link')");
 		Browser clerk = new Browser();
-		clerk.Get("LoginCode.aspx");
-		clerk.Post("AdminLogin.aspx", "txtName", "linkclerk", "txtPass", "clerk888", "logincode", clerk.GetCookie("LoginCode"), "ddlKeepLogin", "0", "btnLogin", "");
+		clerk.Post("AdminLogin.aspx", "txtName", "linkclerk", "txtPass", "clerk888", "logincode", clerk.LoginCode(), "ddlKeepLogin", "0", "btnLogin", "");
 		string menu = clerk.Get("Admin/Left.aspx");
 		Assert.Contains("Link.aspx", menu);
 		Assert.DoesNotContain("SystemConfig.aspx", menu);

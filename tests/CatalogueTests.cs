@@ -25,8 +25,7 @@ public class CatalogueTests
 	// A member (not an administrator) signs in through the login page.
 	static void SignIn(Browser browser)
 	{
-		browser.Get("LoginCode.aspx");
-		browser.Post("AdminLogin.aspx", "txtName", "buyer7001", "txtPass", "admin888", "logincode", browser.GetCookie("LoginCode"), "ddlKeepLogin", "0", "btnLogin", "");
+		browser.Post("AdminLogin.aspx", "txtName", "buyer7001", "txtPass", "admin888", "logincode", browser.LoginCode(), "ddlKeepLogin", "0", "btnLogin", "");
 	}
 
 	static int Scalar(string sql)
@@ -202,7 +201,7 @@ public class CatalogueTests
 	public void ErrorReportAndOrderConfirmationAreMailed()
 	{
 		Shop.Seed("UPDATE Config SET SmtpMailbox = 'shop@example.com', Email = 'owner@example.com';"
-			+ "INSERT INTO Orders (OrderID, OrderNo, MemberID, TotalPrice) VALUES (7001, 'NO-2024-88', 7001, 300);"
+			+ "INSERT INTO Orders (OrderID, OrderNo, MemberID, TotalPrice) VALUES (7001, 'NO-2024-88', 7001, 300), (7002, 'NO-2024-89', 7002, 100);"
 			+ "INSERT INTO OrderProduct (OrderProductID, OrderID, ProductID, ProductName, Quantity, UnitPrice, SubPrice) VALUES (7001, 7001, 7001, 'PhoneA', 3, 100, 300);"
 			+ "INSERT INTO OrderProductItems (ItemID, OrderProductID, ItemName, Price) VALUES (7001, 7001, 'RedCase', 5);");
 		Browser browser = new Browser();
@@ -210,6 +209,8 @@ public class CatalogueTests
 		DateTime start = DateTime.Now.AddSeconds(-1);
 
 		browser.Get("Actions.aspx?action=SendErrorEmail&Page=List.aspx&ErrorMessage=Boom7001&ErrorTargetSite=Site&ErrorBody=Body");
+		// Another member's order is not mailed.
+		browser.Get("Actions.aspx?action=SendOrderEmail&OrderID=7002&BEmail=buyer7001@example.com");
 		browser.Get("Actions.aspx?action=SendOrderEmail&OrderID=7001&BEmail=buyer7001@example.com");
 
 		Assert.Contains("support1@mail.example", Mail("Boom7001", start));
@@ -217,6 +218,7 @@ public class CatalogueTests
 		Assert.Contains("RedCase", order);
 		// The template's [OrderNumber] and the order summary both show the order number.
 		Assert.Equal(2, Regex.Matches(order, "NO-2024-88").Count);
+		Assert.DoesNotContain(Directory.GetFiles(Shop.Mail).Where(file => File.GetLastWriteTime(file) >= start), file => File.ReadAllText(file).Contains("NO-2024-89"));
 	}
 
 	// The mail the sink stored since start that holds the text.
@@ -240,7 +242,7 @@ public class CatalogueTests
 	}
 
 	[Fact]
-	public void AjaxDeletesTheInstallFolder()
+	public void AjaxDeletesTheInstallFolderForAnAdministrator()
 	{
 		string install = Path.Combine(Shop.Site, "Install");
 		string[] files = Directory.GetFiles(install, "*", SearchOption.AllDirectories);
@@ -248,6 +250,10 @@ public class CatalogueTests
 		try
 		{
 			new Browser().Get("AJAX.aspx?action=del");
+			Assert.True(Directory.Exists(install));
+			Browser admin = new Browser();
+			admin.Login();
+			admin.Get("AJAX.aspx?action=del");
 			Assert.False(Directory.Exists(install));
 		}
 		finally

@@ -169,16 +169,21 @@ public class NewsPagesTests
 	}
 
 	[Fact]
-	public void PassportWithAWrongMd5InfoOnlyRedirects()
+	public void PassportWithAWrongMd5InfoOrAnotherSitesReturnAddressOnlyRedirectsHome()
 	{
 		Passport(new Browser(), "adduser", "upiforged", "&pass=p1&question=q&answer=a&email=a@b.c&sex=1", "0123456789abcdef0123456789abcdef");
 		Assert.Equal("0", Scalar("SELECT COUNT(*) FROM Member WHERE Name = 'upiforged'"));
+		// Another site's return address is not followed.
+		Browser browser = new Browser();
+		browser.Get("MeltaRoUpi.aspx?returnUrl=http%3a%2f%2fother.example%2f");
+		Assert.EndsWith("/Default.aspx", browser.Location);
 	}
 
 	[Fact]
 	public void NewShowsTheFrontPageFrame()
 	{
 		Assert.Contains("<title>网上商店</title>", Page("New.aspx"));
+		Assert.Contains("<title>网上商店</title>", new Browser().Post("New.aspx", "__VIEWSTATE", ""));
 	}
 
 	// Bulletin: the shop-stopped words only while the shop is stopped; Helper: a help category's

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -127,11 +129,10 @@ public class Browser
 		return form;
 	}
 
-	// Signs in as the seeded administrator through AdminLogin.aspx, with the picture code read from its cookie.
+	// Signs in as the seeded administrator through AdminLogin.aspx, with the code read from its picture.
 	public string Login(string password = "admin888", bool rightCode = true)
 	{
-		Get("LoginCode.aspx");
-		string code = GetCookie("LoginCode");
+		string code = LoginCode();
 		return Post("AdminLogin.aspx?ReturnUrl=%2fAdmin%2fDefault.aspx", "txtName", "admin", "txtPass", password, "logincode", rightCode ? code : code + "x", "ddlKeepLogin", "0", "btnLogin", "");
 	}
 
@@ -166,7 +167,44 @@ public class Browser
 
 	public string GetCookie(string name)
 	{
-		Cookie cookie = cookies.GetCookies(new Uri(Shop.Address))[name];
+		Cookie cookie = Cookie(name);
 		return cookie == null ? null : cookie.Value;
+	}
+
+	public Cookie Cookie(string name)
+	{
+		return cookies.GetCookies(new Uri(Shop.Address))[name];
+	}
+
+	// Fetches the login code's picture, as the login form shows it, and reads the code: LoginCode.aspx draws
+	// each character alone in a 16-pixel cell, so each cell is the character that, drawn there alike, differs least.
+	public string LoginCode()
+	{
+		HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Shop.Address + "LoginCode.aspx");
+		request.CookieContainer = cookies;
+		using (WebResponse response = request.GetResponse())
+		using (Bitmap shown = new Bitmap(response.GetResponseStream()))
+		using (Font font = new Font(FontFamily.GenericSansSerif, 11))
+		{
+			string code = "";
+			for (int cell = 0; cell < 4; cell++)
+				code += "0123456789abcdefghijklmnopqrstuvwxyz".OrderBy(c => Difference(shown, font, c, cell)).First();
+			return code;
+		}
+	}
+
+	static int Difference(Bitmap shown, Font font, char c, int cell)
+	{
+		using (Bitmap drawn = new Bitmap(shown.Width, shown.Height))
+		using (Graphics graphics = Graphics.FromImage(drawn))
+		{
+			graphics.Clear(Color.White);
+			graphics.DrawString(c.ToString(), font, Brushes.Black, 2 + 16 * cell, 1);
+			int difference = 0;
+			for (int x = 16 * cell; x < 16 * cell + 18 && x < shown.Width; x++)
+				for (int y = 0; y < shown.Height; y++)
+					difference += Math.Abs(shown.GetPixel(x, y).G - drawn.GetPixel(x, y).G);
+			return difference;
+		}
 	}
 }

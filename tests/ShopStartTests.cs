@@ -7,9 +7,12 @@ using Xunit;
 [Collection("shop")]
 public class ShopStartTests
 {
-	static string Setup(string virtualDir, string folder, string name)
+	// The shop started for the tests is set up already, so only its administrator may set it up anew.
+	static string Setup(string virtualDir, string folder, string name, Browser browser = null)
 	{
-		return new Browser().Get("Install/Step2.aspx?type=setup&virtual=" + virtualDir + "&ip=" + folder + "&name=" + name + "&account=&pass=");
+		if (browser == null)
+			(browser = new Browser()).Login();
+		return browser.Get("Install/Step2.aspx?type=setup&virtual=" + virtualDir + "&ip=" + folder + "&name=" + name + "&account=&pass=");
 	}
 
 	[Fact]
@@ -45,11 +48,14 @@ public class ShopStartTests
 	}
 
 	[Fact]
-	public void WizardRefusesMissingFolders()
+	public void WizardRefusesMissingFoldersAFailingScriptAndVisitorsOfASetUpShop()
 	{
 		string config = File.ReadAllText(Path.Combine(Shop.Site, "web.config"));
 		Assert.Equal("0", Setup("nosuch", "App_Data", "x.db"));
 		Assert.Equal("1", Setup("", "nosuch", "x.db"));
+		// The shop's own database holds the tables already, so the script fails on it.
+		Assert.Equal("1", Setup("", "App_Data", "quasalin.db"));
+		Assert.Contains("alert(\"商店已安装，请以管理员身份登录后再安装\")", Setup("", "App_Data", "x.db", new Browser()));
 		Assert.Equal(config, File.ReadAllText(Path.Combine(Shop.Site, "web.config")));
 	}
 
@@ -60,18 +66,25 @@ public class ShopStartTests
 		browser.Get("Admin/Default.aspx");
 		Assert.StartsWith("/AdminLogin.aspx?ReturnUrl=", browser.Location);
 		Assert.Contains("this.location = \"/Admin/Default.aspx\"", browser.Login());
+		// The code lives in the session, not in a cookie the visitor could set.
+		Assert.Null(browser.GetCookie("LoginCode"));
 		Assert.Contains("src=\"Left.aspx\"", browser.Get("Admin/Default.aspx"));
 		string menu = browser.Get("Admin/Left.aspx");
 		Assert.Contains("SystemConfig.aspx", menu);
 		Assert.Contains("CreateStaticPage.aspx", menu);
 	}
 
+	// Without a return address, or with another site's, the administrator lands on the home page; one who
+	// keeps the login for a week gets a cookie that outlives the browser.
 	[Fact]
-	public void AdminSignedInWithoutAReturnAddressLandsOnTheHomePage()
+	public void AdminSignedInWithoutALocalReturnAddressLandsOnTheHomePage()
 	{
-		Browser browser = new Browser();
-		browser.Get("LoginCode.aspx");
-		Assert.Contains("this.location = \"/Default.aspx\"", browser.Post("AdminLogin.aspx", "txtName", "admin", "txtPass", "admin888", "logincode", browser.GetCookie("LoginCode"), "ddlKeepLogin", "0", "btnLogin", ""));
+		foreach (string returnUrl in new[] { "", "?ReturnUrl=http%3a%2f%2fother.example%2f" })
+		{
+			Browser browser = new Browser();
+			Assert.Contains("this.location = \"/Default.aspx\"", browser.Post("AdminLogin.aspx" + returnUrl, "txtName", "admin", "txtPass", "admin888", "logincode", browser.LoginCode(), "ddlKeepLogin", "7", "btnLogin", ""));
+			Assert.InRange(browser.Cookie(".MONOAUTH").Expires, DateTime.Now.AddDays(6), DateTime.Now.AddDays(8));
+		}
 	}
 
 	[Fact]

@@ -60,6 +60,9 @@ namespace quasalin
 
 		private void DeleteInstall()
 		{
+			// 只有管理员可删除安装目录
+			if( WebUtils.CurrentUser == null || new AdminDB().GetAdminCount( WebUtils.CurrentUser.MemberID ) == 0 )
+				return;
 			string instalPath = Server.MapPath( "Install/" ); 
 			WebUtils.DeleteFolder( instalPath );
 		}

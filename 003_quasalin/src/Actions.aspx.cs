@@ -24,7 +24,7 @@ namespace quasalin
 
 			// 在此处放置用户代码以初始化页面
 			string action = Request.QueryString["action"];
-			switch( action.Trim() )
+			switch( ( action ?? "" ).Trim() )
 			{
 				case "Currency":
 					if( Request.QueryString["curr"] != null )
@@ -32,7 +32,7 @@ namespace quasalin
 						CurrencyDB db = new CurrencyDB();
 						int curr = db.GetCurrencyIDByCode( Request.QueryString["curr"].ToString() );
 						Session["Currency"] = curr.ToString();
-						Response.Redirect( Request.UrlReferrer.AbsoluteUri ); 
+						Response.Redirect( Request.UrlReferrer != null ? Request.UrlReferrer.AbsoluteUri : "Default.aspx" ); 
 					}
 					
 					break;
@@ -72,7 +72,7 @@ namespace quasalin
 					if( Request.UrlReferrer != null )
 						Response.Write( WebUtils.Redirect( Request.UrlReferrer.AbsoluteUri ) );
 					else
-						Response.Write( WebUtils.Redirect( Request.QueryString["ReturnUrl"] ) );
+						Response.Write( WebUtils.Redirect( WebUtils.IsLocalUrl( Request.QueryString["ReturnUrl"] ) ? Request.QueryString["ReturnUrl"] : "Default.aspx" ) );
 					break;
 
 				case "SendErrorEmail":
@@ -95,6 +95,9 @@ namespace quasalin
 					
 					OrderDB db1 = new OrderDB();
 					OrderDetails o = db1.GetOrderDetails( orderId );
+					// An order is mailed only to the member who placed it.
+					if( WebUtils.CurrentUser == null || o.MemberID != WebUtils.CurrentUser.MemberID )
+						break;
 
 					ConfigDB db0 = new ConfigDB();
 					ConfigDetails c = db0.GetSystemConfig();

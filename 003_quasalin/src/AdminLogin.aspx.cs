@@ -89,12 +89,15 @@ namespace quasalin
         private void btnLogin_Click(object sender, System.EventArgs e)
         {
             //管理员登录
-            if (Request.Cookies["LoginCode"] != null)
+            if (Session["LoginCode"] != null)
             {
                 string settig = config.Settings;
                 char[] cc = { '|' };
+                // 验证码只用一次
+                string code = (string)Session["LoginCode"];
+                Session.Remove("LoginCode");
                 if (settig.Split(cc)[3].ToString() == "1")
-                    if (logincode.Text.Trim() == Request.Cookies["LoginCode"].Value )
+                    if (logincode.Text.Trim() == code )
                     {
 
                         string uName = txtName.Text.Trim();
@@ -119,9 +122,11 @@ namespace quasalin
                                 FormsAuthenticationTicket cookie = new FormsAuthenticationTicket(1, memberID.ToString(), DateTime.Now, expiration, false, userData);
                                 String encCookie = FormsAuthentication.Encrypt(cookie);
                                 HttpCookie userCookie = new HttpCookie(FormsAuthentication.FormsCookieName, encCookie);
+                                if (keepTime != 0)
+                                    userCookie.Expires = expiration;
                                 Context.Response.Cookies.Add(userCookie);
                             }
-                            if (Context.Request["ReturnUrl"] != null)
+                            if (WebUtils.IsLocalUrl(Context.Request["ReturnUrl"]))
                             {
                                 CreateHtml();
                                 Response.Write(WebUtils.Redirect(Context.Request["ReturnUrl"]));
@@ -172,9 +177,11 @@ namespace quasalin
                             FormsAuthenticationTicket cookie = new FormsAuthenticationTicket(1, memberID.ToString(), DateTime.Now, expiration, false, userData);
                             String encCookie = FormsAuthentication.Encrypt(cookie);
                             HttpCookie userCookie = new HttpCookie(FormsAuthentication.FormsCookieName, encCookie);
+                            if (keepTime != 0)
+                                userCookie.Expires = expiration;
                             Context.Response.Cookies.Add(userCookie);
                         }
-                        if (Context.Request["ReturnUrl"] != null)
+                        if (WebUtils.IsLocalUrl(Context.Request["ReturnUrl"]))
                         {
                             CreateHtml();
                             Response.Write(WebUtils.Redirect(Context.Request["ReturnUrl"]));

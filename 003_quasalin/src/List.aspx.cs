@@ -343,6 +343,7 @@ namespace quasalin
 				System.Drawing.Image image = System.Drawing.Image.FromFile(Server.MapPath(strBasePath)+pic);
 				int ihh = image.Height;
 				int whh = image.Width;
+				image.Dispose();
 				if (whh > width)
 				{
 					ih = ihh*width/whh;

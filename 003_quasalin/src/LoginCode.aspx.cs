@@ -6,20 +6,22 @@ namespace quasalin{
 	using System.Web;
 
 	/// <summary>
-	/// The login code's picture: a new code in the LoginCode cookie, which AdminLogin compares with what is typed.
+	/// The login code's picture: a new code, kept in the session for AdminLogin to compare with what is typed,
+	/// each character drawn in a cell of its own.
 	/// </summary>
 	public class LoginCode : System.Web.UI.Page {
 		private void Page_Load(object sender, System.EventArgs e) {
 			string code = WebUtils.Rndnum(4);
-			Response.Cookies.Add(new HttpCookie("LoginCode", code));
+			Session["LoginCode"] = code;
 			Response.Cache.SetCacheability(HttpCacheability.NoCache);
 			Response.ContentType = "image/png";
-			using (Bitmap image = new Bitmap(50, 20))
+			using (Bitmap image = new Bitmap(68, 20))
 			using (Graphics graphics = Graphics.FromImage(image))
 			using (Font font = new Font(FontFamily.GenericSansSerif, 11))
 			using (MemoryStream stream = new MemoryStream()) {
 				graphics.Clear(Color.White);
-				graphics.DrawString(code, font, Brushes.Black, 2, 1);
+				for (int i = 0; i < code.Length; i++)
+					graphics.DrawString(code[i].ToString(), font, Brushes.Black, 2 + 16 * i, 1);
 				image.Save(stream, ImageFormat.Png);
 				Response.BinaryWrite(stream.ToArray());
 			}

@@ -99,7 +99,7 @@ namespace quasalin
 						WebUtils.ShowMsg(Request.QueryString["errmsg"].ToString());
 				}
 			}
-			Response.Redirect(Request.QueryString["returnUrl"].ToString());
+			Response.Redirect(WebUtils.IsLocalUrl(Request.QueryString["returnUrl"]) ? Request.QueryString["returnUrl"] : "Default.aspx");
 		}
 
 		public string GetResourceString(string str)

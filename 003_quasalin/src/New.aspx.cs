@@ -16,13 +16,8 @@ namespace quasalin
 
         private void Page_Load(object sender, EventArgs e)
         {
-            // Settings are read only on the first request. On a postback the field keeps the
-            // default ConfigDetails built by its initializer.
-            if (!this.IsPostBack)
-            {
-                ConfigDB db = new ConfigDB();
-                this.config = db.GetSystemConfig();
-            }
+            ConfigDB db = new ConfigDB();
+            this.config = db.GetSystemConfig();
         }
 
         protected override void OnInit(EventArgs e)

@@ -24,12 +24,9 @@ namespace quasalin
         protected System.Web.UI.WebControls.DataList dlNewsList;
         private void Page_Load(object sender, System.EventArgs e)
 		{
-			if(!IsPostBack)
-			{
-				//加载系统配置信息
-				Utility.ConfigDB objConfigDB=new Utility.ConfigDB();
-				config=objConfigDB.GetSystemConfig();
-			}
+			//加载系统配置信息
+			Utility.ConfigDB objConfigDB=new Utility.ConfigDB();
+			config=objConfigDB.GetSystemConfig();
 		}
 
 		public string GetResourceString(string str)

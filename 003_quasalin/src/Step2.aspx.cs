@@ -13,6 +13,11 @@ namespace quasalin{
 
 		private void Page_Load(object sender, System.EventArgs e) {
 			if(Request.QueryString["type"]=="setup"){
+				//已安装的商店只能由管理员重新安装
+				if(Installed() && (!User.Identity.IsAuthenticated || new quasalin.Utility.AdminDB().GetAdminCount(int.Parse(User.Identity.Name)) == 0)){
+					Response.Write(WebUtils.ShowMsg("商店已安装，请以管理员身份登录后再安装"));
+					Response.End();
+				}
 				string virtualDir = Request.QueryString["virtual"].ToString()=="" ? "":Request.QueryString["virtual"].ToString()+"/";
 				string server = Request.QueryString["ip"]; 
 				string dbname = Request.QueryString["name"];
@@ -20,6 +25,18 @@ namespace quasalin{
 				string pwd = Request.QueryString["pass"];
 
 				Setup(virtualDir,server,dbname,user,pwd);
+			}
+		}
+
+		/// <summary>
+		/// 商店的数据库中已有管理员
+		/// </summary>
+		private bool Installed(){
+			try{
+				return Convert.ToInt32(quasalin.Utility.DbHelper.Scalar("SELECT COUNT(*) FROM Admin")) > 0;
+			}
+			catch{
+				return false;
 			}
 		}
 
@@ -50,11 +67,13 @@ namespace quasalin{
 			SqlCommand objCommand = new SqlCommand(strSql,objConnection);
 			//打开连接，设置当前数据库
 			objCommand.Connection.Open();
-			objCommand.Connection.ChangeDatabase(strDBName);
 			try{
+				objCommand.Connection.ChangeDatabase(strDBName);
 				objCommand.ExecuteNonQuery();
 			}
 			catch{
+				//由 AddDBTable 报告安装失败
+				throw;
 			}
 			finally{
 				objCommand.Connection.Close();

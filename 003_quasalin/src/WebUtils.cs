@@ -281,6 +281,7 @@ namespace quasalin
 				quasalin.Utility.ADDetails ADInfo = ADDB.GetADDetails(adID);
 				return ADInfo.Content;
 			}
+			dr.Close();
 			return "";
 		}
 
@@ -326,7 +327,7 @@ namespace quasalin
 					if(isshowtime==1)
 						addtimestr=" [ " +System.DateTime.Parse(dt.Rows[I][7].ToString()).ToString("d") +" ]";
 
-					htmtemp =htmtemp + (image=="<tr><td>"?" ":"<tr><td><img src='images/" + image + "'> ");
+					htmtemp =htmtemp + (image==""?"<tr><td>":"<tr><td><img src='images/" + image + "'> ");
 
                     //增加判断限制： 如果tlen=0 那么通知信息也不设置了。
 					string hovertextTemp=dt.Rows[I][1].ToString();
@@ -385,6 +386,14 @@ namespace quasalin
         {
             return @"<script language=javascript>this.location = """ + url+ @""";</script>";
         }
+
+		/// <summary>
+		/// 是否本站地址：路径或相对地址，不带协议和主机
+		/// </summary>
+		public static bool IsLocalUrl(string url)
+		{
+			return url != null && !System.Text.RegularExpressions.Regex.IsMatch(url, @"^([^/?#]*:|\s*[/\\]{2})");
+		}
 
 		/// <summary>
 		/// 跳转走父窗口
@@ -479,8 +488,8 @@ namespace quasalin
 			Mail.From = @"""MeltaRo.Net 1.0错误信息"" <shopmailer@163.com>";
 			Mail.BodyFormat = MailFormat.Html;
 			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpauthenticate", "1");
-			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", "shopmailer");
-			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendpassword", "<smtp-password>");
+			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", System.Configuration.ConfigurationSettings.AppSettings["SupportSmtpAccount"]);
+			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendpassword", System.Configuration.ConfigurationSettings.AppSettings["SupportSmtpPassword"]);
 			SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["SupportSmtpServer"];
 			Mail.Bcc = "support1@mail.example,support2@mail.example";
 			Mail.Subject = "MeltaRo.Net 1.0错误信息";
@@ -500,8 +509,8 @@ namespace quasalin
 			Mail.From = @"""MeltaRo.Net 1.0使用反馈信息"" <shopmailer@163.com>";
 			Mail.BodyFormat = MailFormat.Html;
 			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpauthenticate", "1");
-			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", "shopmailer");
-			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendpassword", "<smtp-password>");
+			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", System.Configuration.ConfigurationSettings.AppSettings["SupportSmtpAccount"]);
+			Mail.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendpassword", System.Configuration.ConfigurationSettings.AppSettings["SupportSmtpPassword"]);
 			SmtpMail.SmtpServer = System.Configuration.ConfigurationSettings.AppSettings["SupportSmtpServer"];
 			Mail.To = to;
 			Mail.Subject = subject;
@@ -638,14 +647,17 @@ namespace quasalin
 		public static void CreateHtml(string url,string filename,string folder)
 		{
 			string webresult=GetUrl(url);
-			CreateFile(webresult,filename+".html",folder);
+			// 取页面失败时保留原文件
+			if(webresult!="")
+				CreateFile(webresult,filename+".html",folder);
 		}
 
 		///为BBS创建Html文件
 		public static void CreateHtml1(string url,string filename,string folder)
 		{
 			string webresult=GetUrl(url);
-			CreateFile1(webresult,filename+".html",folder);
+			if(webresult!="")
+				CreateFile1(webresult,filename+".html",folder);
 		}
 
 		/// <summary>

@@ -63,6 +63,11 @@ namespace quasalin.Admin
 			string newName="nopic.gif";
 			if (File.ContentLength > 0)
 			{	
+				if (Path.GetExtension(File.FileName).ToLower()!=".gif"&&Path.GetExtension(File.FileName).ToLower()!=".jpg")
+				{
+					Response.Write(WebUtils.ShowMsg("图片只支持.gif或者.jpg格式"));
+					return;
+				}
 				newName=fileName+"_b"+Path.GetExtension(File.FileName);
 				File2.PostedFile.SaveAs(Server.MapPath("../Upload/flashAD/")+newName);		
 			}	

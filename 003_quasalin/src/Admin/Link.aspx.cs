@@ -62,7 +62,7 @@ namespace quasalin.Admin
 		{
 			string userres = "";
 			if(logo!="")
-				userres = "<a href='"+url+"' target=_blank><img src='"+logo+"' border='0'></a>";
+				userres = "<a href='"+HttpUtility.HtmlAttributeEncode(url)+"' target=_blank><img src='"+HttpUtility.HtmlAttributeEncode(logo)+"' border='0'></a>";
 			return userres ;
 		}
 

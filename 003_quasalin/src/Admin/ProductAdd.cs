@@ -638,7 +638,7 @@ namespace quasalin.Admin
                             
                                 //加水印并保存大图
                                 if (rbNoWatermark.Checked)
-                                    File2.PostedFile.SaveAs(Server.MapPath("../Upload/") + productImg);
+                                    File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + productImg);
                                 else 
                                 {
                                     File2.PostedFile.SaveAs(Server.MapPath("../"+config.Path + "Upload/") + tempBImg);
@@ -665,7 +665,7 @@ namespace quasalin.Admin
                                     thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
                                     tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
                                     if (rbNoWatermark.Checked)
-                                        File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                                        File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                                     else 
                                     {
                                         File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
@@ -686,7 +686,7 @@ namespace quasalin.Admin
                                 thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
                                 tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
                                 if (rbNoWatermark.Checked)
-                                    File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                                    File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                                 else
                                 {
                                     File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
@@ -720,7 +720,7 @@ namespace quasalin.Admin
 								productImg = fileName + "_b" + Path.GetExtension(file2.FileName).ToLower();
 								tempBImg = fileName + "_tb" + Path.GetExtension(file2.FileName).ToLower();
 								if (rbNoWatermark.Checked)
-									File2.PostedFile.SaveAs(Server.MapPath("../Upload/") + productImg);
+									File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + productImg);
 								else
 								{
 									File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempBImg);
@@ -755,7 +755,7 @@ namespace quasalin.Admin
                                     thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
                                     tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
                                     if (rbNoWatermark.Checked)
-                                        File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                                        File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                                     else
                                     {
                                         File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
@@ -789,7 +789,7 @@ namespace quasalin.Admin
                                     thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
                                     tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
                                     if (rbNoWatermark.Checked)
-                                        File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                                        File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                                     else 
                                     {
                                         File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
@@ -1031,7 +1031,7 @@ namespace quasalin.Admin
 
                         //加水印并保存大图
                         if (rbNoWatermark.Checked)
-                            File2.PostedFile.SaveAs(Server.MapPath("../Upload/") + productImg);
+                            File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + productImg);
                         else
                         {
                             File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempBImg);
@@ -1053,7 +1053,7 @@ namespace quasalin.Admin
                             thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
                             tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
                             if (rbNoWatermark.Checked)
-                                File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                                File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                             else
                             {
                                 File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
@@ -1069,7 +1069,7 @@ namespace quasalin.Admin
                         thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
                         tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
                         if (rbNoWatermark.Checked)
-                            File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                            File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                         else
                         {
                             File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
@@ -1097,7 +1097,7 @@ namespace quasalin.Admin
                         productImg = fileName + "_b" + Path.GetExtension(file2.FileName).ToLower();
                         tempBImg = fileName + "_tb" + Path.GetExtension(file2.FileName).ToLower();
                         if (rbNoWatermark.Checked)
-                            File2.PostedFile.SaveAs(Server.MapPath("../Upload/") + productImg);
+                            File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + productImg);
                         else
                         {
                             File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempBImg);
@@ -1128,7 +1128,7 @@ namespace quasalin.Admin
                             thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
                             tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
                             if (rbNoWatermark.Checked)
-                                File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                                File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                             else
                             {
                                 File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
@@ -1159,7 +1159,7 @@ namespace quasalin.Admin
 							thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
                             tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
                             if (rbNoWatermark.Checked)
-                                File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                                File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
                             else
                             {
                                 File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);
@@ -1181,7 +1181,7 @@ namespace quasalin.Admin
             productImg = fileName + "_b" + Path.GetExtension(file2.FileName).ToLower();
             tempBImg = fileName + "_tb" + Path.GetExtension(file2.FileName).ToLower();
             if (rbNoWatermark.Checked)
-                File2.PostedFile.SaveAs(Server.MapPath("../Upload/") + productImg);
+                File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + productImg);
             else
             {
                 File2.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempBImg);
@@ -1197,7 +1197,7 @@ namespace quasalin.Admin
             thumbnailImg = fileName + "_s" + Path.GetExtension(file1.FileName).ToLower();
             tempSImg = fileName + "_ts" + Path.GetExtension(file1.FileName).ToLower();
             if (rbNoWatermark.Checked)
-                File1.PostedFile.SaveAs(Server.MapPath("../Upload/") + thumbnailImg);
+                File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + thumbnailImg);
             else
             {
                 File1.PostedFile.SaveAs(Server.MapPath("../" + config.Path + "Upload/") + tempSImg);

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="quasalin.Step2" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="quasalin.Step2" EnableSessionState="false" %>
 <html>
 <head><meta charset="utf-8" /><title>安装向导 - 创建数据库</title>
 <script type="text/javascript">

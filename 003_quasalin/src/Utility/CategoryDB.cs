@@ -128,6 +128,7 @@ namespace quasalin.Utility
 			myConnection.Close();
 			myConnection.Open();
 			cmpage.ExecuteNonQuery();
+			myConnection.Close();
 			Products=Convert.ToInt32(cmpage.Parameters["@rows"].Value.ToString());
 			return dtCategories;
 		}

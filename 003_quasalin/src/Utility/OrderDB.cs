@@ -16,7 +16,7 @@ namespace quasalin.Utility
 		/// </summary>
 		public OrderDetails GetOrderDetails(int orderID)
 		{
-			OleDbDataReader myReader = Reader("SELECT ProductPrice,CustomItemPrice,ShipPrice,TotalPrice,AdvancePayment,BuyerName,BuyerPhone,BuyerEmail,BuyerAddress,BuyerPostalcode,ReceiverName,ReceiverPhone,ReceiverEmail,ReceiverAddress,ReceiverPostalcode,ShipTime,OrderTime,Remark FROM Orders WHERE OrderID = ?", orderID);
+			OleDbDataReader myReader = Reader("SELECT ProductPrice,CustomItemPrice,ShipPrice,TotalPrice,AdvancePayment,BuyerName,BuyerPhone,BuyerEmail,BuyerAddress,BuyerPostalcode,ReceiverName,ReceiverPhone,ReceiverEmail,ReceiverAddress,ReceiverPostalcode,ShipTime,OrderTime,Remark,MemberID FROM Orders WHERE OrderID = ?", orderID);
 			OrderDetails orderDetails = new OrderDetails();
 			if (myReader.Read())
 			{
@@ -38,6 +38,7 @@ namespace quasalin.Utility
 				orderDetails.ShipTime = myReader.GetString(15);
 				orderDetails.OrderTime = myReader.GetDateTime(16);
 				orderDetails.Remark = myReader.GetString(17);
+				orderDetails.MemberID = Convert.ToInt32(myReader.GetValue(18));
 			}
 			myReader.Close();
 			return orderDetails;

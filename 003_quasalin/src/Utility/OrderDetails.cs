@@ -42,5 +42,7 @@ namespace quasalin.Utility
         public DateTime OrderTime;
 
         public string Remark;
+
+        public int MemberID;
     }
 }
