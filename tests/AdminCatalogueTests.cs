@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -156,7 +157,7 @@ public class AdminCatalogueTests
 	}
 
 	[Fact]
-	public void ReviewReplyIsMailedAndGuestbookEntriesAreDeletedTogether()
+	public void ReviewReplyIsMailedAndGuestbookEntriesAreDeletedTogetherOrFromTheLastPage()
 	{
 		Shop.Seed("UPDATE Config SET SmtpMailbox = 'shop@example.com';"
 			+ "INSERT INTO Review (ProductID, [Name], Email, Body) VALUES (1, '评论顾客', 'buyer@example.com', '何时发货');"
@@ -178,6 +179,14 @@ public class AdminCatalogueTests
 			ticked.AddRange(new[] { box.Groups[1].Value, "on" });
 		admin.Post("Admin/Review.aspx?type=guest", ticked.ToArray());
 		Assert.Equal("0", Scalar("SELECT COUNT(*) FROM Review WHERE ProductID = 0"));
+
+		// Deleting the only entry of the last page shows the page before it.
+		Shop.Seed("INSERT INTO Review (ProductID, [Name], Body) VALUES (0, '访客', '最早留言');" + string.Concat(Enumerable.Repeat("INSERT INTO Review (ProductID, [Name], Body) VALUES (0, '访客', '后来留言');", 20)));
+		admin.Get("Admin/Review.aspx?type=guest");
+		admin.OnLastPage = true;
+		Assert.Contains("最早留言", admin.Post("Admin/Review.aspx?type=guest", "__EVENTTARGET", "dgReviews$ctl23$ctl01"));
+		Assert.Contains("后来留言", admin.Post("Admin/Review.aspx?type=guest", "dgReviews$ctl02$deleteCheckbox", "on", "btnDelete", "删除所选"));
+		admin.OnLastPage = false;
 	}
 
 	[Fact]

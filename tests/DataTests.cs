@@ -28,13 +28,14 @@ public class DataTests
 		int books = Category("Books", 0), music = Category("Music", 0), novels = Category("Novels", books);
 		CategoryDetails details = db.GetCategoryDetails(novels);
 		Assert.Equal(new object[] { "0," + books, 1, novels.ToString() }, new object[] { details.ParentPath, details.Depth, details.ChildIDs });
+		db.ResetAllCategory(novels);
+		Assert.Equal(books + "," + novels, db.GetCategoryDetails(books).ChildIDs);
 
 		int booksSort = db.GetCategoryDetails(books).Sort, musicSort = db.GetCategoryDetails(music).Sort;
 		db.ChangeCatSort(music, "U");
 		Assert.Equal(new[] { musicSort, booksSort }, new[] { db.GetCategoryDetails(books).Sort, db.GetCategoryDetails(music).Sort });
 
 		db.UpdateCategory(novels, "Novels", "", music, true, "", "", 20, 0, 0, 0, 0, false, true, true, "", "", "", "", DateTime.Now, 0);
-		db.ResetAllCategory(books);
 		db.ResetAllCategory(novels);
 		Assert.Equal(books.ToString(), db.GetCategoryDetails(books).ChildIDs);
 		Assert.Equal(music + "," + novels, db.GetCategoryDetails(music).ChildIDs);

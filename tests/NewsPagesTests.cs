@@ -59,9 +59,10 @@ public class NewsPagesTests
 	}
 
 	[Fact]
-	public void PageNumbersPastTheLastListNothing()
+	public void PageNumbersPastTheLastListNothingAndBelowTheFirstListTheFirst()
 	{
 		Assert.DoesNotContain("id=\"dlNewsList\"", Page("NewsList.aspx?id=701&Page=9"));
+		Assert.Contains("要闻三", Page("NewsList.aspx?id=701&Page=0"));
 		string page = Page("NewsCat.aspx?CatID=701&Page=9");
 		Assert.Contains("第9页/共1页", page);
 		Assert.DoesNotContain("id=\"dlNewsList\"", page);

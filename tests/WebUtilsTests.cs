@@ -20,6 +20,8 @@ public class WebUtilsTests
 		string html = WebUtils.GetNews(2, 5, 4, "dot.gif", "", "", 0);
 		Assert.True(html.IndexOf("NewsID=" + top) < html.IndexOf("NewsID=" + plain));
 		Assert.Contains("<font color=red><b>置顶的新...</b></font>", html);
+		// Without a picture each row starts plainly.
+		Assert.Contains("<table width=100%><tr><td><a href='NewsShow.aspx?NewsID=" + top + "'", WebUtils.GetNews(2, 5, 4, "", "", "", 0));
 	}
 
 	[Fact]

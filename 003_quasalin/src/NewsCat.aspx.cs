@@ -79,6 +79,7 @@ namespace quasalin
                 adp.PageSize=pageCount;
                 if(Request.QueryString["Page"] != null&&Request.QueryString["Page"]!="")
                     iCurPage =int.Parse(Request.QueryString["Page"].Trim());
+                if(iCurPage<1) iCurPage=1;
                 adp.CurrentPageIndex = iCurPage-1;
                 if(myds.Rows.Count!=0)
                     if(iCurPage*pageCount<myds.Rows.Count)

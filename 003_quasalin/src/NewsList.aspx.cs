@@ -97,6 +97,7 @@ namespace quasalin
                 if(Request.QueryString["Page"] != null)
                     iCurPage=int.Parse( Request.QueryString["Page"].Trim() );
                 else iCurPage=1;
+                if(iCurPage<1) iCurPage=1;
                 adp.CurrentPageIndex = iCurPage-1;
                 lblTotalPage.Text="<b>"+GetTotalPage(myds.Rows.Count,pageCount).ToString()+"</b> 页,<b>"+myds.Rows.Count.ToString()+"</b> 条文章";
 

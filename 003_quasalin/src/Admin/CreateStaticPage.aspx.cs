@@ -938,8 +938,11 @@ namespace quasalin.Admin
 			s = "<script>addLog('logMain', '<br/>开始生成商品类别页面...');</script>";
 			Response.Write(s);
 			Response.Flush();
-			// The plain List page is rebuilt again here, in addition to the step above.
-			WebUtils.CreateHtml(root + "List.aspx","List", @"");
+			// The plain List page is rebuilt again here, in addition to the step above, whose log
+			// line tells of a failure.
+			try{
+				WebUtils.CreateHtml(root + "List.aspx","List", @"");
+			}catch{}
 			quasalin.Utility.CategoryDB categoryDB = new quasalin.Utility.CategoryDB();
 			DataTable categories = categoryDB.GetSortCategories(true,false,true,true,false);
 			for(i = 0; i < categories.Rows.Count; i ++)

@@ -62,7 +62,8 @@ namespace quasalin.Admin
 						case "Modify":
 							lblAction.Text="货币修改";
 							CurrencyDetails currencyDetails=currencyDB.GetCurrencyDetails(Int32.Parse(Request.QueryString["CID"].Trim()));
-							ddlName.SelectedValue=currencyDetails.Code;
+							//不在列表中的代码为自定义货币
+							ddlName.SelectedValue=ddlName.Items.FindByValue(currencyDetails.Code)!=null?currencyDetails.Code:"0";
 							txtCode.Text=currencyDetails.Code;
 							txtSign.Text=currencyDetails.Sign;
 							txtRate.Text=currencyDetails.Rate.ToString();

@@ -60,9 +60,9 @@ namespace quasalin.Admin
 			OleDbDataReader odr = filtrateIPDB.GetFiltrateGarvaRen();
 			System.Data.DataTable table = new System.Data.DataTable();
 			table.Load(odr);
+			odr.Close();
 			dgList.DataSource = table;
 			dgList.DataBind();
-			odr.Close();
 			for(int i=0;i<dgList.Items.Count;i++)
 			{
 				dgList.Items[i].Attributes.Add("onMouseOver","this.style.backgroundColor='#EDF6FF'") ;

@@ -72,6 +72,7 @@ namespace quasalin.Admin
 		private void btnSaveSort_Click(object sender, System.EventArgs e)
 		{
 			int i=0;
+			bool saved=true;
 			for(;i<dgFlash.Items.Count;i++)
 			{
 				try
@@ -82,6 +83,7 @@ namespace quasalin.Admin
 				}
 				catch
 				{
+					saved=false;
 				}
 			}
 			//产生主页的Html文件
@@ -94,7 +96,7 @@ namespace quasalin.Admin
 				urlshow = url + "Default.aspx";
 				WebUtils.CreateHtml(urlshow,"Index","");
 			}
-			Response.Write(WebUtils.ShowMsg("操作成功"));
+			Response.Write(WebUtils.ShowMsg(saved?"操作成功":"排序必须为数字"));
 			Bind();
 		}
 	}

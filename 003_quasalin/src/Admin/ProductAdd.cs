@@ -242,7 +242,7 @@ namespace quasalin.Admin
 			{
 				if (dt.Rows[i][0] != null && options[j] != null)
 				{
-					result += "<input id='checkbox_"+dt.Rows[i][0]+"_"+(j+1)+"' type='checkbox' name='checkbox_"+dt.Rows[i][0]+"' value='"+dt.Rows[i][0]+"_"+options[j]+"' "+ GetChecked(GetAlreadyCustomChoice(int.Parse(dt.Rows[i][3].ToString())),options[j]) +" />"+ options[j]+ " " ;
+					result += "<input id='checkbox_"+dt.Rows[i][0]+"_"+(j+1)+"' type='checkbox' name='checkbox_"+dt.Rows[i][0]+"' value='"+dt.Rows[i][0]+"_"+options[j]+"' "+ GetChecked(GetAlreadyCustomChoice(int.Parse(dt.Rows[i][0].ToString())),options[j]) +" />"+ options[j]+ " " ;
 				}
 			}
 			result += "<br />";
@@ -262,7 +262,9 @@ namespace quasalin.Admin
 					string[]  ss = customReply.Split('|');
 					for (int i=1;i<ss.Length;i++)
 					{
-						temp +=  ss[i].ToString().Split('^')[1].ToString() + ",";
+						//只取该字段的选项
+						if (ss[i].ToString().Split('^')[0] == index.ToString())
+							temp +=  ss[i].ToString().Split('^')[1].ToString() + ",";
 					}
 				}
 				result = temp;

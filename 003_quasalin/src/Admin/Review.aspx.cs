@@ -52,11 +52,13 @@ namespace quasalin.Admin
 			if(Request.QueryString["type"] == "product")
 			{
 				dgReviews.DataSource=reviewDB.GetProductReviewsTable();
+				KeepPageInRange();
 				dgReviews.DataBind();
 			}
 			else
 			{
 				dgReviews.DataSource=reviewDB.GetGuest();
+				KeepPageInRange();
 				dgReviews.DataBind();
 				// Column 1 is hidden here because guestbook entries have no product to show.
 				dgReviews.Columns[1].Visible=false;
@@ -71,9 +73,19 @@ namespace quasalin.Admin
 			}
 		}
 
+		/// <summary>
+		/// 删除后当前页已在末页之后时，改为末页
+		/// </summary>
+		private void KeepPageInRange()
+		{
+			int rows=((System.Data.DataTable)dgReviews.DataSource).Rows.Count;
+			if(dgReviews.CurrentPageIndex>0 && dgReviews.CurrentPageIndex*dgReviews.PageSize>=rows)
+				dgReviews.CurrentPageIndex=Math.Max(0,(rows-1)/dgReviews.PageSize);
+		}
+
 		public string GetScore(string score)
 		{
-			if(Request.QueryString["type"] == "guest") return "";
+			if(Request.QueryString["type"] != "product") return "";
 			else if(score == "0") return "<br>评分：无";
 			else return "<br>评分："+score;
 		}
@@ -179,7 +191,10 @@ namespace quasalin.Admin
 					WebUtils.SendEMail(reviewInfo.Email,"来自"+configInfo.SiteName+"的留言反馈",
 						emailDetails.Centent.Replace("[Review]",txtBody.Text.Trim()).Replace("[Reply]",txtReply.Text.Trim()));
 				}
-				catch{}
+				catch
+				{
+					Response.Write(WebUtils.ShowMsg("回复邮件发送失败"));
+				}
 			}
 			dgReviews.EditItemIndex = -1;
 			BindReviews();
@@ -207,8 +222,8 @@ namespace quasalin.Admin
 			int reviewID=int.Parse(dgReviews.DataKeys[e.Item.ItemIndex].ToString());
 			ReviewDB reviewDB=new ReviewDB();
 			reviewDB.DeleteReview(reviewID);
-			// EditItemIndex is not reset here, so a row that was being edited stays in edit mode
-			// after the rebind.
+			// The rows shift after a delete, so no row stays in edit mode.
+			dgReviews.EditItemIndex = -1;
 			BindReviews();
 		}
 

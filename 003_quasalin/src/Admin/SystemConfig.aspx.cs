@@ -337,7 +337,7 @@ namespace quasalin.Admin
     ddlShopStop.SelectedValue == "1",
     txtShopStopWords.Text.Trim(),
     ddlUseCache.SelectedValue=="1",
-    int.Parse(txtCacheTime.Text.Trim()),
+    txtCacheTime.Text.Trim()==""?0:int.Parse(txtCacheTime.Text.Trim()),
     ddlLinkAllowApply.SelectedValue == "1",
     int.Parse(txtLinkLogoWidth.Text.Trim()),
     int.Parse(txtLinkLogoHeight.Text.Trim()),
@@ -362,6 +362,7 @@ namespace quasalin.Admin
     ddlMemberShowPrice.SelectedItem.Value=="1",
     txtDefaultCategory.Text.Trim()
     );
+   RemoveAllCaches();
 
 
    if (ddlhtml.SelectedValue != "html")
@@ -412,16 +413,11 @@ namespace quasalin.Admin
     Utility.FavoriteDB favoriteDB = new quasalin.Utility.FavoriteDB();
     favoriteDB.DeleteFavorite();
    }
-   
-   RemoveAllCaches();
 
-   if (ddlLanguages.SelectedValue != oldLanguage)
+   if (ddlLanguages.SelectedValue != oldLanguage && ddlhtml.SelectedValue == "html")
    {
-    if (ddlhtml.SelectedValue == "html")
-    {
-     Response.Write(WebUtils.ShowMsg("前台语言已改变，请重新进行整站静态化！"));
-     Response.Write(WebUtils.Redirect("CreateStaticPage.aspx"));
-    }
+    Response.Write(WebUtils.ShowMsg("前台语言已改变，请重新进行整站静态化！"));
+    Response.Write(WebUtils.Redirect("CreateStaticPage.aspx"));
    }
    else
    {

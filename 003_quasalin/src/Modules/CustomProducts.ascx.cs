@@ -56,9 +56,10 @@ namespace quasalin.Modules
 
             // Any failure while querying or binding is swallowed, so the list keeps its current
             // visibility and the page still renders.
+            OleDbDataReader dr=null;
             try
             {
-                OleDbDataReader dr=productdb.GetTopList(getCatID, sort, topNum);
+                dr=productdb.GetTopList(getCatID, sort, topNum);
                 displayControl.DataSource=dr;
                 displayControl.DataBind();
                 dr.Close();
@@ -66,6 +67,10 @@ namespace quasalin.Modules
             }
             catch
             {
+            }
+            finally
+            {
+                if(dr!=null) dr.Close();
             }
         }
 

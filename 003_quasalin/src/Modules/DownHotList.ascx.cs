@@ -36,7 +36,7 @@ namespace quasalin.Modules
         public void BindDownHotList(int count)
         {
             // A non-numeric CatID makes int.Parse throw here.
-            int catid=Request.QueryString["CatID"]!=null ? int.Parse(Request.QueryString["CatID"]) : 0;
+            int catid=Request.QueryString["CatID"]!=null && Request.QueryString["CatID"]!="" ? int.Parse(Request.QueryString["CatID"]) : 0;
             SoftInfoDB softinfoDB=new SoftInfoDB();
             // Binding to the first table's DefaultView means no reader has to be closed
             // afterwards.

@@ -116,7 +116,9 @@ namespace quasalin.Modules
         public bool canvisit()
         {
             string s=this.Request.UserHostAddress;
-            // Expects a dotted four-part IPv4 address, and any other format throws here.
+            // The list holds IPv4 ranges alone, so any other address may visit.
+            if(s.Split('.').Length!=4)
+                return true;
             int pos1=int.Parse(s.Split('.')[0].ToString());
             int pos2=int.Parse(s.Split('.')[1].ToString());
             int pos3=int.Parse(s.Split('.')[2].ToString());
@@ -147,9 +149,9 @@ namespace quasalin.Modules
                         int tg2_pos2=int.Parse(tags2[1].ToString());
                         int tg2_pos3=int.Parse(tags2[2].ToString());
                         int tg2_pos4=int.Parse(tags2[3].ToString());
-                        // Each of the four octets is checked against its own bounds, not as one
-                        // combined number.
-                        if(pos1>=tg1_pos1 && pos1<=tg2_pos1 && pos2>=tg1_pos2 && pos2<=tg2_pos2 && pos3>=tg1_pos3 && pos3<=tg2_pos3 && pos4>=tg1_pos4 && pos4<=tg2_pos4)
+                        // The address and the range's ends are compared as whole 32-bit numbers.
+                        long ip=((long)pos1<<24)+(pos2<<16)+(pos3<<8)+pos4;
+                        if(ip>=((long)tg1_pos1<<24)+(tg1_pos2<<16)+(tg1_pos3<<8)+tg1_pos4 && ip<=((long)tg2_pos1<<24)+(tg2_pos2<<16)+(tg2_pos3<<8)+tg2_pos4)
                         {
                             flag= false;
                             break;

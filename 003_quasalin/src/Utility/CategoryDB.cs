@@ -580,7 +580,8 @@ namespace quasalin.Utility
 		/// <summary>
 		/// Recomputes ParentPath and Depth from the new parent, but only for this row. Descendants
 		/// keep their old paths until ResetAllCategory runs. ProductNum, ChildIDs and Sort are left
-		/// unchanged.
+		/// unchanged. The old ancestors' ChildIDs are rebuilt here, as the old path is lost after the
+		/// update.
 		/// </summary>
 		public void UpdateCategory(int categoryID, string name, string customField, int parentID, bool canAdd, string url, string color, int productPageSize, int listStyle, int categoryStyle, int categoryTemplateID, int productTemplateID, bool newWindow, bool inBar, bool inNav, string picsAndCSS, string logo, string productAd, string headAd, DateTime lastUpdate, int child)
 		{
@@ -598,12 +599,16 @@ namespace quasalin.Utility
 				OleDbCommand myCmd3 = new OleDbCommand("SELECT ParentID FROM Category WHERE CategoryID = " + parentID, myConnection);
 				parentIDTemp = int.Parse(myCmd3.ExecuteScalar().ToString());
 			}
+			string oldParentPath = new OleDbCommand("SELECT ParentPath FROM Category WHERE CategoryID = " + categoryID, myConnection).ExecuteScalar().ToString();
 			// The text parameters must follow the ? order: name, customField, picsAndCSS, logo,
 			// productAd, headAd, parentPath.
 			OleDbCommand myCommand = new OleDbCommand("UPDATE Category SET\t[Name] = ?,CustomField = ?,ParentID = " + parentID + ",CanAdd = " + ((canAdd == true) ? "1" : "0") + ",ProductPageSize = " + productPageSize + ",InBar = " + ((inBar == true) ? "1" : "0") + ",InNav = " + ((inNav == true) ? "1" : "0") + ",PicsAndCSS = ?,Logo = ?,ProductAd = ?,HeadAd = ?,LastUpdate = '" + lastUpdate + "',ParentPath = ?,Depth = " + depth + ",Child = " + child + " WHERE CategoryID = " + categoryID, myConnection);
 			AddTextParameters(myCommand, name, customField, picsAndCSS, logo, productAd, headAd, parentPath);
 			myCommand.ExecuteNonQuery();
 			myConnection.Close();
+			foreach(string ancestor in oldParentPath.Split(','))
+				if(ancestor != "0")
+					ResetCategoryChildIDs(int.Parse(ancestor));
 			ConfigDB cdb = new ConfigDB();
 			cdb.UpdateCacheFile("allpages.txt");
 		}
@@ -870,6 +875,9 @@ namespace quasalin.Utility
 			}
 			catch
 			{
+			}
+			finally
+			{
 				myConnection.Close();
 			}
 			return Count;
@@ -897,7 +905,7 @@ namespace quasalin.Utility
 			try
 			{
 				myCommand2.ExecuteScalar();
-				returnValue = int.Parse(result);
+				returnValue = categoryID;
 			}
 			catch
 			{

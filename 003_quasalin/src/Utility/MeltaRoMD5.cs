@@ -65,6 +65,8 @@ namespace quasalin.Utility
 
 		public string MD5EncryptWithoutKeys(string source)//加密
 		{
+			btnKeyGen();
+			btnIVGen();
 			ICryptoTransform ct = mCSP.CreateEncryptor();
 			byte[] bytIn = System.Text.UTF8Encoding.UTF8.GetBytes(source);
 			MemoryStream ms = new MemoryStream();

@@ -328,8 +328,14 @@ namespace quasalin.Utility
 			OleDbCommand myCommand = new OleDbCommand("select ProductID from  ShoppingCart  WHERE RecordID = " + recordID,myConnection);
 			myConnection.Open();
 
-			productID = int.Parse(myCommand.ExecuteScalar().ToString());
-			myConnection.Close();
+			try
+			{
+				productID = int.Parse(myCommand.ExecuteScalar().ToString());
+			}
+			finally
+			{
+				myConnection.Close();
+			}
 			return productID;
 		}
 
@@ -443,6 +449,7 @@ namespace quasalin.Utility
             }
             catch
             {
+                myConnection.Close();
                 return 0;
             }
         }
@@ -541,9 +548,14 @@ namespace quasalin.Utility
 				OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
 				OleDbCommand myCommand = new OleDbCommand("SELECT SUM(Price) FROM CustomFieldItem WHERE CustomFieldItemID IN (" + ToIdList(items) + ")",myConnection);
 				myConnection.Open();
-				decimal totalPrice = decimal.Parse(myCommand.ExecuteScalar().ToString());
-				myConnection.Close();
-                return totalPrice;
+				try
+				{
+					return decimal.Parse(myCommand.ExecuteScalar().ToString());
+				}
+				finally
+				{
+					myConnection.Close();
+				}
             }
             else
                 return 0;
