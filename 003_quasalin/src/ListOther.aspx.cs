@@ -110,9 +110,15 @@ namespace quasalin
 			// At most 100 products are listed; the reader is closed only after DataBind has used
 			// it.
 			OleDbDataReader productDataReader = objProduct.GetTopList("0",strType,100);
-			dlProducts.DataSource = productDataReader;
-			dlProducts.DataBind();
-			productDataReader.Close();
+			try
+			{
+				dlProducts.DataSource = productDataReader;
+				dlProducts.DataBind();
+			}
+			finally
+			{
+				productDataReader.Close();
+			}
 
 		}
 		#region Web 窗体设计器生成的代码

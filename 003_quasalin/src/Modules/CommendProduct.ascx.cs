@@ -41,11 +41,17 @@ namespace quasalin.Modules
             // The literal "0" and the sort key "Commend" select the featured list; topNum caps how
             // many rows come back.
             OleDbDataReader dr=productdb.GetTopList("0","Commend",topNum);
-            dlCommendProductts.DataSource=dr;
-            dlCommendProductts.DataBind();
-            // The reader is closed only after DataBind has consumed every row, because a DataList
-            // pulls its rows from an open reader while binding.
-            dr.Close();
+            try
+            {
+                dlCommendProductts.DataSource=dr;
+                dlCommendProductts.DataBind();
+            }
+            finally
+            {
+                // The reader is closed only after DataBind has consumed every row, because a DataList
+                // pulls its rows from an open reader while binding.
+                dr.Close();
+            }
             // The list becomes visible only after a bind that did not throw.
             dlCommendProductts.Visible=true;
         }

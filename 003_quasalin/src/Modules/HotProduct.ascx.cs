@@ -40,11 +40,17 @@ namespace quasalin.Modules
             // The literal "0" and the sort key "Hot" select the popular list; topNum caps how many
             // rows come back.
             OleDbDataReader dr=productdb.GetTopList("0","Hot",topNum);
-            dlHotProducts.DataSource=dr;
-            dlHotProducts.DataBind();
-            // The reader is closed only after DataBind has read every row, and the list then
-            // becomes visible.
-            dr.Close();
+            try
+            {
+                dlHotProducts.DataSource=dr;
+                dlHotProducts.DataBind();
+            }
+            finally
+            {
+                // The reader is closed only after DataBind has read every row, and the list then
+                // becomes visible.
+                dr.Close();
+            }
             dlHotProducts.Visible=true;
         }
 

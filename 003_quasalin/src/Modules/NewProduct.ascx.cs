@@ -37,9 +37,15 @@ namespace quasalin.Modules
 
 			dr = product.GetTopList("0","New",topNum);
 			
-			dlNewProducts.DataSource = dr;
-			dlNewProducts.DataBind();
-			dr.Close();
+			try
+			{
+				dlNewProducts.DataSource = dr;
+				dlNewProducts.DataBind();
+			}
+			finally
+			{
+				dr.Close();
+			}
 			dlNewProducts.Visible = true;
 		}
 		public string GetTitlePic(string picMember,string title)
