@@ -39,8 +39,7 @@ namespace com.ralvatec
 			hmacStr+=pa4_CVV;
 			hmacStr+=pa5_BankBranch;
 			hmacStr+=pa6_CardType;
-			string nodeAuthorizationQueryString = "";
-			nodeAuthorizationQueryString = "?p0_Cmd=EposAuth";
+			string nodeAuthorizationQueryString = "?p0_Cmd=EposAuth";
 			nodeAuthorizationQueryString += "&p1_MerId="+p1_MerId;
 			nodeAuthorizationQueryString += "&p2_Order="+p2_Order;
 			nodeAuthorizationQueryString += "&p4_Cur="+p4_Cur;
@@ -64,19 +63,17 @@ namespace com.ralvatec
 			nodeAuthorizationQueryString += "&hmac="+Digest.HmacSign(hmacStr,keyValue);
 
 			//调用发送主程序
-			string reXml = HttpUtils.SendRequest(nodeAuthorizationURL,nodeAuthorizationQueryString);
+			string response = HttpUtils.SendRequest(nodeAuthorizationURL,nodeAuthorizationQueryString);
 
 			//格式化返回回来的数据（按gb2312解码）
-			string r0_Cmd = FormatQueryString.GetQueryString("r0_Cmd",reXml);
-			string r1_Code = FormatQueryString.GetQueryString("r1_Code",reXml);
-			string r2_TrxId = FormatQueryString.GetQueryString("r2_TrxId",reXml);
-			string r6_Order = FormatQueryString.GetQueryString("r6_Order",reXml);
-			string ru_Timeout = FormatQueryString.GetQueryString("ru_Timeout",reXml);
-			string hmac = FormatQueryString.GetQueryString("hmac",reXml);
+			string r0_Cmd = FormatQueryString.GetQueryString("r0_Cmd",response);
+			string r1_Code = FormatQueryString.GetQueryString("r1_Code",response);
+			string r2_TrxId = FormatQueryString.GetQueryString("r2_TrxId",response);
+			string r6_Order = FormatQueryString.GetQueryString("r6_Order",response);
+			string ru_Timeout = FormatQueryString.GetQueryString("ru_Timeout",response);
+			string hmac = FormatQueryString.GetQueryString("hmac",response);
 				
-			EposAuthResult eposAuthResult = new EposAuthResult(r0_Cmd,r1_Code,r2_TrxId,r6_Order,ru_Timeout,hmac,nodeAuthorizationURL+nodeAuthorizationQueryString);
-
-			return eposAuthResult;
+			return new EposAuthResult(r0_Cmd,r1_Code,r2_TrxId,r6_Order,ru_Timeout,hmac,nodeAuthorizationURL+nodeAuthorizationQueryString);
 		}
 
 		/**
@@ -92,14 +89,7 @@ namespace com.ralvatec
 			hmacStr +=rb_TrxId;
 			hmacStr +=rc_Amt;
 			
-			if (HmacEquals(hmac,Digest.HmacSign(hmacStr,keyValue)))
-			{
-				return true;
-			}
-			else
-			{
-				return false;
-			}
+			return HmacEquals(hmac,Digest.HmacSign(hmacStr,keyValue));
 		}
 
 		/**
@@ -113,8 +103,7 @@ namespace com.ralvatec
 			hmacStr+=p3_Amt;
 			hmacStr+=p4_Cur;
 			hmacStr+=pb_TrxId;
-			string nodeAuthorizationQueryString = "";
-			nodeAuthorizationQueryString="?p0_Cmd=EposConf";
+			string nodeAuthorizationQueryString = "?p0_Cmd=EposConf";
 			nodeAuthorizationQueryString+="&p1_MerId="+p1_MerId;
 			nodeAuthorizationQueryString+="&p3_Amt="+p3_Amt;
 			nodeAuthorizationQueryString+="&p4_Cur="+p4_Cur;
@@ -122,23 +111,21 @@ namespace com.ralvatec
 			nodeAuthorizationQueryString+="&hmac="+Digest.HmacSign(hmacStr,keyValue);
 
 			//调用发送主程序
-			string reXml = HttpUtils.SendRequest(nodeAuthorizationURL,nodeAuthorizationQueryString);
+			string response = HttpUtils.SendRequest(nodeAuthorizationURL,nodeAuthorizationQueryString);
 
 			//格式化返回回来的数据（按gb2312解码）
-			string r0_Cmd = FormatQueryString.GetQueryString("r0_Cmd",reXml);
-			string r1_Code = FormatQueryString.GetQueryString("r1_Code",reXml);
-			string r2_TrxId = FormatQueryString.GetQueryString("r2_TrxId",reXml);
-			string r6_Order = FormatQueryString.GetQueryString("r6_Order",reXml);
-			string hmac = FormatQueryString.GetQueryString("hmac",reXml);
+			string r0_Cmd = FormatQueryString.GetQueryString("r0_Cmd",response);
+			string r1_Code = FormatQueryString.GetQueryString("r1_Code",response);
+			string r2_TrxId = FormatQueryString.GetQueryString("r2_TrxId",response);
+			string r6_Order = FormatQueryString.GetQueryString("r6_Order",response);
+			string hmac = FormatQueryString.GetQueryString("hmac",response);
 			
 			if (r1_Code==""||r1_Code==null)
 			{
 				r1_Code="-0";
 			}
 			
-			EposConfResult eposConfResult = new EposConfResult(r0_Cmd,r1_Code,r2_TrxId,r6_Order,hmac,nodeAuthorizationURL+nodeAuthorizationQueryString);
-			
-			return eposConfResult;
+			return new EposConfResult(r0_Cmd,r1_Code,r2_TrxId,r6_Order,hmac,nodeAuthorizationURL+nodeAuthorizationQueryString);
 		}
 		
 		/**
@@ -150,30 +137,27 @@ namespace com.ralvatec
 			hmacStr+="EposCancel";
 			hmacStr+=p1_MerId;
 			hmacStr+=pb_TrxId;
-			string nodeAuthorizationQueryString = "";
-			nodeAuthorizationQueryString="?p0_Cmd=EposCancel";
+			string nodeAuthorizationQueryString = "?p0_Cmd=EposCancel";
 			nodeAuthorizationQueryString+="&p1_MerId="+p1_MerId;
 			nodeAuthorizationQueryString+="&pb_TrxId="+pb_TrxId;
 			nodeAuthorizationQueryString+="&hmac="+Digest.HmacSign(hmacStr,keyValue);
 
 			//调用发送主程序
-			string reXml = HttpUtils.SendRequest(nodeAuthorizationURL,nodeAuthorizationQueryString);
+			string response = HttpUtils.SendRequest(nodeAuthorizationURL,nodeAuthorizationQueryString);
 
 			//格式化返回回来的数据（按gb2312解码）
-			string r1_Code = FormatQueryString.GetQueryString("r1_Code",reXml);
-			string r0_Cmd = FormatQueryString.GetQueryString("r0_Cmd",reXml);
-			string r2_TrxId = FormatQueryString.GetQueryString("r2_TrxId",reXml);
-			string r6_Order = FormatQueryString.GetQueryString("r6_Order",reXml);
-			string hmac = FormatQueryString.GetQueryString("hmac",reXml);
+			string r1_Code = FormatQueryString.GetQueryString("r1_Code",response);
+			string r0_Cmd = FormatQueryString.GetQueryString("r0_Cmd",response);
+			string r2_TrxId = FormatQueryString.GetQueryString("r2_TrxId",response);
+			string r6_Order = FormatQueryString.GetQueryString("r6_Order",response);
+			string hmac = FormatQueryString.GetQueryString("hmac",response);
 			
 			if (r1_Code==""||r1_Code==null)
 			{
 				r1_Code="-0";
 			}
 			
-			EposCancelResult eposCancelResult = new EposCancelResult(r0_Cmd,r1_Code,r2_TrxId,r6_Order,hmac,nodeAuthorizationURL+nodeAuthorizationQueryString);
-			
-			return eposCancelResult;
+			return new EposCancelResult(r0_Cmd,r1_Code,r2_TrxId,r6_Order,hmac,nodeAuthorizationURL+nodeAuthorizationQueryString);
 		}
 		
 		/**
@@ -203,8 +187,7 @@ namespace com.ralvatec
 			hmacStr+=pa5_BankBranch;
 			hmacStr+=pa6_CardType;
 			
-			string nodeAuthorizationQueryString = "";
-			nodeAuthorizationQueryString="?p0_Cmd=EposSale";
+			string nodeAuthorizationQueryString = "?p0_Cmd=EposSale";
 			nodeAuthorizationQueryString+="&p1_MerId="+p1_MerId;
 			nodeAuthorizationQueryString+="&p2_Order="+p2_Order;
 			nodeAuthorizationQueryString+="&p3_Amt="+p3_Amt;
@@ -226,23 +209,21 @@ namespace com.ralvatec
 			nodeAuthorizationQueryString+="&hmac="+Digest.HmacSign(hmacStr,keyValue);
 
 			//调用发送主程序
-			string reXml = HttpUtils.SendRequest(nodeAuthorizationURL,nodeAuthorizationQueryString);
+			string response = HttpUtils.SendRequest(nodeAuthorizationURL,nodeAuthorizationQueryString);
 
 			//格式化返回回来的数据（按gb2312解码）
-			string r1_Code = FormatQueryString.GetQueryString("r1_Code",reXml);
-			string r0_Cmd = FormatQueryString.GetQueryString("r0_Cmd",reXml);
-			string r2_TrxId = FormatQueryString.GetQueryString("r2_TrxId",reXml);
-			string r6_Order = FormatQueryString.GetQueryString("r6_Order",reXml);
-			string hmac = FormatQueryString.GetQueryString("hmac",reXml);
+			string r1_Code = FormatQueryString.GetQueryString("r1_Code",response);
+			string r0_Cmd = FormatQueryString.GetQueryString("r0_Cmd",response);
+			string r2_TrxId = FormatQueryString.GetQueryString("r2_TrxId",response);
+			string r6_Order = FormatQueryString.GetQueryString("r6_Order",response);
+			string hmac = FormatQueryString.GetQueryString("hmac",response);
 			
 			if (r1_Code==""||r1_Code==null)
 			{
 				r1_Code="-0";
 			}
 			
-			EposSaleResult eposSaleResult = new EposSaleResult(r0_Cmd,r1_Code,r2_TrxId,r6_Order,hmac,nodeAuthorizationURL+nodeAuthorizationQueryString);
-			
-			return eposSaleResult;
+			return new EposSaleResult(r0_Cmd,r1_Code,r2_TrxId,r6_Order,hmac,nodeAuthorizationURL+nodeAuthorizationQueryString);
 		}
 
 		/**
@@ -258,14 +239,7 @@ namespace com.ralvatec
 			hmacStr +=rb_TrxId;
 			hmacStr +=rc_Amt;
 			
-			if (HmacEquals(hmac,Digest.HmacSign(hmacStr,keyValue)))
-			{
-				return true;
-			}
-			else
-			{
-				return false;
-			}
+			return HmacEquals(hmac,Digest.HmacSign(hmacStr,keyValue));
 		}
 
 		private static bool HmacEquals(string a, string b)
