@@ -21,13 +21,13 @@ namespace com.ralvatec
 		public static string GetQueryString(string strParaName,string strUrl,char strSplitChar)
 		{
 			string strResult="";
-			string[] args1=strUrl.Split(strSplitChar);
+			string[] pairs=strUrl.Split(strSplitChar);
 			int i;
-			for(i=0;i<args1.Length;i++)
+			for(i=0;i<pairs.Length;i++)
 			{
-				if(args1[i].IndexOf(strParaName)==0)//此处应该为0
+				if(pairs[i].IndexOf(strParaName)==0)//此处应该为0
 				{
-					strResult = System.Web.HttpUtility.UrlDecode((args1[i].Split('='))[1],System.Text.Encoding.GetEncoding("gb2312"));
+					strResult = System.Web.HttpUtility.UrlDecode((pairs[i].Split('='))[1],System.Text.Encoding.GetEncoding("gb2312"));
 					break;
 				}
 			}
