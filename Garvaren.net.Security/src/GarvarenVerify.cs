@@ -5,7 +5,7 @@ namespace Garvaren.net.Security
 {
 		public class GarvarenVerify
     {
-        //量调用的Dllcc库名称
+        //调用的Dll库名称
         private const string CT_DLL_PATH = "libopenssl.dll";
         /// <summary>
         /// Strings marshal as ANSI by default here.
@@ -13,7 +13,7 @@ namespace Garvaren.net.Security
         [DllImport(CT_DLL_PATH, EntryPoint = "DllVerify")]
         public static extern Int32 DllVerify(string message, int msglen, string signature, string publickey);
 
-        //量构造
+        //构造函数
         public GarvarenVerify()
         {
         }
@@ -22,8 +22,7 @@ namespace Garvaren.net.Security
         {
             // The length passed is the byte count of the marshalled ANSI string (the system's
             // default encoding), not the UTF-16 char count; multibyte characters make these differ.
-            Int32 result = DllVerify(message, System.Text.Encoding.Default.GetByteCount(message), signature, publickey);
-            return result;
+            return DllVerify(message, System.Text.Encoding.Default.GetByteCount(message), signature, publickey);
         }
     }
 
