@@ -18,7 +18,7 @@ public class Shop : IDisposable
 	public static readonly string Port = Environment.GetEnvironmentVariable("SHOP_PORT") ?? "80";
 	public static readonly string Address = "http://127.0.0.1" + (Port == "80" ? "" : ":" + Port) + "/";
 	public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../.."));
-	public static readonly string Site = Path.Combine(Root, "003_quasalin/src");
+	public static readonly string Site = Path.Combine(Root, "quasalin/src");
 	readonly Process process;
 
 	public Shop()
@@ -54,7 +54,7 @@ public class Shop : IDisposable
 	}
 
 	// The folder where the mail sink stores what the shop sends.
-	public static readonly string Mail = Path.Combine(Root, "003_quasalin/run/mail");
+	public static readonly string Mail = Path.Combine(Root, "quasalin/run/mail");
 
 	public void Dispose()
 	{

@@ -15,7 +15,7 @@ public static class TestDatabase
 		using (SqliteConnection connection = new SqliteConnection("Data Source=" + file))
 		{
 			connection.Open();
-			new SqliteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../003_quasalin/src/Install/MeltaRo.sql")), connection).ExecuteNonQuery();
+			new SqliteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../quasalin/src/Install/MeltaRo.sql")), connection).ExecuteNonQuery();
 		}
 	}
 
