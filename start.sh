@@ -16,7 +16,7 @@ ln -sfn upload "$site/Upload"
 trap 'kill $(jobs -p) 2>/dev/null' EXIT TERM INT
 python3 stubs/smtp/smtp_sink.py 25 "$run/mail" &
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$site" /socket=tcp:127.0.0.1:$((port + 1)) > "$run/fastcgi.log" 2>&1 &
-sed "s|@PORT@|$port|; s|@FCGI@|$((port + 1))|; s|@SITE@|$site|; s|@RUN@|$run|g" quasalin/host/nginx.conf > "$run/nginx.conf"
+sed "s|@PORT@|$port|; s|@FCGI@|$((port + 1))|; s|@SITE@|$site|; s|@RUN@|$run|g; s|@USER@|$(id -un)|" quasalin/host/nginx.conf > "$run/nginx.conf"
 nginx -c "$run/nginx.conf" &
 echo "The shop is at http://127.0.0.1:$port/"
 wait
