@@ -63,7 +63,7 @@ namespace quasalin.Utility
 			return result;
 		}
 
-		public DataTable GetSortCategories(int categoryID, int CurPage, int PageSize, ref int Products)
+		public DataTable GetSortCategories(int categoryID, int CurPage, int PageSize, ref int totalCategories)
 		{
 			SqlConnection myConnection = new SqlConnection(ConnectionString.GetSQLConnectionString());
 			myConnection.Open();
@@ -129,7 +129,7 @@ namespace quasalin.Utility
 			myConnection.Open();
 			cmpage.ExecuteNonQuery();
 			myConnection.Close();
-			Products=Convert.ToInt32(cmpage.Parameters["@rows"].Value.ToString());
+			totalCategories=Convert.ToInt32(cmpage.Parameters["@rows"].Value.ToString());
 			return dtCategories;
 		}
 
@@ -369,7 +369,7 @@ namespace quasalin.Utility
 			OleDbCommand myCommand = new OleDbCommand("SELECT Max(CategoryID) + 1 FROM Category", myConnection);
 			string result = myCommand.ExecuteScalar().ToString();
 			int categoryID = int.Parse((result == "") ? "1" : result.ToString());
-			int child0 = categoryID;
+			int sort = categoryID;
 			string parentPath = "0";
 			int depth = 0;
 			if(parentID != 0)
@@ -385,7 +385,7 @@ namespace quasalin.Utility
 			// The ? placeholders are positional under OLE DB. AddTextParameters must receive name,
 			// customField, picsAndCSS, logo, productAd, headAd, parentPath in exactly this column
 			// order.
-			string strSQL = "INSERT INTO Category (CategoryID,[Name],CustomField,ParentID,CanAdd,ProductNum,ProductPageSize,InBar,InNav,PicsAndCSS,Logo,ProductAd,HeadAd,LastUpdate,ParentPath,ChildIDs,Depth,Child,Sort,IsActive,IsDeleted,IsShow) VALUES (" + categoryID + ",?,?," + parentID + "," + (canAdd ? "1" : "0") + "," + productNum + "," + productPageSize + "," + (inBar ? "1" : "0") + "," + (inNav ? "1" : "0") + ",?,?,?,?,'" + lastUpdate + "',?,'" + categoryID + "'," + depth + "," + child + "," + child0 + ",1,0,1)";
+			string strSQL = "INSERT INTO Category (CategoryID,[Name],CustomField,ParentID,CanAdd,ProductNum,ProductPageSize,InBar,InNav,PicsAndCSS,Logo,ProductAd,HeadAd,LastUpdate,ParentPath,ChildIDs,Depth,Child,Sort,IsActive,IsDeleted,IsShow) VALUES (" + categoryID + ",?,?," + parentID + "," + (canAdd ? "1" : "0") + "," + productNum + "," + productPageSize + "," + (inBar ? "1" : "0") + "," + (inNav ? "1" : "0") + ",?,?,?,?,'" + lastUpdate + "',?,'" + categoryID + "'," + depth + "," + child + "," + sort + ",1,0,1)";
 			OleDbCommand myCommand2 = new OleDbCommand(strSQL, myConnection);
 			AddTextParameters(myCommand2, name, customField, picsAndCSS, logo, productAd, headAd, parentPath);
 			try
@@ -413,7 +413,7 @@ namespace quasalin.Utility
 		{
 			OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
 			myConnection.Open();
-			int child0 = categoryID;
+			int sort = categoryID;
 			string parentPath = "0";
 			int depth = 0;
 			if(parentID != 0)
@@ -422,7 +422,7 @@ namespace quasalin.Utility
 				parentPath = "0,"+parentID.ToString();
 			}
 			int returnValue = 0;
-			string strSQL = "INSERT INTO Category (CategoryID,[Name],CustomField,ParentID,CanAdd,ProductNum,ProductPageSize,InBar,InNav,PicsAndCSS,Logo,ProductAd,HeadAd,LastUpdate,ParentPath,ChildIDs,Depth,Child,Sort,IsActive,IsDeleted,IsShow) VALUES (" + categoryID + ",?,?," + parentID + "," + (canAdd ? "1" : "0") + "," + productNum + "," + productPageSize + "," + (inBar ? "1" : "0") + "," + (inNav ? "1" : "0") + ",?,?,?,?,'" + lastUpdate + "',?,'" + categoryID + "'," + depth + "," + child + "," + child0 + ",1,0,1)";
+			string strSQL = "INSERT INTO Category (CategoryID,[Name],CustomField,ParentID,CanAdd,ProductNum,ProductPageSize,InBar,InNav,PicsAndCSS,Logo,ProductAd,HeadAd,LastUpdate,ParentPath,ChildIDs,Depth,Child,Sort,IsActive,IsDeleted,IsShow) VALUES (" + categoryID + ",?,?," + parentID + "," + (canAdd ? "1" : "0") + "," + productNum + "," + productPageSize + "," + (inBar ? "1" : "0") + "," + (inNav ? "1" : "0") + ",?,?,?,?,'" + lastUpdate + "',?,'" + categoryID + "'," + depth + "," + child + "," + sort + ",1,0,1)";
 			OleDbCommand myCommand2 = new OleDbCommand(strSQL, myConnection);
 			AddTextParameters(myCommand2, name, customField, picsAndCSS, logo, productAd, headAd, parentPath);
 			try
@@ -688,8 +688,7 @@ namespace quasalin.Utility
 			OleDbConnection myConnection=new OleDbConnection(ConnectionString.GetConnectionString());
 			OleDbCommand myCommand=new OleDbCommand("SELECT CategoryID FROM Category WHERE ParentID = "+catID+" ORDER BY CategoryID",myConnection);
 			myConnection.Open();
-			OleDbDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-			return myReader;
+			return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
 		}
 
 		/// <summary>
@@ -743,7 +742,6 @@ namespace quasalin.Utility
 			myConnection.Open();
 			string [] parentPathString = parentPath.Split(',');
 			//更新所有上级分类的产品数
-			CatProductDB catProductDB = new CatProductDB();
 			for(int i=1;i<parentPathString.Length;i++)
 			{
 				int tempCatID = int.Parse(parentPathString[i]);
@@ -778,8 +776,8 @@ namespace quasalin.Utility
 			if(childIDs.Trim() == "" )
 			{
 				ResetCategoryChildIDs(catID);
-				OleDbCommand myComand1 = new OleDbCommand("SELECT ChildIDs FROM Category WHERE CategoryID = " + catID, myConnection);
-				childIDs = myComand1.ExecuteScalar().ToString();
+				OleDbCommand childIDsCommand = new OleDbCommand("SELECT ChildIDs FROM Category WHERE CategoryID = " + catID, myConnection);
+				childIDs = childIDsCommand.ExecuteScalar().ToString();
 			}
 			if(catID != 0)
 			{
@@ -895,11 +893,11 @@ namespace quasalin.Utility
 			OleDbCommand myCommand = new OleDbCommand("SELECT Max(CategoryID) + 1 FROM Category", myConnection);
 			string result = myCommand.ExecuteScalar().ToString();
 			int categoryID = int.Parse((result == "") ? "1" : result.ToString());
-			int child0 = categoryID;
+			int sort = categoryID;
 			string parentPath = "0";
 			int depth = 0;
 			int returnValue = 0;
-			string strSQL = "INSERT INTO Category (CategoryID,[Name],CustomField,ParentID,CanAdd,ProductNum,ProductPageSize,InBar,InNav,PicsAndCSS,Logo,ProductAd,HeadAd,LastUpdate,ParentPath,ChildIDs,Depth,Child,Sort,IsActive,IsDeleted) VALUES (" + categoryID + ",?,?," + parentID + "," + (canAdd ? "1" : "0") + "," + productNum + "," + productPageSize + "," + (inBar ? "1" : "0") + "," + (inNav ? "1" : "0") + ",?,?,?,?,'" + lastUpdate + "',?,'" + categoryID + "'," + depth + "," + child + "," + child0 + ",1,0)";
+			string strSQL = "INSERT INTO Category (CategoryID,[Name],CustomField,ParentID,CanAdd,ProductNum,ProductPageSize,InBar,InNav,PicsAndCSS,Logo,ProductAd,HeadAd,LastUpdate,ParentPath,ChildIDs,Depth,Child,Sort,IsActive,IsDeleted) VALUES (" + categoryID + ",?,?," + parentID + "," + (canAdd ? "1" : "0") + "," + productNum + "," + productPageSize + "," + (inBar ? "1" : "0") + "," + (inNav ? "1" : "0") + ",?,?,?,?,'" + lastUpdate + "',?,'" + categoryID + "'," + depth + "," + child + "," + sort + ",1,0)";
 			OleDbCommand myCommand2 = new OleDbCommand(strSQL, myConnection);
 			AddTextParameters(myCommand2, name, customField, picsAndCSS, logo, productAd, headAd, parentPath);
 			try

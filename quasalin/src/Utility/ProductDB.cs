@@ -157,8 +157,7 @@ public class ProductDB
 			categoryIds = "SELECT CategoryID FROM Category WHERE InNav = 1";
 		}
 		OleDbCommand myCommand = new OleDbCommand( "SELECT * FROM Product WHERE ProductID in (SELECT DISTINCT(ProductID) FROM CatProduct WHERE CategoryID IN (" + categoryIds + "))" , myConnection );
-		OleDbDataReader myReader = myCommand.ExecuteReader( CommandBehavior.CloseConnection );
-		return myReader;
+		return myCommand.ExecuteReader( CommandBehavior.CloseConnection );
 	}
 
 	/// <summary>
@@ -295,8 +294,7 @@ public class ProductDB
 		OleDbConnection myConnection = new OleDbConnection( ConnectionString.GetConnectionString() );		
 		OleDbCommand myCommand = new OleDbCommand( sqlString , myConnection );  
 		myConnection.Open();        
-		OleDbDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-		return myReader;
+		return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
 	}
 
 
@@ -341,8 +339,7 @@ public class ProductDB
 		OleDbConnection myConnection = new OleDbConnection( ConnectionString.GetConnectionString() );		
 		OleDbCommand myCommand = new OleDbCommand( sqlString , myConnection );  
 		myConnection.Open();        
-		OleDbDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
-		return myReader;
+		return myCommand.ExecuteReader(CommandBehavior.CloseConnection);
 	}
 
 	/// <summary>
@@ -519,8 +516,8 @@ public class ProductDB
 		else
 		{
 			int first = startID-1;
-			int en = endID-startID+1;
-			sqlString = "select top "+ en +" ProductID from Product where Status > -1 and IsForSale = 1 and ProductID not in (select top " + first +" ProductID from Product where Status > -1 and IsForSale = 1 order by ProductID) order by ProductID";
+			int count = endID-startID+1;
+			sqlString = "select top "+ count +" ProductID from Product where Status > -1 and IsForSale = 1 and ProductID not in (select top " + first +" ProductID from Product where Status > -1 and IsForSale = 1 order by ProductID) order by ProductID";
 		}
 		OleDbDataAdapter myAdapter = new OleDbDataAdapter(sqlString, myConnection );
 		DataSet myDataSet = new DataSet();
@@ -820,7 +817,6 @@ public class ProductDB
 			//将此产品增加入所选分类
 			string[] arr = categoryIDs.Split(',');
 			CatProductDB catProductDB = new CatProductDB();
-			CategoryDB categoryDB = new CategoryDB();
 			for(int i=0; i<arr.Length; i++)
 			{
 				catProductDB.AddCatProduct(int.Parse(arr[i].Trim()),intid,1,DateTime.Now);
@@ -985,7 +981,6 @@ public class ProductDB
 			string[] arr = categories.Split(',');
 			CatProductDB catProductDB = new CatProductDB();
 			catProductDB.DeleteCatProduct(productID);
-			CategoryDB categoryDB = new CategoryDB();
 			for(int i=0; i<arr.Length; i++)
 			{
 				catProductDB.AddCatProduct(int.Parse(arr[i].Trim()),productID,1,DateTime.Now);
@@ -1299,10 +1294,10 @@ public class ProductDB
     /// 获取关联商品
     /// </summary>
     /// <returns></returns>
-    public DataSet GetRelatedProducts(string aboutID)
+    public DataSet GetRelatedProducts(string relatedProductIDs)
     {
 		OleDbConnection myConnection = new OleDbConnection( ConnectionString.GetConnectionString() );
-		OleDbDataAdapter myAdapter = new OleDbDataAdapter("SELECT * FROM Product where ProductID in (" + SqlIdList(aboutID) + ")", myConnection );
+		OleDbDataAdapter myAdapter = new OleDbDataAdapter("SELECT * FROM Product where ProductID in (" + SqlIdList(relatedProductIDs) + ")", myConnection );
 		DataSet myDataSet = new DataSet();
 		myConnection.Open();
 		myAdapter.Fill(myDataSet,"Products");
@@ -1662,11 +1657,11 @@ public class ProductDB
 		for(int i = 0; i< fieldItems.Rows.Count; i++)
 			RemoveCartProductAndFieldItems(int.Parse(fieldItems.Rows[i]["CustomFieldItemID"].ToString()));
 		OleDbCommand myCommand = new OleDbCommand("DELETE FROM CustomFieldItem WHERE FieldID = " + productCustomFieldID + "", myConnection );
-		OleDbCommand myCommandFrproductCustomField = new OleDbCommand("DELETE FROM ProductCustomField WHERE ProductCustomFieldID = " + productCustomFieldID + "", myConnection );
+		OleDbCommand myCommandFromProductCustomField = new OleDbCommand("DELETE FROM ProductCustomField WHERE ProductCustomFieldID = " + productCustomFieldID + "", myConnection );
 		
 		myConnection.Open();
 		myCommand.ExecuteNonQuery();
-		myCommandFrproductCustomField.ExecuteNonQuery();
+		myCommandFromProductCustomField.ExecuteNonQuery();
 		myConnection.Close();
 	}
 

@@ -43,8 +43,7 @@ namespace quasalin.Utility
             OleDbConnection myConnection = new OleDbConnection(ConnectionString.GetConnectionString());
 			OleDbCommand myCommand=new OleDbCommand(sql,myConnection);
 			myConnection.Open();
-			OleDbDataReader dr=myCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
-			return dr;
+			return myCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
         }
 
         /// <summary>
@@ -68,8 +67,7 @@ namespace quasalin.Utility
 			OleDbCommand myCommand = new OleDbCommand(strSQL, myConnection);
             AddTextParameter(myCommand, cartID);
 			myConnection.Open();
-			OleDbDataReader dr = myCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
-			return dr;
+			return myCommand.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
         }
 
         /// <summary>
@@ -120,12 +118,12 @@ namespace quasalin.Utility
 
 				// The time is written through DateTime's default ToString, so its text follows the
 				// server culture.
-				string strTemplet = "INSERT INTO ShoppingCart (RecordID,CartID,Quantity,ProductID,Items,AddTime,ProductSpecs) VALUES (" + maxID + ",?," + quantity + "," + productID + ",?,'" + addTime + "',?)";
-				OleDbCommand commandTemplet = new OleDbCommand(strTemplet,myConnection);
-                AddTextParameter(commandTemplet, cartID);
-                AddTextParameter(commandTemplet, itemIDs);
-                AddTextParameter(commandTemplet, productSpecs);
-				commandTemplet.ExecuteScalar();
+				string insertSql = "INSERT INTO ShoppingCart (RecordID,CartID,Quantity,ProductID,Items,AddTime,ProductSpecs) VALUES (" + maxID + ",?," + quantity + "," + productID + ",?,'" + addTime + "',?)";
+				OleDbCommand insertCommand = new OleDbCommand(insertSql,myConnection);
+                AddTextParameter(insertCommand, cartID);
+                AddTextParameter(insertCommand, itemIDs);
+                AddTextParameter(insertCommand, productSpecs);
+				insertCommand.ExecuteScalar();
 
                 // Each chosen item also gets its own row, with quantity 1, keyed by the RecordID
                 // just inserted.
@@ -352,13 +350,13 @@ namespace quasalin.Utility
         /// </summary>
         public string GetShoppingCartId()
         {
-            HttpContext page = HttpContext.Current;
-            if (page.Request.Cookies["MeltaRo_CartID"] != null)
-                return page.Request.Cookies["MeltaRo_CartID"].Value;
+            HttpContext context = HttpContext.Current;
+            if (context.Request.Cookies["MeltaRo_CartID"] != null)
+                return context.Request.Cookies["MeltaRo_CartID"].Value;
             else
             {
                 Guid guidTemp = Guid.NewGuid();
-                page.Response.Cookies["MeltaRo_CartID"].Value = guidTemp.ToString();
+                context.Response.Cookies["MeltaRo_CartID"].Value = guidTemp.ToString();
                 return guidTemp.ToString();
             }                
         }
