@@ -386,9 +386,9 @@ namespace quasalin.Admin
 			string s="";
 	
 			string filename="";
-			quasalin.Utility.NewsDB articleDB = new quasalin.Utility.NewsDB();
+			quasalin.Utility.NewsDB newsDB = new quasalin.Utility.NewsDB();
 			// Every news article is regenerated. This button has no range limit.
-			DataTable dt = articleDB.GetNewsIDs();
+			DataTable dt = newsDB.GetNewsIDs();
 			string filePath = Path.Combine(Server.MapPath("."),"progressbar.htm");
 			StreamReader sr = new StreamReader( filePath ,System.Text.Encoding.UTF8);
 			string content = sr.ReadToEnd();	//文件全部内容
@@ -683,9 +683,9 @@ namespace quasalin.Admin
 			string s="";
 	
 			string filename="";
-			quasalin.Utility.NewsDB articleDB = new quasalin.Utility.NewsDB();
+			quasalin.Utility.NewsDB newsDB = new quasalin.Utility.NewsDB();
 			// Notices are read through NewsDB and written to bulletin/.
-			DataTable dt = articleDB.GetBulletinIDs();
+			DataTable dt = newsDB.GetBulletinIDs();
 
 			string filePath = Path.Combine(Server.MapPath("."),"progressbar.htm");
 			StreamReader sr = new StreamReader( filePath ,System.Text.Encoding.UTF8);

@@ -58,23 +58,23 @@ namespace quasalin.Admin
 
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
-			HttpPostedFile File=File2.PostedFile;
+			HttpPostedFile postedFile=File2.PostedFile;
 			string fileName="flash_"+System.DateTime.Now.ToString("yyyy-MM-dd-hh-mm-ss");
 			string newName="nopic.gif";
-			if (File.ContentLength > 0)
+			if (postedFile.ContentLength > 0)
 			{	
-				if (Path.GetExtension(File.FileName).ToLower()!=".gif"&&Path.GetExtension(File.FileName).ToLower()!=".jpg")
+				if (Path.GetExtension(postedFile.FileName).ToLower()!=".gif"&&Path.GetExtension(postedFile.FileName).ToLower()!=".jpg")
 				{
 					Response.Write(WebUtils.ShowMsg("图片只支持.gif或者.jpg格式"));
 					return;
 				}
-				newName=fileName+"_b"+Path.GetExtension(File.FileName);
+				newName=fileName+"_b"+Path.GetExtension(postedFile.FileName);
 				File2.PostedFile.SaveAs(Server.MapPath("../Upload/flashAD/")+newName);		
 			}	
 			if(Request.QueryString["FlashID"]!=null)
 			{
 				FlashADDetails flashADDetails=flashADDB.GetFlashADDetails(Int32.Parse(Request.QueryString["FlashID"]));
-				if(File.ContentLength==0)
+				if(postedFile.ContentLength==0)
 					newName=flashADDetails.FlashImg;
 				else
 				{

@@ -111,8 +111,8 @@ namespace quasalin.Admin
 			ArticleDetails articleDetails=articleDB.GetArticleDetails(Int32.Parse(dgList.DataKeys[e.Item.ItemIndex].ToString()));
 			articleDB.DeleteArticle(Int32.Parse(dgList.DataKeys[e.Item.ItemIndex].ToString()));
 			articleCategoryDB.UpdateArticleCategoryNumber(articleDetails.ArticleCategoryID, -1);
-            string articleCategoryID = dgList.DataKeys[e.Item.ItemIndex].ToString();
-			string filename="Help_"+articleDetails.ArticleCategoryID.ToString() +"_"+articleCategoryID;
+            string articleID = dgList.DataKeys[e.Item.ItemIndex].ToString();
+			string filename="Help_"+articleDetails.ArticleCategoryID.ToString() +"_"+articleID;
 			WebUtils.DeleteFile(filename,"helps/");
 			Bind();
 		}

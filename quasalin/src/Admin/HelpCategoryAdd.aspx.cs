@@ -88,7 +88,6 @@ namespace quasalin.Admin
 				{
 					articleCategoryDB.AddArticleCategory(txtName.Text.Trim(), 4, txtUrl.Text.Trim(), ynNewWindow.SelectedItem.Value=="1"?true:false, "", "", 0, 1);
 				}
-				Utility.ConfigDB cdb = new Utility.ConfigDB();
 				Response.Write(WebUtils.ShowMsg("操作成功!"));
 			}
 		}

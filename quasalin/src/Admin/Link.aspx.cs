@@ -60,10 +60,10 @@ namespace quasalin.Admin
 
 		public string GetLogo(string url, string logo)
 		{
-			string userres = "";
+			string logoHtml = "";
 			if(logo!="")
-				userres = "<a href='"+HttpUtility.HtmlAttributeEncode(url)+"' target=_blank><img src='"+HttpUtility.HtmlAttributeEncode(logo)+"' border='0'></a>";
-			return userres ;
+				logoHtml = "<a href='"+HttpUtility.HtmlAttributeEncode(url)+"' target=_blank><img src='"+HttpUtility.HtmlAttributeEncode(logo)+"' border='0'></a>";
+			return logoHtml ;
 		}
 
 		#region Web 窗体设计器生成的代码

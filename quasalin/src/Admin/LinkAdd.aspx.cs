@@ -78,20 +78,18 @@ namespace quasalin.Admin
 
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
-			int intRet = 0;
 			if (txtName.Text == "")
 				Response.Write(WebUtils.ShowMsg("网站名称必须填写"));
 			else
 			{
 				if(Request.QueryString["LinkID"] == null)
-					intRet = linkDB.AddLink(txtName.Text.Trim(), txtUrl.Text.Trim(), txtremark.Text.Trim(),txtLogo.Text.Trim(), DateTime.Now, cbTop.Checked, true);
+					linkDB.AddLink(txtName.Text.Trim(), txtUrl.Text.Trim(), txtremark.Text.Trim(),txtLogo.Text.Trim(), DateTime.Now, cbTop.Checked, true);
 				else
 				{
 					int LinkID = Int32.Parse(Request.QueryString["LinkID"]);
 					Utility.LinkDetails details = linkDB.GetLinkDetails(LinkID);
-					intRet = linkDB.UpdateLink(LinkID, txtName.Text.Trim(), txtUrl.Text.Trim(), txtremark.Text.Trim(),txtLogo.Text.Trim(), details.AddTime, details.Sort, cbTop.Checked,details.Passed);
+					linkDB.UpdateLink(LinkID, txtName.Text.Trim(), txtUrl.Text.Trim(), txtremark.Text.Trim(),txtLogo.Text.Trim(), details.AddTime, details.Sort, cbTop.Checked,details.Passed);
 				}
-				Utility.ConfigDB cdb = new Utility.ConfigDB();
 				Response.Write(WebUtils.ShowMsg("操作成功!"));
 			}
 		}

@@ -182,7 +182,7 @@ namespace quasalin.Admin
 
 		private DataTable GetChoiceTable()
 		{	
-			CategoryDB categroy = new CategoryDB();
+			CategoryDB categoryDB = new CategoryDB();
 			DataTable   dtResult = new DataTable();
 			ProductFieldDB pfdb = new ProductFieldDB();
 
@@ -198,14 +198,14 @@ namespace quasalin.Admin
 				{
 					try
 					{
-						string[]    fields = categroy.GetCategoryDetails(int.Parse(item.Value)).CustomField.Split('|');
+						string[]    fields = categoryDB.GetCategoryDetails(int.Parse(item.Value)).CustomField.Split('|');
 						foreach (String    field in fields)
 						{
-							bool addFlag = false;
+							bool alreadyAdded = false;
 							foreach (DataRow dr in dtResult.Rows)
 								if (dr["FieldID"].ToString() == field)
-									addFlag = true;
-							if (!addFlag && pfdb.IsProductFieldExist(int.Parse(field),1))
+									alreadyAdded = true;
+							if (!alreadyAdded && pfdb.IsProductFieldExist(int.Parse(field),1))
 							{
 								ProductFieldDetails details = pfdb.GetProductFieldDetails(int.Parse(field),1);
 								DataRow dr = dtResult.NewRow();
@@ -249,32 +249,30 @@ namespace quasalin.Admin
 			return result;
 		}
 
-		private string GetAlreadyCustomChoice(int index)
+		private string GetAlreadyCustomChoice(int fieldID)
 		{
 			string result = "";
-			string temp = "";
 			if (Request.QueryString["ProductID"] != null && Request.QueryString["ProductID"] != "")
 			{
 				ProductDB p = new ProductDB();
 				string customReply = p.GetAlreadyCustomChoice(int.Parse(Request.QueryString["ProductID"].Trim()));
 				if (customReply != null && customReply != "") 
 				{
-					string[]  ss = customReply.Split('|');
-					for (int i=1;i<ss.Length;i++)
+					string[]  choices = customReply.Split('|');
+					for (int i=1;i<choices.Length;i++)
 					{
 						//只取该字段的选项
-						if (ss[i].ToString().Split('^')[0] == index.ToString())
-							temp +=  ss[i].ToString().Split('^')[1].ToString() + ",";
+						if (choices[i].ToString().Split('^')[0] == fieldID.ToString())
+							result +=  choices[i].ToString().Split('^')[1].ToString() + ",";
 					}
 				}
-				result = temp;
 			}
 			return result;
 		}
 
 		private void BindFieldValues()
 		{	
-			CategoryDB categroy = new CategoryDB();
+			CategoryDB categoryDB = new CategoryDB();
 			DataTable  dtFields = new DataTable();
 			ProductFieldDB pfdb = new ProductFieldDB();
 
@@ -288,14 +286,14 @@ namespace quasalin.Admin
 				{
 					try
 					{
-						string[]    fields = categroy.GetCategoryDetails(int.Parse(item.Value)).CustomField.Split('|');
+						string[]    fields = categoryDB.GetCategoryDetails(int.Parse(item.Value)).CustomField.Split('|');
 						foreach (String field in fields)
 						{
-							bool addFlag = false;
+							bool alreadyAdded = false;
 							foreach (DataRow dr in dtFields.Rows)
 								if (dr["FieldID"].ToString() == field)
-									addFlag = true;
-							if (!addFlag && pfdb.IsProductFieldExist(int.Parse(field),0))
+									alreadyAdded = true;
+							if (!alreadyAdded && pfdb.IsProductFieldExist(int.Parse(field),0))
 							{
 								ProductFieldDetails details = pfdb.GetProductFieldDetails(int.Parse(field),0);
 								DataRow             dr      = dtFields.NewRow();
@@ -408,7 +406,7 @@ namespace quasalin.Admin
 
 		private void BindFieldValues(int categoryID)
 		{	
-			CategoryDB categroy = new CategoryDB();
+			CategoryDB categoryDB = new CategoryDB();
 			DataTable  dtFields = new DataTable();
 			ProductFieldDB pfdb = new ProductFieldDB();
 
@@ -419,14 +417,14 @@ namespace quasalin.Admin
 			
 				try
 				{
-					string[]    fields = categroy.GetCategoryDetails(categoryID).CustomField.Split('|');
+					string[]    fields = categoryDB.GetCategoryDetails(categoryID).CustomField.Split('|');
 					foreach (String field in fields)
 					{
-						bool addFlag = false;
+						bool alreadyAdded = false;
 						foreach (DataRow dr in dtFields.Rows)
 							if (dr["FieldID"].ToString() == field)
-								addFlag = true;
-						if (!addFlag && pfdb.IsProductFieldExist(int.Parse(field),0))
+								alreadyAdded = true;
+						if (!alreadyAdded && pfdb.IsProductFieldExist(int.Parse(field),0))
 						{
 							ProductFieldDetails details = pfdb.GetProductFieldDetails(int.Parse(field),0);
 							DataRow             dr      = dtFields.NewRow();
@@ -843,17 +841,17 @@ namespace quasalin.Admin
 						if (relatedImgs.Length > 0)
 							relatedImgs = relatedImgs.Remove(relatedImgs.Length - 1, 1);
 
-						string CustomReply = "";
-						string Cindex = "";
-						string template = "";
+						string customReply = "";
+						string choiceFieldID = "";
+						string chosenValues = "";
 						for (int i=0;i<dlChoice.Items.Count;i++)
 						{
-							Cindex = dlChoice.DataKeys[i].ToString();
-							template = (String)Request.Form["checkbox_" + Cindex];
-							if ((template != null) && (template != "") && (template.IndexOf(Cindex + "_") >= 0))
+							choiceFieldID = dlChoice.DataKeys[i].ToString();
+							chosenValues = Request.Form["checkbox_" + choiceFieldID];
+							if ((chosenValues != null) && (chosenValues != "") && (chosenValues.IndexOf(choiceFieldID + "_") >= 0))
 							{
-								template = template.Replace(Cindex + "_", "");
-								CustomReply += "|" + Cindex + "^" + template;
+								chosenValues = chosenValues.Replace(choiceFieldID + "_", "");
+								customReply += "|" + choiceFieldID + "^" + chosenValues;
 							}
 						}
 
@@ -875,7 +873,7 @@ namespace quasalin.Admin
 						
 						if (Request.QueryString["ProductID"] == null)
 						{
-							int productId = p.AddProduct(txtName.Text.Trim(),categories,txtProductNo.Text.Trim(),txtBrand.Text.Trim(),productFields,txtShortDesc.Text.Trim(),txtUnit.Text.Trim(),decimal.Parse(txtWeight.Text.Trim()),decimal.Parse(txtMarketPrice.Text.Trim()),decimal.Parse(txtMemberPrice.Text.Trim()),int.Parse(txtScore.Text.Trim()),thumbnailImg,productImg,ftbContent.Text.Trim(),int.Parse(txtStorage.Text.Trim()),cbxNeedAlert.Checked?int.Parse(txtMininum.Text.Trim()):-1,cbxForSale.Checked,cbxCommend.Checked,cbxHot.Checked,cbxSpecialOffer.Checked,DateTime.Now,1,cbxIsCard.Checked,cbxCanReview.Checked,cbxDiscount.Checked,aboutProducts,relatedImgs,int.Parse(txtMin.Text.Trim()),CustomReply);
+							int productId = p.AddProduct(txtName.Text.Trim(),categories,txtProductNo.Text.Trim(),txtBrand.Text.Trim(),productFields,txtShortDesc.Text.Trim(),txtUnit.Text.Trim(),decimal.Parse(txtWeight.Text.Trim()),decimal.Parse(txtMarketPrice.Text.Trim()),decimal.Parse(txtMemberPrice.Text.Trim()),int.Parse(txtScore.Text.Trim()),thumbnailImg,productImg,ftbContent.Text.Trim(),int.Parse(txtStorage.Text.Trim()),cbxNeedAlert.Checked?int.Parse(txtMininum.Text.Trim()):-1,cbxForSale.Checked,cbxCommend.Checked,cbxHot.Checked,cbxSpecialOffer.Checked,DateTime.Now,1,cbxIsCard.Checked,cbxCanReview.Checked,cbxDiscount.Checked,aboutProducts,relatedImgs,int.Parse(txtMin.Text.Trim()),customReply);
 							productID = productId;
 							p.AddProductFields(productId);
 							Response.Write("<div align=center><font color=red>成功添加商品</font></div>");
@@ -888,7 +886,7 @@ namespace quasalin.Admin
 							if (product.RelatedImgs.Length > 0)
 								tempImgs = relatedImgs.Length > 0 ? product.RelatedImgs + "," + relatedImgs : product.RelatedImgs;
 
-							p.UpdateProduct(productID,categories,txtName.Text.Trim(),txtProductNo.Text.Trim(),txtBrand.Text.Trim(),productFields,txtShortDesc.Text.Trim(),txtUnit.Text.Trim(),decimal.Parse(txtWeight.Text.Trim()),decimal.Parse(txtMarketPrice.Text.Trim()),decimal.Parse(txtMemberPrice.Text.Trim()),int.Parse(txtScore.Text.Trim()),thumbnailImg,productImg,ftbContent.Text.Trim(),int.Parse(txtStorage.Text.Trim()),cbxNeedAlert.Checked?int.Parse(txtMininum.Text.Trim()):-1,cbxForSale.Checked,cbxCommend.Checked,cbxHot.Checked,cbxSpecialOffer.Checked,DateTime.Now,1,cbxIsCard.Checked,cbxCanReview.Checked,cbxDiscount.Checked,aboutProducts,tempImgs,int.Parse(txtMin.Text.Trim()),CustomReply);
+							p.UpdateProduct(productID,categories,txtName.Text.Trim(),txtProductNo.Text.Trim(),txtBrand.Text.Trim(),productFields,txtShortDesc.Text.Trim(),txtUnit.Text.Trim(),decimal.Parse(txtWeight.Text.Trim()),decimal.Parse(txtMarketPrice.Text.Trim()),decimal.Parse(txtMemberPrice.Text.Trim()),int.Parse(txtScore.Text.Trim()),thumbnailImg,productImg,ftbContent.Text.Trim(),int.Parse(txtStorage.Text.Trim()),cbxNeedAlert.Checked?int.Parse(txtMininum.Text.Trim()):-1,cbxForSale.Checked,cbxCommend.Checked,cbxHot.Checked,cbxSpecialOffer.Checked,DateTime.Now,1,cbxIsCard.Checked,cbxCanReview.Checked,cbxDiscount.Checked,aboutProducts,tempImgs,int.Parse(txtMin.Text.Trim()),customReply);
 							txtStorage.Text = "0";
 							Response.Write("<div align=center><font color=red>成功修改商品</font></div>");
 							BindRelatedImgs(tempImgs);
@@ -988,8 +986,8 @@ namespace quasalin.Admin
 		/// </summary>
 		/// <param name="width"></param>
 		/// <param name="originalFilename"></param>
-		/// <param name="strGoodFile"></param>
-		private void GetThumbnailImage(int width,string originalFilename, string strGoodFile)
+		/// <param name="thumbnailFilename"></param>
+		private void GetThumbnailImage(int width,string originalFilename, string thumbnailFilename)
 		{
 			System.Drawing.Image img = System.Drawing.Image.FromFile(originalFilename);
 			int originalH = img.Height;
@@ -1009,7 +1007,7 @@ namespace quasalin.Admin
 			g.Clear(Color.White);
 
 			g.DrawImage(img, new Rectangle(0, 0, dImg.Width, dImg.Height), new Rectangle(0, 0, img.Width, img.Height), System.Drawing.GraphicsUnit.Pixel);
-			dImg.Save(strGoodFile, ImageFormat.Jpeg);
+			dImg.Save(thumbnailFilename, ImageFormat.Jpeg);
 			g.Dispose();
 		}
 
@@ -1250,9 +1248,9 @@ namespace quasalin.Admin
             System.Drawing.Font    font = new Font(FontFamily.GenericSansSerif.Name, 15f);
 
             ConfigDB confi = new ConfigDB();
-            string fName = confi.GetConfigDetails(1).WatermarkText;
+            string watermarkText = confi.GetConfigDetails(1).WatermarkText;
 
-            waterMarkGh.DrawString(fName, font, fBrush, new System.Drawing.PointF(0,0));
+            waterMarkGh.DrawString(watermarkText, font, fBrush, new System.Drawing.PointF(0,0));
             
             System.Drawing.Imaging.ColorMatrix cm = new System.Drawing.Imaging.ColorMatrix(); 
             cm.Matrix33 = 0.3f;  
@@ -1301,7 +1299,7 @@ namespace quasalin.Admin
 						sd.Append("        var bAll = true; \n");
 						sd.Append("        bAll = document.all('" + cbHead.ClientID + "').checked; \n");
 						for(int index=0; index < dgProductList.Items.Count; index ++)
-							sd.Append("        document.all('" + ((TableCell)dgProductList.Items[index].Cells[0]).FindControl("chkItem").ClientID + "').checked = bAll; \n");
+							sd.Append("        document.all('" + dgProductList.Items[index].Cells[0].FindControl("chkItem").ClientID + "').checked = bAll; \n");
 						sd.Append("    } \n");
 						sd.Append("</script> \n");
 						if (!this.Page.IsClientScriptBlockRegistered("checkStatus"))
@@ -1329,7 +1327,7 @@ namespace quasalin.Admin
 						sd.Append("        var bAll = true; \n");
 						sd.Append("        bAll = document.all('" + cbHead.ClientID + "').checked; \n");
 						for(int index=0; index < dgAbout.Items.Count; index ++)
-							sd.Append("        document.all('" + ((TableCell)dgAbout.Items[index].Cells[0]).FindControl("chkItem1").ClientID + "').checked = bAll; \n");
+							sd.Append("        document.all('" + dgAbout.Items[index].Cells[0].FindControl("chkItem1").ClientID + "').checked = bAll; \n");
 						sd.Append("    } \n");
 						sd.Append("</script> \n");
 						if (!this.Page.IsClientScriptBlockRegistered("checkStatus1"))

@@ -88,12 +88,12 @@ namespace quasalin.Admin
     CMD.CommandType = CommandType.StoredProcedure; 
     try 
     {
-     OleDbParameter s = new OleDbParameter("@dbname",OleDbType.VarChar,255);
-     s.Value = sDatabase;
-     CMD.Parameters.Add(s);
-     OleDbParameter s1 = new OleDbParameter("@path",OleDbType.VarChar,255);
-     s1.Value=sPath;
-     CMD.Parameters.Add(s1);
+     OleDbParameter dbNameParam = new OleDbParameter("@dbname",OleDbType.VarChar,255);
+     dbNameParam.Value = sDatabase;
+     CMD.Parameters.Add(dbNameParam);
+     OleDbParameter pathParam = new OleDbParameter("@path",OleDbType.VarChar,255);
+     pathParam.Value=sPath;
+     CMD.Parameters.Add(pathParam);
      OleDbParameter BaseFlag = new OleDbParameter("@flag",OleDbType.VarChar,20);
      BaseFlag.Direction = ParameterDirection.Output;
      CMD.Parameters.Add(BaseFlag);

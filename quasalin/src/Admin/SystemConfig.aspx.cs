@@ -308,9 +308,9 @@ namespace quasalin.Admin
    if(Dropdownlist1.SelectedValue == "0")
     string_array[4] = "";
    s = string_array[0] +"|"+string_array[1]+"|"+string_array[2]+"|"+string_array[3]+"|"+string_array[4];
-   string ss = txtMessageUser.Text.Trim()+"|"+txtMessagePW.Text.Trim()+"|"+txtMobileNum.Text.Trim();
+   string phoneMessage = txtMessageUser.Text.Trim()+"|"+txtMessagePW.Text.Trim()+"|"+txtMobileNum.Text.Trim();
    bool uKeyEnabledFlag = this.cbxUKeyEnabled.Checked;
-   int i1 = configDB.UpdateConfig(1,
+   configDB.UpdateConfig(1,
     txtSiteName.Text.Trim(),
     txtSiteUrl.Text.Trim(),
     txtCompanyName.Text.Trim(),
@@ -356,7 +356,7 @@ namespace quasalin.Admin
     s,
     ddlhtml.SelectedValue,
     txtsafecode.Text.Trim(),
-    ss,  
+    phoneMessage,  
     uKeyEnabledFlag,
     txtWatermarkWord.Text.Trim(),
     ddlMemberShowPrice.SelectedItem.Value=="1",
@@ -367,15 +367,15 @@ namespace quasalin.Admin
 
    if (ddlhtml.SelectedValue != "html")
    {
-    string destdir=Server.MapPath("../Index.html");   
-    File.Delete(destdir);
+    string indexHtmlPath=Server.MapPath("../Index.html");   
+    File.Delete(indexHtmlPath);
    }
    HttpPostedFile myFile1 =File1.PostedFile;
    HttpPostedFile myFile2 =File2.PostedFile;  
    if (myFile1.ContentLength>0)  
    {  
-    string path=Path.GetExtension(myFile1.FileName);  
-    if (path.ToLower()==".gif")
+    string extension=Path.GetExtension(myFile1.FileName);  
+    if (extension.ToLower()==".gif")
     {
      string fileName="waterImage_b.gif";
      File1.PostedFile.SaveAs(Server.MapPath("../"+config.Path+"Upload/")+fileName);  
@@ -388,8 +388,8 @@ namespace quasalin.Admin
    } 
    if (myFile2.ContentLength>0)
    {
-    string path2=Path.GetExtension(myFile2.FileName);
-    if (path2.ToLower()==".gif")
+    string extension2=Path.GetExtension(myFile2.FileName);
+    if (extension2.ToLower()==".gif")
     {
      string fileName2="waterImage_s.gif";
      File2.PostedFile.SaveAs(Server.MapPath("../"+config.Path+"Upload/")+fileName2);
