@@ -40,8 +40,7 @@ namespace quasalin
 		{
 			string aj = "";
 			ShippingAreaDB d = new ShippingAreaDB();
-			int id = parentID;
-			OleDbDataReader dr = d.GetSubAreas( id );
+			OleDbDataReader dr = d.GetSubAreas( parentID );
 			while( dr.Read() )
 				aj = aj + "," + dr[ 0 ].ToString() + "|" + dr[ 1 ].ToString();
 			dr.Close ();

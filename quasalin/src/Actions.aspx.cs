@@ -47,8 +47,8 @@ namespace quasalin
 					break;
 				case "ProductHits":
 					// 更新产品被查看的次数
-					ProductDB _db = new ProductDB();
-					_db.UpdateProductHits( int.Parse( Request.QueryString["productID"] ), 1 );
+					ProductDB productDB = new ProductDB();
+					productDB.UpdateProductHits( int.Parse( Request.QueryString["productID"] ), 1 );
 					break;
 				case "Favorite":
 					if( WebUtils.CurrentUser == null )
@@ -93,19 +93,19 @@ namespace quasalin
 				case "SendOrderEmail":
 					int orderId = int.Parse( Request.QueryString["OrderID"] );
 					
-					OrderDB db1 = new OrderDB();
-					OrderDetails o = db1.GetOrderDetails( orderId );
+					OrderDB orderDB = new OrderDB();
+					OrderDetails o = orderDB.GetOrderDetails( orderId );
 					// An order is mailed only to the member who placed it.
 					if( WebUtils.CurrentUser == null || o.MemberID != WebUtils.CurrentUser.MemberID )
 						break;
 
-					ConfigDB db0 = new ConfigDB();
-					ConfigDetails c = db0.GetSystemConfig();
+					ConfigDB configDB = new ConfigDB();
+					ConfigDetails c = configDB.GetSystemConfig();
 
 					StringBuilder sb = new StringBuilder();
 					sb.Append( "           " + c.SiteName + 
 						"           <br>\r\n"  + GetResourceString("OrderEmail_Account") +  WebUtils.CurrentUser.Name +
-						"<br>\r\n" + GetResourceString("OrderEmail_OrderNo") +  db1.GetOrderNo( orderId ) + "<br>\r\n" +
+						"<br>\r\n" + GetResourceString("OrderEmail_OrderNo") +  orderDB.GetOrderNo( orderId ) + "<br>\r\n" +
 						"========================================<br>\r\n" +
 						"<table>\r\n" +
 						"<tr>\r\n" +
@@ -118,7 +118,7 @@ namespace quasalin
 					
 					int allQuantity = 0;
 					int k = 0;
-					OleDbDataReader dr = db1.GetOrderItems( orderId );
+					OleDbDataReader dr = orderDB.GetOrderItems( orderId );
 					while( dr.Read() )
 					{
 						k++;
@@ -158,20 +158,20 @@ namespace quasalin
 					sb.Append( GetResourceString("OrderEmail_Remark") + o.Remark + "<br>\r\n");
 
 					
-					EmailDB db2 = new EmailDB();
-					EmailDetails email = db2.GetEmailDetails( 3 );
+					EmailDB emailDB = new EmailDB();
+					EmailDetails email = emailDB.GetEmailDetails( 3 );
 
 					try
 					{
 						WebUtils.SendEMail( Request.QueryString["BEmail"], GetResourceString("OrderInfo"),
-							email.Centent.Replace( "[OrderNumber]", db1.GetOrderNo( orderId ) ).Replace( "[Pay]", string.Format("{0:f}",o.TotalPrice - o.AdvancePayment ) ).
+							email.Centent.Replace( "[OrderNumber]", orderDB.GetOrderNo( orderId ) ).Replace( "[Pay]", string.Format("{0:f}",o.TotalPrice - o.AdvancePayment ) ).
 							Replace( "[Order]", sb.ToString() ) );
 					}
 					catch{}
 					try
 					{
 						WebUtils.SendEMail( c.Email, GetResourceString("OrderInfo"),
-							email.Centent.Replace( "[OrderNumber]", db1.GetOrderNo( orderId ) ).Replace( "[Pay]", string.Format("{0:f}",o.TotalPrice - o.AdvancePayment ) ).
+							email.Centent.Replace( "[OrderNumber]", orderDB.GetOrderNo( orderId ) ).Replace( "[Pay]", string.Format("{0:f}",o.TotalPrice - o.AdvancePayment ) ).
 							Replace( "[Order]", sb.ToString() ) );
 					}
 					catch{}

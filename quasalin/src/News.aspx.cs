@@ -27,7 +27,7 @@ namespace quasalin
             {
                 // The page expires CacheTime seconds from now; with CacheTime 300, a copy made at
                 // 10:00:00 expires at 10:05:00.
-                base.Response.Cache.SetExpires(DateTime.Now.AddSeconds((double) this.config.CacheTime));
+                base.Response.Cache.SetExpires(DateTime.Now.AddSeconds(this.config.CacheTime));
                 // The vary key is the host name plus "Resource", so each host name gets its own
                 // cached copy.
                 base.Response.Cache.SetVaryByCustom(base.Request.ServerVariables["SERVER_NAME"] + "Resource");
@@ -39,34 +39,33 @@ namespace quasalin
         {
             string text = "";
             ArticleCategoryDB db = new ArticleCategoryDB();
-            new ArticleDB();
             OleDbDataReader reader = db.GetArticleCategorysByType(3);
             while (reader.Read())
             {
-                string str2;
+                string folderImage;
                 // When "id" is absent, the query value is null and never equals the ID, so every
                 // folder shows closed.
                 if (reader["ArticleCategoryID"].ToString() == base.Request.QueryString["id"])
                 {
-                    str2 = "Template/" + this.config.TemplateFolder + "/Images/folderOpen.gif";
+                    folderImage = "Template/" + this.config.TemplateFolder + "/Images/folderOpen.gif";
                 }
                 else
                 {
-                    str2 = "Template/" + this.config.TemplateFolder + "/Images/folderClose.gif";
+                    folderImage = "Template/" + this.config.TemplateFolder + "/Images/folderClose.gif";
                 }
-                text = text + "<img src='images/empty.gif' width='0' height='1' align='absmiddle'><img src='" + HttpUtility.HtmlEncode(str2) + "' align='absmiddle'>";
+                text = text + "<img src='images/empty.gif' width='0' height='1' align='absmiddle'><img src='" + HttpUtility.HtmlEncode(folderImage) + "' align='absmiddle'>";
                 // A boolean column gives "True" from ToString(), so only a true value opens the
                 // link in a new window.
-                string str3 = (reader["NewWindow"].ToString() == "True") ? "_blank" : "_self";
+                string target = (reader["NewWindow"].ToString() == "True") ? "_blank" : "_self";
                 // An empty Url links to the category's own news list; otherwise the stored Url is
                 // used.
                 if (reader["Url"].ToString() == "")
                 {
-                    text = text + "<a href='NewsList.aspx?id=" + HttpUtility.HtmlEncode(reader["ArticleCategoryID"].ToString()) + "' target=" + str3 + ">" + HttpUtility.HtmlEncode(reader["CategoryName"].ToString()) + "</a>";
+                    text = text + "<a href='NewsList.aspx?id=" + HttpUtility.HtmlEncode(reader["ArticleCategoryID"].ToString()) + "' target=" + target + ">" + HttpUtility.HtmlEncode(reader["CategoryName"].ToString()) + "</a>";
                 }
                 else
                 {
-                    text = text + "<a href='" + HttpUtility.HtmlEncode(reader["Url"].ToString()) + "' target=" + str3 + ">" + HttpUtility.HtmlEncode(reader["CategoryName"].ToString()) + "</a>";
+                    text = text + "<a href='" + HttpUtility.HtmlEncode(reader["Url"].ToString()) + "' target=" + target + ">" + HttpUtility.HtmlEncode(reader["CategoryName"].ToString()) + "</a>";
                 }
                 text = text + "<span class='gray' style='font-family:arial;font-size:8pt'>(" + HttpUtility.HtmlEncode(reader["Number"].ToString()) + ")</span><br>";
             }

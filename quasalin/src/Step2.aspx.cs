@@ -132,20 +132,20 @@ namespace quasalin{
 			}
 			
 			//添加数据库表和存储过程
-			bool e2 = AddDBTable(server,dbname,user,pwd);
-			if(e2==false){
+			bool tablesAdded = AddDBTable(server,dbname,user,pwd);
+			if(tablesAdded==false){
 				Response.Write("1");
 				Response.End();
 			}
 
 			//写配置文件web.config
-			bool e3=WriteWebConfig(virtualDir,server,dbname,user,pwd);
-			if(e3==false){
+			bool configWritten=WriteWebConfig(virtualDir,server,dbname,user,pwd);
+			if(configWritten==false){
 				Response.Write("2");
 				Response.End();
 			}
 			
-			if(blnCheckOk==true){if(e2==true){if(e3==true){Response.Write("3");Response.End();}}}
+			if(blnCheckOk==true){if(tablesAdded==true){if(configWritten==true){Response.Write("3");Response.End();}}}
 		}
 
 

@@ -61,10 +61,10 @@ namespace quasalin
 				}
 				catch
 				{
-					string VirtusslDir = System.Configuration.ConfigurationSettings.AppSettings["VirtualDir"];
-					path = System.AppDomain.CurrentDomain.BaseDirectory + VirtusslDir + "Languages/" + C.Name + "/Resources.xml";
+					string virtualDir = System.Configuration.ConfigurationSettings.AppSettings["VirtualDir"];
+					path = System.AppDomain.CurrentDomain.BaseDirectory + virtualDir + "Languages/" + C.Name + "/Resources.xml";
 					if(!System.IO.File.Exists(path))
-						path = System.AppDomain.CurrentDomain.BaseDirectory + VirtusslDir + "Languages/zh-cn/Resources.xml";
+						path = System.AppDomain.CurrentDomain.BaseDirectory + virtualDir + "Languages/zh-cn/Resources.xml";
 
 					myXmlDocument.Load(path);
 				}
@@ -179,7 +179,6 @@ namespace quasalin
 				HtmlCode = HtmlCode + "<a href=Actions.aspx?action=Currency&curr=" + cdrreader.GetString(2) + ">" + cdrreader.GetString(2) +"</a>"+"    ";
 			}
 			cdrreader.Close();
-			HtmlCode = HtmlCode+"";
 			return HtmlCode;
 		}
 
@@ -246,8 +245,7 @@ namespace quasalin
 		public static quasalin.Utility.ADDetails ADInfo(int adID)
 		{
 			quasalin.Utility.ADDB ADDB = new quasalin.Utility.ADDB();
-			quasalin.Utility.ADDetails ADInfo = ADDB.GetADDetails(adID);
-			return ADInfo;
+			return ADDB.GetADDetails(adID);
 		}
 
 		/// <summary>
@@ -614,7 +612,6 @@ namespace quasalin
 		/// <returns></returns>
 		public static string GetUrl(string url)
 		{
-			string RUrl=url;
 			string netcoding =System.Web.HttpContext.Current.Response.Charset;
 			System.IO.StreamReader mystreamreader=null;
 			try 

@@ -39,10 +39,10 @@ namespace quasalin.Modules
             if(Request.QueryString["CatID"]!=null && Request.QueryString["CatID"]!="0" && Request.QueryString["CatID"]!="")
             {
                 CategoryDB categoryDB=new CategoryDB();
-                CategoryDetails arrayList=categoryDB.GetCategoryDetails(int.Parse(Request.QueryString["CatID"]));
-                headAd=arrayList.HeadAd;
-                logo=arrayList.Logo;
-                name=arrayList.Name+"---"+config.SiteTitle;
+                CategoryDetails category=categoryDB.GetCategoryDetails(int.Parse(Request.QueryString["CatID"]));
+                headAd=category.HeadAd;
+                logo=category.Logo;
+                name=category.Name+"---"+config.SiteTitle;
             }
             // When PID is present, this runs after the CatID block and overwrites its values with
             // those of the product's first category.
@@ -123,7 +123,7 @@ namespace quasalin.Modules
             int pos2=int.Parse(s.Split('.')[1].ToString());
             int pos3=int.Parse(s.Split('.')[2].ToString());
             int pos4=int.Parse(s.Split('.')[3].ToString());
-            bool flag=true;
+            bool allowed=true;
             StreamReader sr=new StreamReader(MapPath("../country-ipv4.lst"),Encoding.Default);
             string file=sr.ReadToEnd();
             sr.Close();
@@ -153,13 +153,13 @@ namespace quasalin.Modules
                         long ip=((long)pos1<<24)+(pos2<<16)+(pos3<<8)+pos4;
                         if(ip>=((long)tg1_pos1<<24)+(tg1_pos2<<16)+(tg1_pos3<<8)+tg1_pos4 && ip<=((long)tg2_pos1<<24)+(tg2_pos2<<16)+(tg2_pos3<<8)+tg2_pos4)
                         {
-                            flag= false;
+                            allowed= false;
                             break;
                         }
                     }
                 }
             }
-            return flag;
+            return allowed;
         }
     }
 }
