@@ -1,14 +1,3 @@
-using System.Web;
-using System.Web.Security;
-
-namespace MarkSpace
-{
-    public enum MarkType : int
-    {
-        Text,
-        Image
-    }
-}
 namespace quasalin
 {
     public enum TransactionType : int

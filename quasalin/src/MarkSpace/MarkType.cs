@@ -1,0 +1,8 @@
+namespace MarkSpace
+{
+    public enum MarkType : int
+    {
+        Text,
+        Image
+    }
+}
