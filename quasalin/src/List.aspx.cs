@@ -97,10 +97,10 @@ namespace quasalin
 				catID = int.Parse(Request.QueryString["CatID"].Trim());
 
 			CategoryDB objSubCat = new CategoryDB();
-			OleDbDataReader dataDataReader = objSubCat.GetSubCategories(catID);
-			if(dataDataReader.HasRows)
+			OleDbDataReader subCategories = objSubCat.GetSubCategories(catID);
+			if(subCategories.HasRows)
 			{
-				dlSubCatList.DataSource = dataDataReader;
+				dlSubCatList.DataSource = subCategories;
 				dlSubCatList.DataBind();
 			}
 			else
@@ -118,7 +118,7 @@ namespace quasalin
 			}
 			// The first reader is closed only after the fallback branch, so both readers stay open
 			// together there.
-			dataDataReader.Close();
+			subCategories.Close();
 		}
 
 		public string GetCurrentPosition()
@@ -289,14 +289,14 @@ namespace quasalin
 		public string GetNavList()
 		{
 			string strJs = "";
-			CategoryDB cat0 = new CategoryDB();
-			OleDbDataReader dataReader0 = cat0.GetSubCategories(0);
-			while (dataReader0.Read())
+			CategoryDB categoryDB = new CategoryDB();
+			OleDbDataReader topCategories = categoryDB.GetSubCategories(0);
+			while (topCategories.Read())
 			{
-				strJs += "<a href='List.aspx?CatID=" + dataReader0["CategoryID"].ToString() + "'><b>" + dataReader0["Name"].ToString() + "</b></a> --- ";
+				strJs += "<a href='List.aspx?CatID=" + topCategories["CategoryID"].ToString() + "'><b>" + topCategories["Name"].ToString() + "</b></a> --- ";
 				// Opens one inner reader per top-level category while the outer reader is still
 				// open, so only two levels are shown.
-				OleDbDataReader dataReader = cat0.GetSubCategories(int.Parse(dataReader0["CategoryID"].ToString()));
+				OleDbDataReader dataReader = categoryDB.GetSubCategories(int.Parse(topCategories["CategoryID"].ToString()));
 				while (dataReader.Read())
 				{
 					strJs += "<a href='List.aspx?CatID=" + dataReader["CategoryID"].ToString() + "'>" + dataReader["Name"].ToString() + "</a> ";
@@ -304,7 +304,7 @@ namespace quasalin
 				dataReader.Close();
 				strJs += "<br>";
 			}
-			dataReader0.Close();
+			topCategories.Close();
 			return strJs;
 		}
 		public string GetNews(int categoryID,int topNumber,string picUrl,int titleNumber)

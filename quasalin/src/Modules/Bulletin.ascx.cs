@@ -22,21 +22,21 @@ namespace quasalin.Modules {
 		/// 获取最新的公告信息
 		/// </summary>
 		public string GetBulletin(int topNum){
-			string GetBulletinStr="";
+			string bulletinHtml="";
 			if (config.ShopStop)
-				GetBulletinStr="<font color=red>" + config.ShopStopWords + "</font>&nbsp;&nbsp;";
+				bulletinHtml="<font color=red>" + config.ShopStopWords + "</font>&nbsp;&nbsp;";
 			ArticleDB ab=new ArticleDB();
 			OleDbDataReader opr=ab.GetArticles(topNum);
 			while(opr.Read()){
 				DateTime theTime=(DateTime)opr["AddTime"];
 				if(config.html==""){
-					GetBulletinStr+="<a href='/"+System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"]+"Bulletin.aspx?id="+opr["ArticleID"].ToString()+"'>"+opr["Title"].ToString()+"</a>["+theTime.ToString(GetResourceString("DateTimeFormatYMD"))+"]&nbsp;&nbsp;";
+					bulletinHtml+="<a href='/"+System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"]+"Bulletin.aspx?id="+opr["ArticleID"].ToString()+"'>"+opr["Title"].ToString()+"</a>["+theTime.ToString(GetResourceString("DateTimeFormatYMD"))+"]&nbsp;&nbsp;";
 				}else{
-					GetBulletinStr+="<a href='/"+System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"]+"bulletin\\Bulletin_"+opr["ArticleID"].ToString()+"."+config.html+"'>"+opr["Title"].ToString()+"</a>["+theTime.ToString(GetResourceString("DateTimeFormatYMD"))+"]&nbsp;&nbsp;";
+					bulletinHtml+="<a href='/"+System.Configuration.ConfigurationSettings.AppSettings["ShopFolder"]+"bulletin\\Bulletin_"+opr["ArticleID"].ToString()+"."+config.html+"'>"+opr["Title"].ToString()+"</a>["+theTime.ToString(GetResourceString("DateTimeFormatYMD"))+"]&nbsp;&nbsp;";
 				}
 			}
 			opr.Close();
-			return GetBulletinStr;
+			return bulletinHtml;
 		}
 
 		protected override void OnInit(EventArgs e) {

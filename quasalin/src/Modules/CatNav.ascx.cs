@@ -32,12 +32,12 @@ namespace quasalin.Modules {
 		}
 
 		public string GetTitlePic(string picMember,string title){
-			string GetTitlePicStr;
+			string titleHtml;
 			if (picMember.Trim()!="")
-				GetTitlePicStr="<img src=" + picMember + " border=0 alt=" + title + ">";
+				titleHtml="<img src=" + picMember + " border=0 alt=" + title + ">";
 			else
-				GetTitlePicStr="<span class=tt>" + title + "</span>";			
-			return GetTitlePicStr;
+				titleHtml="<span class=tt>" + title + "</span>";			
+			return titleHtml;
 		}
 
 		public string GetFrameCss(string cssMember,string defaultCss){

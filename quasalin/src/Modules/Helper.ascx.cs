@@ -56,18 +56,18 @@ namespace quasalin.Modules
                 else
                     str=str+"<a href='"+dataTable.Rows[i]["Url"]+"' target="+strNewWindow+"><font color="+bgcolor4+">"+dataTable.Rows[i]["CategoryName"].ToString()+"</font></a></td></tr>";
 
-                string wtd1="_self";
+                string articleTarget="_self";
                 if(dataTable.Rows[i]["NewWindow"].ToString()=="True")
-                    wtd1="_blank";
+                    articleTarget="_blank";
                     
                 // Lists up to 4 articles per category in ascending order.
-                DataTable dataTable1=articleDB.GetArticlesDS("",int.Parse(dataTable.Rows[i]["ArticleCategoryID"].ToString()),4,"asc").Tables[0];
-                for(int j=0;j<dataTable1.Rows.Count;j++)
+                DataTable articles=articleDB.GetArticlesDS("",int.Parse(dataTable.Rows[i]["ArticleCategoryID"].ToString()),4,"asc").Tables[0];
+                for(int j=0;j<articles.Rows.Count;j++)
                 {
                     if(config.html=="")
-                        str=str+"<tr><td align=center height=20  bgcolor=#FFFFFF>·<a href='HelpList.aspx?id="+dataTable.Rows[i]["ArticleCategoryID"].ToString()+"&aid="+dataTable1.Rows[j]["ArticleID"].ToString()+"' target='"+wtd1+"'><font color="+bgcolor5+">"+dataTable1.Rows[j]["Title"].ToString()+"</font></a></td></tr>";
+                        str=str+"<tr><td align=center height=20  bgcolor=#FFFFFF>·<a href='HelpList.aspx?id="+dataTable.Rows[i]["ArticleCategoryID"].ToString()+"&aid="+articles.Rows[j]["ArticleID"].ToString()+"' target='"+articleTarget+"'><font color="+bgcolor5+">"+articles.Rows[j]["Title"].ToString()+"</font></a></td></tr>";
                     else
-                        str=str+"<tr><td align=center height=20  bgcolor=#FFFFFF>·<a href='"+ShopFolder+"helps/Help_"+dataTable.Rows[i]["ArticleCategoryID"].ToString()+"_"+dataTable1.Rows[j]["ArticleID"].ToString()+"."+config.html+"' target='"+wtd1+"'><font color="+bgcolor5+">"+dataTable1.Rows[j]["Title"].ToString()+"</font></a></td></tr>";
+                        str=str+"<tr><td align=center height=20  bgcolor=#FFFFFF>·<a href='"+ShopFolder+"helps/Help_"+dataTable.Rows[i]["ArticleCategoryID"].ToString()+"_"+articles.Rows[j]["ArticleID"].ToString()+"."+config.html+"' target='"+articleTarget+"'><font color="+bgcolor5+">"+articles.Rows[j]["Title"].ToString()+"</font></a></td></tr>";
                 }
                 // Closes the inner table and the column opened at the start of this loop
                 // iteration.
