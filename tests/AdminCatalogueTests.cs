@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 using Xunit;
 
-// Admin pages, part 2: products, reviews and guestbook, flash adverts, backup and restore, static pages.
+// Admin pages: products, reviews and guestbook, flash adverts, backup and restore, static pages.
 [Collection("shop")]
 public class AdminCatalogueTests
 {

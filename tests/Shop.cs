@@ -11,7 +11,7 @@ using System.Web;
 using Xunit;
 
 // The shop started as the README starts it (start.sh), on a loopback port, with a fresh database,
-// once for every test class in the "shop" collection.
+// started once and shared by every test class in the "shop" collection.
 public class Shop : IDisposable
 {
 	// SHOP_PORT moves it, for more than one checkout on a machine.
