@@ -82,14 +82,14 @@ namespace quasalin.Modules
 		}
 		public string GetStrSubCategory(string categoryID,string str)
 		{
-			string strProdect="";
+			string subCategoryLinks="";
 			CategoryDB category=new CategoryDB();
 			OleDbDataReader dr = category.GetSubCategoriesOnLeftNav(int.Parse(categoryID));
 
 				while(dr.Read())
 				{	if (config.html=="")
 					{
-						strProdect += 
+						subCategoryLinks += 
 							"<a href='List.aspx?CatID=" 
 							+ dr[0]
 							+ "' class='subcategory'>"
@@ -99,7 +99,7 @@ namespace quasalin.Modules
 					}
 					else
 					{
-						strProdect += 
+						subCategoryLinks += 
 							"<a href='categories/Category_" 
 							+ dr[0]
 							+ "."+config.html+"' class='subcategory'>"
@@ -109,7 +109,7 @@ namespace quasalin.Modules
 					}
 				}
 				dr.Close();
-				return strProdect;
+				return subCategoryLinks;
 			
 		}
 

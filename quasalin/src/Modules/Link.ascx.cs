@@ -33,23 +33,23 @@ namespace quasalin.Modules
 		public string GetLinks()
 		{
 			LinkDB myLink=new LinkDB();
-			string strProdect="<marquee direction=up onmouseover=this.stop() onmouseout=this.start() scrollamount=1 scrolldelay=4 width=100%><table width=100% cellspacing=0 cellpadding=0><tr><td align=center>";
+			string linksHtml="<marquee direction=up onmouseover=this.stop() onmouseout=this.start() scrollamount=1 scrolldelay=4 width=100%><table width=100% cellspacing=0 cellpadding=0><tr><td align=center>";
 			OleDbDataReader myData=myLink.GetLinks("pass",1);
 			while(myData.Read())
 			{
 			  if(myData["Logo"].ToString()!="")
 			  {
-				strProdect+="<br><a href='"+AttrEncode(myData["Url"].ToString())+"' target=_blank title='"+AttrEncode(myData["Remark"].ToString())+"'><img src='"+AttrEncode(myData["Logo"].ToString())+"' border='0' height="+config.LinkLogoHeight+" width="+config.LinkLogoWidth+"></a>";
+				linksHtml+="<br><a href='"+AttrEncode(myData["Url"].ToString())+"' target=_blank title='"+AttrEncode(myData["Remark"].ToString())+"'><img src='"+AttrEncode(myData["Logo"].ToString())+"' border='0' height="+config.LinkLogoHeight+" width="+config.LinkLogoWidth+"></a>";
 			  }
 			  else
 			  {
-				strProdect+="<br><a href='"+AttrEncode(myData["Url"].ToString())+"' target=_blank title='" + AttrEncode(myData["Remark"].ToString())+ "' class='linkstyle'>" +HttpUtility.HtmlEncode(myData["Name"].ToString())+ "</a>";
+				linksHtml+="<br><a href='"+AttrEncode(myData["Url"].ToString())+"' target=_blank title='" + AttrEncode(myData["Remark"].ToString())+ "' class='linkstyle'>" +HttpUtility.HtmlEncode(myData["Name"].ToString())+ "</a>";
 			  }
-			  strProdect+="<br>";
+			  linksHtml+="<br>";
 			}
 			myData.Close();
-			strProdect+="</td></tr></table></marquee>";
-			return strProdect;
+			linksHtml+="</td></tr></table></marquee>";
+			return linksHtml;
 		}
 
 		public string GetLinks(string sum,int scrollType,bool isMove)
